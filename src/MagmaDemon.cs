@@ -1,0 +1,371 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MagmaDemon : AIBase
+{
+	public GameObject privateFriendRoot;
+
+	public List<GameObject> privateFriend;
+
+	private IEnumerator Start()
+	{
+		base.Start();
+		yield return null;
+		this.Type = MONSTERTYPE.MAGMA_DEMON;
+		EnemySeed seed = EnemyMaker.instance.GetMonsterState(this.Type, this.Level);
+		this.Hp = (float)seed.Hp_Rate;
+		this.Speed = (float)seed.Speed_Rate;
+		this.OriginalSpeed = this.Speed;
+		this.Power = (float)seed.Power_Rate;
+		this.Exp = (float)seed.Exp_Rate;
+		this.MaxHp = this.Hp;
+		this.Devil = true; 
+		this.PlayAni("idle",WrapMode.Loop);
+		this.GetEnemys();
+		base.StartCoroutine(this.processCallFriend());
+ 
+		yield break;
+	}
+
+	public MagmaDemon()
+	{
+		this.privateFriend = new List<GameObject>();
+	}
+
+	private IEnumerator processCallFriend()
+	{
+
+		while (true)
+		{
+			yield return new WaitForSeconds(1.0f);
+			float rate = this.Hp / this.MaxHp;
+			if (rate < 0.75f && EnemyMaker.instance.InsMonsters.transform.GetChildCount() < 10)
+			{
+				EnemyMaker.instance.MakeEnemyNearPlayer(this.privateFriend);
+			}
+		}
+	}
+
+	private void GetEnemys()
+	{
+		int count = this.privateFriendRoot.transform.GetChildCount();
+		this.privateFriend.Clear();
+		for (int i = 0; i < count; i++)
+		{
+			this.privateFriend.Add(this.privateFriendRoot.transform.GetChild(i).gameObject);
+		}
+	}
+
+	public override void Hit()
+	{
+		base.Hit();
+
+		if (this.Hp < 0f)
+		{
+			this.AIState = AISEGMENT.DIE;
+			this.ProcessAni();
+
+			this.collider.enabled = false;
+		}
+	}
+
+	private IEnumerator Teleport()
+	{
+		yield return new WaitForSeconds(0.8f);
+		while (true)
+		{
+			float length = Mathf.Sqrt(this.AttackLength);
+			float randomx = UnityEngine.Random.Range(-length, length);
+			float randomz = UnityEngine.Random.Range(-length, length);
+			Vector3 newPosition = PlayerControl.instance.transform.position;
+			newPosition.x += randomx;
+			newPosition.z += randomz;
+			if (DynamicMapMaker.instance.CheckOnNavMesh(newPosition))
+			{
+				base.transform.position = newPosition;
+				break;
+			}
+		}
+		yield break;
+	}
+
+	private void ProcessAI()
+	{
+		switch (this.AIState)
+		{
+		case AISEGMENT.APPEAR:
+			break;
+		case AISEGMENT.STUN:
+			break;
+		case AISEGMENT.CALL_FRIENDS:
+			break;
+		case AISEGMENT.DIE:
+			break;
+		case AISEGMENT.HIT:
+			break;
+		case AISEGMENT.IDLE:
+			break;
+		case AISEGMENT.KNOCKBACK:
+			break;
+		case AISEGMENT.LONG_ATTACK:
+			break;
+		case AISEGMENT.MOVE_BACK:
+			break;
+		case AISEGMENT.MOVE_LSIDE:
+			break;
+		case AISEGMENT.MOVE_PLAYER:
+			{
+				// 타겟을 바라본다.
+				base.transform.LookAt(PlayerControl.instance.transform);
+ 
+				// 타겟방향 벡터와 속력으로 이동
+				Vector3 moveVec = base.transform.position - PlayerControl.instance.transform.position;
+				moveVec.y = 0;
+				moveVec = moveVec.normalized;
+ 
+				Vector3 pos = base.transform.position;
+				pos -= moveVec * Speed * Time.deltaTime;
+				this.Move(pos);
+			}
+			break;
+		case AISEGMENT.MOVE_RSIDE:
+			break;
+		case AISEGMENT.MOVE_RUNAWAY:
+			break;
+		case AISEGMENT.MOVE_RUSH:
+			{
+				// 타겟을 바라본다.
+				base.transform.LookAt(PlayerControl.instance.transform);
+ 
+				// 타겟방향 벡터와 속력으로 이동
+				Vector3 moveVec = base.transform.position - PlayerControl.instance.transform.position;
+				moveVec.y = 0;
+				moveVec = moveVec.normalized;
+ 
+				Vector3 pos = base.transform.position;
+				pos -= moveVec * Speed * Time.deltaTime*2;
+				this.Move(pos);
+			}
+			break;
+		case AISEGMENT.SHORT_ATTACK:
+			break;
+		case AISEGMENT.TELEPORT:
+			break;
+		default:
+			break;
+		}
+	}
+
+	private void ProcessFinish()
+	{
+		this.leftTime = 0f;
+		int random = UnityEngine.Random.Range(0, 100);
+		switch (this.AIState)
+		{
+		case AISEGMENT.APPEAR:
+			this.SetOriginal();
+			this.AIState = AISEGMENT.IDLE;
+			this.collider.enabled = true;
+			break;
+		case AISEGMENT.STUN:
+			break;
+		case AISEGMENT.CALL_FRIENDS:
+			break;
+		case AISEGMENT.DIE:
+			this.Die();
+			EmptyBox.instance.AddObject(this.gameObject);
+			EnemyMaker.instance.KillAllEnemy();
+			break;
+		case AISEGMENT.HIT:
+			this.AIState = AISEGMENT.MOVE_RUSH;
+			break;
+		case AISEGMENT.IDLE:
+			this.AIState = AISEGMENT.MOVE_PLAYER;
+			break;
+		case AISEGMENT.KNOCKBACK:
+			this.AIState = AISEGMENT.MOVE_PLAYER;
+			break;
+		case AISEGMENT.LONG_ATTACK:
+			this.AIState = AISEGMENT.IDLE;
+			break;
+		case AISEGMENT.MOVE_BACK:
+			break;
+		case AISEGMENT.MOVE_LSIDE:
+			break;
+		case AISEGMENT.MOVE_PLAYER:
+			{
+				if (random < 25)
+				{
+					this.AIState = AISEGMENT.IDLE;
+				}
+				else
+				{
+					this.AIState = AISEGMENT.MOVE_PLAYER;
+				}
+
+				break;
+			}
+		case AISEGMENT.MOVE_RSIDE:
+			break;
+		case AISEGMENT.MOVE_RUNAWAY:
+			this.AIState = AISEGMENT.MOVE_PLAYER;
+			break;
+		case AISEGMENT.MOVE_RUSH:
+			this.AIState = AISEGMENT.MOVE_PLAYER;
+			break;
+		case AISEGMENT.SHORT_ATTACK:
+			this.AIState = AISEGMENT.MOVE_PLAYER;
+			this.collider.enabled = true;
+			break;
+		case AISEGMENT.TELEPORT:
+			this.AIState = AISEGMENT.MOVE_PLAYER;
+			break;
+		default:
+			break;
+		}
+	}
+	public void Update()
+	{
+		base.Update();
+		if (!this.CheckFinish())
+		{
+			this.ProcessAI();
+
+		}
+		else
+		{
+			this.ProcessFinish();
+			this.ProcessAni();
+		}
+	}
+
+	private void ProcessAni()
+	{
+		this.leftTime = 0f;
+		switch (this.AIState)
+		{
+		case AISEGMENT.APPEAR:
+			this.PlayAni("idle", WrapMode.Loop);
+			break;
+		case AISEGMENT.STUN:
+			this.PlayAni("idle", WrapMode.Loop);
+			break;
+		case AISEGMENT.CALL_FRIENDS:
+			this.PlayAni("attack02", WrapMode.Once);
+			break;
+		case AISEGMENT.DIE:
+			this.PlayAni("die", WrapMode.Once);
+			break;
+		case AISEGMENT.HIT:
+			this.PlayAni("takedamage", WrapMode.Once);
+			break;
+		case AISEGMENT.IDLE:
+			this.PlayAni("idle", WrapMode.Loop);
+			break;
+		case AISEGMENT.KNOCKBACK:
+			this.PlayAni("takedamage", WrapMode.Once);
+			break;
+		case AISEGMENT.LONG_ATTACK:
+			this.PlayAni("attack01", WrapMode.Once);
+			break;
+		case AISEGMENT.MOVE_BACK:
+			this.PlayAni("move", WrapMode.Loop);
+			break;
+		case AISEGMENT.MOVE_LSIDE:
+			this.PlayAni("move", WrapMode.Loop);
+			break;
+		case AISEGMENT.MOVE_PLAYER:
+			this.PlayAni("move", WrapMode.Loop);
+			break;
+		case AISEGMENT.MOVE_RSIDE:
+			this.PlayAni("move", WrapMode.Loop);
+			break;
+		case AISEGMENT.MOVE_RUNAWAY:
+			this.PlayAni("move", WrapMode.Loop);
+			break;
+		case AISEGMENT.MOVE_RUSH:
+			this.PlayAni("move", WrapMode.Loop);
+			break;
+		case AISEGMENT.SHORT_ATTACK:
+			{
+				int ani_num = UnityEngine.Random.Range( 0, 100 );
+				if( ani_num < 50 )
+					this.PlayAni("attack01", WrapMode.Once);
+				else
+					this.PlayAni("attack02", WrapMode.Once);
+				break;
+			}
+		case AISEGMENT.TELEPORT:
+			this.PlayAni("attack01", WrapMode.Once);
+			break;
+		default:
+			break;
+		}
+	}
+	public void OnCollisionEnter( Collision collision )
+	{
+		// 죽거나 생성 직후에만 피해가 없습니다.
+		if (this.AIState == AISEGMENT.DIE)
+			return;
+ 
+		// 생성 중 또는 생성 직후는 무적입니다.
+		if( collision.gameObject.tag.Equals( "Ball" ) )
+		{
+			if (this.AIState == AISEGMENT.APPEAR)
+				return;
+ 
+			if (this.AIState == AISEGMENT.MOVE_RUSH)
+			{
+				BallControl thrower = PlayerControl.instance.Weapon;
+				if (thrower != null)
+					this.Hit(thrower, collision.contacts[0].point);
+				this.SetWhite();
+				return;
+			}
+ 
+			if (this.AIState != AISEGMENT.HIT)
+			{
+				this.AIState = AISEGMENT.HIT;
+				this.ProcessAni();
+			}
+ 
+			this.SetWhite();
+			BallControl prevThorwer = PlayerControl.instance.Weapon;
+			if( prevThorwer != null )
+				this.Hit( prevThorwer, collision.contacts[0].point );
+  
+			return;
+		}
+ 
+		if( collision.gameObject.tag.Equals( "Player" ) )
+		{
+			// 짧은 공격 상태가 아니며, 플레이어와 잠시 부딫친 것으로 인정되어야합니다.
+			// 짧은 공격 상태여도 무언가에 부딪히면 상태가 바뀌는 현상이 있으므로 방지
+			if( this.AIState != AISEGMENT.SHORT_ATTACK &&
+				this.AIState != AISEGMENT.APPEAR &&
+				PlayerControl.instance.itemState != Item.TYPE.Unbeatable )
+			{
+				this.collider.enabled = false;
+				this.AIState = AISEGMENT.SHORT_ATTACK;
+				this.ProcessAni();
+					
+				PlayerControl.instance.AddDamage( this.Power );
+				PlayerControl.instance.AddSPDamage( this.Power / (this.MoveTime*2), (this.MoveTime*2), this.MoveTime/3 );
+			}
+		}
+	}
+
+	public void Hit( BallControl control, Vector3 position )
+	{
+		base.Hit(control, position);
+		if (this.Hp < 0f)
+		{
+			this.AIState = AISEGMENT.DIE;
+			this.ProcessAni();
+			this.collider.enabled = false;
+		}
+	}
+}

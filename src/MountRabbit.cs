@@ -1,0 +1,277 @@
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class MountRabbit : AIBase
+{
+
+	private IEnumerator Start()
+	{
+		base.Start();
+		yield return null;
+
+		Type = MONSTERTYPE.MRABBIT;
+		EnemySeed seed = EnemyMaker.instance.GetMonsterState(Type, Level);
+		Hp = seed.Hp_Rate;
+		Speed = seed.Speed_Rate;
+		OriginalSpeed = Speed;
+		Power = seed.Power_Rate;
+		Exp = seed.Exp_Rate;
+		MaxHp = Hp;
+		PlayAni("idle", WrapMode.Loop);
+	}
+
+	public override void Hit()
+	{
+		base.Hit();
+		if (Hp < 0f)
+		{
+			AIState = AISEGMENT.DIE;
+			ProcessAni();
+			GetComponent<Collider>().enabled = false;
+		}
+	}
+
+	public override void Knockback()
+	{
+		base.Hit();
+		KnockBack = BindTime;
+		AIState = AISEGMENT.KNOCKBACK;
+		ProcessAni();
+	}
+
+	private void ProcessAI()
+	{
+		switch (AIState)
+		{
+		case AISEGMENT.APPEAR:
+			break;
+		case AISEGMENT.STUN:
+			break;
+		case AISEGMENT.CALL_FRIENDS:
+			break;
+		case AISEGMENT.DIE:
+			break;
+		case AISEGMENT.HIT:
+			break;
+		case AISEGMENT.IDLE:
+			break;
+		case AISEGMENT.KNOCKBACK:
+			processKnockback();
+			break;
+		case AISEGMENT.LONG_ATTACK:
+			break;
+		case AISEGMENT.MOVE_BACK:
+			break;
+		case AISEGMENT.MOVE_LSIDE:
+			break;
+		case AISEGMENT.MOVE_PLAYER:
+		{
+			Vector3 vector4 = base.transform.position - PlayerControl.instance.transform.position;
+			vector4.y = 0f;
+			vector4 = vector4.normalized;
+			Vector3 position4 = base.transform.position;
+			position4 -= vector4 * Speed * Time.deltaTime;
+			Move(position4);
+			base.transform.LookAt(PlayerControl.instance.transform);
+			break;
+		}
+		case AISEGMENT.MOVE_RSIDE:
+			break;
+		case AISEGMENT.MOVE_RUNAWAY:
+			break;
+		case AISEGMENT.MOVE_RUSH:
+		{
+			Vector3 position5 = base.transform.position;
+			position5 += base.transform.forward * Speed * Time.deltaTime * 3f;
+			Move(position5);
+			break;
+		}
+		case AISEGMENT.SHORT_ATTACK:
+			break;
+		case AISEGMENT.TELEPORT:
+			break;
+		}
+	}
+
+	private void ProcessFinish()
+	{
+		leftTime = 0f;
+		int rate = Random.Range(0, 100);
+		switch (AIState)
+		{
+		case AISEGMENT.APPEAR:
+			SetOriginal();
+			AIState = AISEGMENT.IDLE;
+			GetComponent<Collider>().enabled = true;
+			break;
+		case AISEGMENT.STUN:
+			break;
+		case AISEGMENT.CALL_FRIENDS:
+			break;
+		case AISEGMENT.DIE:
+			Die();
+			EmptyBox.instance.AddObject(base.gameObject);
+			break;
+		case AISEGMENT.HIT:
+			base.transform.LookAt(PlayerControl.instance.transform);
+			AIState = AISEGMENT.MOVE_RUSH;
+			break;
+		case AISEGMENT.IDLE:
+			AIState = AISEGMENT.MOVE_PLAYER;
+			break;
+		case AISEGMENT.KNOCKBACK:
+			if (Hp > 0f)
+			{
+				AIState = AISEGMENT.MOVE_PLAYER;
+				break;
+			}
+			AIState = AISEGMENT.DIE;
+			GetComponent<Collider>().enabled = false;
+			break;
+		case AISEGMENT.LONG_ATTACK:
+			break;
+		case AISEGMENT.MOVE_BACK:
+			break;
+		case AISEGMENT.MOVE_LSIDE:
+			break;
+		case AISEGMENT.MOVE_PLAYER:
+			if (rate < 25)
+			{
+				AIState = AISEGMENT.IDLE;
+			}
+			else
+			{
+				AIState = AISEGMENT.MOVE_PLAYER;
+			}
+			break;
+		case AISEGMENT.MOVE_RSIDE:
+			break;
+		case AISEGMENT.MOVE_RUNAWAY:
+			break;
+		case AISEGMENT.MOVE_RUSH:
+			AIState = AISEGMENT.IDLE;
+			break;
+		case AISEGMENT.SHORT_ATTACK:
+			AIState = AISEGMENT.MOVE_PLAYER;
+			GetComponent<Collider>().enabled = true;
+			break;
+		case AISEGMENT.TELEPORT:
+			break;
+		}
+	}
+
+	public void Update()
+	{
+		base.Update();
+		if (!CheckFinish())
+		{
+			ProcessAI();
+		}
+		else
+		{
+			ProcessFinish();
+			ProcessAni();
+		}
+	}
+
+	private void ProcessAni()
+	{
+		switch (AIState)
+		{
+		case AISEGMENT.APPEAR:
+			PlayAni("idle", WrapMode.Loop);
+			break;
+		case AISEGMENT.STUN:
+			PlayAni("idle", WrapMode.Loop);
+			break;
+		case AISEGMENT.CALL_FRIENDS:
+			PlayAni("attack", WrapMode.Once);
+			break;
+		case AISEGMENT.DIE:
+			PlayAni("die", WrapMode.Once);
+			break;
+		case AISEGMENT.HIT:
+			PlayAni("takedamage", WrapMode.Once);
+			break;
+		case AISEGMENT.IDLE:
+			PlayAni("idle", WrapMode.Loop);
+			break;
+		case AISEGMENT.KNOCKBACK:
+			PlayAni("takedamage", WrapMode.Once);
+			break;
+		case AISEGMENT.LONG_ATTACK:
+			PlayAni("attack", WrapMode.Once);
+			break;
+		case AISEGMENT.MOVE_BACK:
+			PlayAni("hop", WrapMode.Loop);
+			break;
+		case AISEGMENT.MOVE_LSIDE:
+			PlayAni("hop", WrapMode.Loop);
+			break;
+		case AISEGMENT.MOVE_PLAYER:
+			PlayAni("hop", WrapMode.Loop);
+			break;
+		case AISEGMENT.MOVE_RSIDE:
+			PlayAni("hop", WrapMode.Loop);
+			break;
+		case AISEGMENT.MOVE_RUNAWAY:
+			PlayAni("hop", WrapMode.Loop);
+			break;
+		case AISEGMENT.MOVE_RUSH:
+			PlayAni("hop", WrapMode.Loop);
+			break;
+		case AISEGMENT.SHORT_ATTACK:
+			PlayAni("attack", WrapMode.Once);
+			break;
+		case AISEGMENT.TELEPORT:
+			PlayAni("idle", WrapMode.Once);
+			break;
+		}
+	}
+
+	public void OnCollisionEnter(Collision collision)
+	{
+		if (AIState == AISEGMENT.DIE)
+		{
+			return;
+		}
+		if (collision.gameObject.tag.Equals("Ball"))
+		{
+			if (AIState == AISEGMENT.APPEAR)
+			{
+				return;
+			}
+			if (AIState != AISEGMENT.HIT)
+			{
+				AIState = AISEGMENT.HIT;
+				ProcessAni();
+			}
+			SetWhite();
+			BallControl control = PlayerControl.instance.Weapon;
+			if (control != null)
+			{
+				Hit(control, collision.contacts[0].point);
+			}
+			processSlow(control);
+		}
+		else if (collision.gameObject.tag.Equals("Player") && AIState != AISEGMENT.SHORT_ATTACK && AIState != AISEGMENT.APPEAR && PlayerControl.instance.itemState != Item.TYPE.Unbeatable)
+		{
+			GetComponent<Collider>().enabled = false;
+			AIState = AISEGMENT.SHORT_ATTACK;
+			ProcessAni();
+			PlayerControl.instance.AddDamage(Power);
+		}
+	}
+
+	public void Hit(BallControl control, Vector3 position)
+	{
+		base.Hit(control, position);
+		if (Hp < 0f)
+		{
+			AIState = AISEGMENT.DIE;
+			ProcessAni();
+			GetComponent<Collider>().enabled = false;
+		}
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class stringValue
+{
+	public string KorValue;
+	public string EngValue;
+}
