@@ -119,7 +119,7 @@ public class AIBase : MonoBehaviour {
 		notOriginal = false;
 	}
 
-	public void PlayAni(string name, WrapMode mode){
+	public void PlayAni(string name, WrapMode mode = WrapMode.Once){
 		animation.wrapMode = mode;
 		animation.CrossFade(name, 0.1f);
 	}

@@ -341,7 +341,7 @@ public class BallControl : MonoBehaviour {
         }
         else if (PlayerControl.instance.type == PlayerControl.Type.Viking)
         {
-            if (DynamicMapMaker.instance.type == MAPTYPE.ICE)
+            if (DynamicMapMaker.instance.type == MAPTYPE.SNOW)
             {
                 tmpCriticalRate += 0.1f;
             }
@@ -398,7 +398,7 @@ public class BallControl : MonoBehaviour {
         }
         else if (PlayerControl.instance.type == PlayerControl.Type.Viking)
         {
-            if (DynamicMapMaker.instance.type == MAPTYPE.ICE)
+            if (DynamicMapMaker.instance.type == MAPTYPE.SNOW)
             {
                 tmpCriticalRate += 0.1f;
             }

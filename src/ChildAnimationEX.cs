@@ -113,7 +113,7 @@ public class ChildAnimationEX {
 			DrawObjectEX targetObject	= null;
 			bool	findTarget			= false;
 			// calcu
-			if( sourceObject.interpolationType !=  DrawObjectEX.TEXTURE_INTERPOLATION_TYPE.NONE )
+			if( sourceObject.interpolationType !=  DataType.INTERPOLATION.NONE )
 			{
 				for( int t=0; t != target.drawObjects.Count; t++ )
 				{

@@ -4,5 +4,5 @@
 using UnityEngine;
 
 public enum ELEMENT {
-	None, Fire, Ice, Electric, Dark
+	None, Fire, Ice, Electric, Dark, Air
 }

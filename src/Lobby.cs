@@ -240,6 +240,7 @@ public class Lobby : MonoBehaviour {
 	public void SelectCharacter(int address)
 	{
 		selectID = address;
+		InGameData.instance.data.type = (PlayerControl.Type)address;
 
 		if(InGameData.instance.data.bLock[address])
 		{

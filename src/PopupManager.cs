@@ -835,22 +835,22 @@ public class PopupManager : MonoBehaviour
         upgradePopupData = newPopup.GetComponent<UpgradeObjects>();
 
     }
-    public void Open2Button(MonoBehaviour callBase, string title, string content, string leftBtn, string rightBtn, string leftFnc, CloseType closetype = CloseType.Self)
+    public void Open2Button(MonoBehaviour Object, string TitleText, string ContendText, string button1, string button2, string calbackfunc, CloseType ctype = CloseType.Self)
     {
         SetOpenPopupBG();
 
         for (int i = 0; i < PopupObjects.Instance.Button2Title.Length; i++)
-            PopupObjects.Instance.Button2Title[i].text = title;
+            PopupObjects.Instance.Button2Title[i].text = TitleText;
         for (int i = 0; i < PopupObjects.Instance.Button2Content.Length; i++)
-            PopupObjects.Instance.Button2Content[i].text = content;
+            PopupObjects.Instance.Button2Content[i].text = ContendText;
         for (int i = 0; i < PopupObjects.Instance.Button2OkLabel.Length; i++)
-            PopupObjects.Instance.Button2OkLabel[i].text = leftBtn;
+            PopupObjects.Instance.Button2OkLabel[i].text = button1;
         for (int i = 0; i < PopupObjects.Instance.Button2CancelLabel.Length; i++)
-            PopupObjects.Instance.Button2CancelLabel[i].text = rightBtn;
+            PopupObjects.Instance.Button2CancelLabel[i].text = button2;
 
         
-        PopupObjects.Instance.Button2Ok.onClick[0].Set(callBase, leftFnc);
-        if (closetype == CloseType.All)
+        PopupObjects.Instance.Button2Ok.onClick[0].Set(Object, calbackfunc);
+        if (ctype == CloseType.All)
             PopupObjects.Instance.Button2Cancel.onClick[0].Set(this, "CloseAllPopup");
         else
             PopupObjects.Instance.Button2Cancel.onClick[0].Set(this, "ClosePopup");

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections;
-using DataType;
+using static DataType;
 
 public class CollisionRectangleEX
 {

@@ -1,0 +1,51 @@
+// The "Logo2" scene (the first one): the logo fades in, then UIEvent.EnableTouch shows the touch button; its click
+// (LogoTouch) starts the FadeOut whose end calls GoLobby (tutorial on a first run, else the lobby). Exit quits.
+// Credits: UIEvent's credits popup for the scene with the character line-up (the lobby, see Credits).
+using System.Collections.Generic;
+using UnityEngine;
+using static SceneKit;
+
+public static class LogoScene
+{
+	public static void Build()
+	{
+		GameObject ui = Obj("UI Root");
+		Add<Language>(Obj("Language"));
+		UIEvent ev = Obj<UIEvent>("UIEvent", ui);
+		StaticData2 data = Obj<StaticData2>("StaticData2", ui);
+		Text(ui, "Title", 304);
+		Text(ui, "Tagline", 300);
+		TweenAlpha logo = Tween<TweenAlpha>(Art("Logo", ui), 2f, ev, "EnableTouch");
+		logo.from = 0f;
+		data.InLobbyButton = Button(ui, "InLobbyButton", ev, "LogoTouch").gameObject;
+		data.InLobbyButton.SetActive(false);
+		data.FadeOut = Art("FadeOut", ui, false);
+		Tween<TweenColor>(data.FadeOut, 1f, ev, "GoLobby").from = new Color(0f, 0f, 0f, 0f);
+		Text(Button(ui, null, ev, "Exit").gameObject, "ExitLabel", 244);
+	}
+
+	// UIEvent's credits, for a scene whose Lobby lets PlayerSelecter.Reset select the saved character again:
+	// a PopCredits button (joined to lobbyButtons) opens PopupCredits (an AnimationMaker popup with the GoTutorlal
+	// button); its CreditsBtn, shown a second later, closes it. players: the character line-up objects.
+	// Also StaticData.FadeOut, which UIEvent.InGame plays before loading "Game". Returns the UIEvent.
+	public static UIEvent Credits(GameObject ui, List<GameObject> lobbyButtons, List<GameObject> players)
+	{
+		UIEvent ev = Obj<UIEvent>("UIEvent", ui);
+		StaticData data = Obj<StaticData>("StaticData", ui);
+		Obj<PlayerSelecter>("PlayerSelecter", ui).listPlayers = players;
+		lobbyButtons.Add(Button(ui, null, ev, "PopCredits").gameObject);
+		data.lobbyButtons = lobbyButtons;
+		data.PopupCredits = Obj<AnimationMaker>("PopupCredits", ui, false);
+		data.PopupCredits.AutoMaker = true;
+		data.PopupCredits.AlphaFade = true;
+		GameObject popup = data.PopupCredits.gameObject;
+		Label(popup, "Developer", "Brightloop Studio");
+		Text(popup, "CreditsInfo", 317);
+		Label(Button(popup, null, ev, "GoTutorlal").gameObject, "TutorialLabel", "Tutorial");
+		data.CreditsBtn = Button(popup, "CreditsBtn", ev, "CloseCredits").gameObject;
+		data.CreditsBtn.SetActive(false);
+		data.FadeOut = Art("FadeOut", ui, false);
+		Tween<TweenColor>(data.FadeOut, 1f).from = new Color(0f, 0f, 0f, 0f);
+		return ev;
+	}
+}

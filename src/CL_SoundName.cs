@@ -1,0 +1,3 @@
+namespace CL_SoundName
+{
+}

@@ -1,0 +1,65 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The first scene through the player: touch to start routes by the TUTORIAL pref, exit, language; the lobby's credits.
+public class LogoTests
+{
+	public LogoTests()
+	{
+		Settings.DataDir = Path.Combine(Path.GetTempPath(), "logo-" + Guid.NewGuid().ToString("N"));
+		Settings.Language = SystemLanguage.English;
+	}
+
+	[Theory]
+	[InlineData(0, "tutorial")]
+	[InlineData(1, "lobby")]
+	public void TouchAfterTheLogoFadesToTheTutorialOnAFirstRunElseTheLobby(int tutorial, string scene)
+	{
+		PlayerPrefs.SetInt("TUTORIAL", tutorial);
+		GamePlayer.Boot("Logo2");
+		Assert.Contains("no active object InLobbyButton", GamePlayer.Exec("click InLobbyButton"));
+		GamePlayer.Exec("wait 2.1");
+		GamePlayer.Exec("click InLobbyButton");
+		Assert.Contains("tween: FadeOut", GamePlayer.Show());
+		GamePlayer.Exec("wait 1.1");
+		Assert.Equal(scene, Application.loadedLevelName);
+	}
+
+	[Fact]
+	public void ExitQuitsThePlayer()
+	{
+		GamePlayer.Boot("Logo2");
+		Assert.Contains("Application.Quit", GamePlayer.Exec("click Exit"));
+		Assert.True(GamePlayer.Quit);
+	}
+
+	[Theory]
+	[InlineData(SystemLanguage.English, "label Title: Swings! Swings!")]
+	[InlineData(SystemLanguage.Korean, "label Title: 돌려라 스윙즈!")]
+	public void LabelsShowLanguagesStringForTheSystemLanguage(SystemLanguage language, string title)
+	{
+		Settings.Language = language;
+		GamePlayer.Boot("Logo2");
+		Assert.Contains(title, GamePlayer.Show());
+	}
+
+	[Fact]
+	public void CreditsOpenHidingTheMenuAndCloseByTheirButton()
+	{
+		GamePlayer.Boot("Lobby");
+		GamePlayer.Exec("wait 0.5");
+		GamePlayer.Exec("click PopCredits");
+		string open = GamePlayer.Exec("wait 1.1") + GamePlayer.Show();
+		Assert.Contains("popup: PopupCredits", open);
+		Assert.Contains("CreditsBtn", open);
+		Assert.DoesNotContain("ClickPetShop", open);
+		GamePlayer.Exec("click CreditsBtn");
+		Assert.Contains("no active object CreditsBtn", GamePlayer.Exec("click CreditsBtn"));
+		string closed = GamePlayer.Exec("wait 0.6") + GamePlayer.Show();
+		Assert.DoesNotContain("PopupCredits", closed);
+		Assert.Contains("ClickPetShop", closed);
+		Assert.DoesNotContain("error", closed.ToLowerInvariant());
+	}
+}

@@ -1,0 +1,156 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Issue 6: missions, leaderboards, achievements and the cloud save through PlayService.
+public class MissionTests : IDisposable
+{
+	readonly string dir = Path.Combine(Path.GetTempPath(), "mission-tests-" + Guid.NewGuid().ToString("N"));
+
+	public MissionTests()
+	{
+		Settings.DataDir = dir;
+		Settings.Seed = 1;
+		Settings.Offline = false;
+		Social.Scores.Clear();
+		Social.Achievements.Clear();
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		Settings.Offline = false;
+		if (Directory.Exists(dir))
+			Directory.Delete(dir, true);
+	}
+
+	[Fact]
+	public void LeavingAStageReportsTheTotalsAndTheRankButtonsShowThem()
+	{
+		GamePlayer.Boot("Game");
+		Assert.True(PlayService.instance.bLogin);
+		for (int run = 1; run <= 2; run++)
+		{
+			InGameData.instance.killMons = 7;
+			InGameData.instance.earnGold = 40;
+			InGameData.instance.stageClearTime = 12.5f;
+			InGameData.instance.infinityMission = true;
+			InGameData.instance.highScore = 120 * run;
+			GamePlayer.Exec("send INUIEvent GoLobby");
+		}
+		Assert.Equal(14, Social.Scores[Service.leaderboard_kill_monster]);
+		Assert.Equal(80, Social.Scores[Service.leaderboard_earn_gold]);
+		Assert.Equal(24, Social.Scores[Service.leaderboard_play_long_time]);
+		Assert.Equal(240, Social.Scores[Service.leaderboard_infinity_map_score]);
+
+		GamePlayer.Boot("Lobby");
+		Assert.Equal(14f, InGameData.instance.data.totalKill);
+		GamePlayer.Exec("click OpenRankSelecter");
+		GamePlayer.Exec("wait 1");
+		PlayService.instance.bLogin = false;
+		GamePlayer.Exec("click OpenRank1");
+		Assert.DoesNotContain("leaderboards screen", GamePlayer.Exec("wait 0.5"));
+		Assert.True(PopupObjects.Instance.waiting.active);
+		PlayService.instance.bLogin = true;
+		Assert.Contains(Service.leaderboard_kill_monster + "=14", GamePlayer.Exec("wait 0.1"));
+		Assert.False(PopupObjects.Instance.waiting.active);
+	}
+
+	[Fact]
+	public void ClearingAStagePaysItsMissionsOnceAndTheDayMissionAgainOnANewDay()
+	{
+		GamePlayer.Boot("Game");
+		GamePlayer.Exec("wait 0.5");
+		GameData data = InGameData.instance.data;
+		int map = (int)MAPTYPE.NORMAL;
+		float day = MissionChecker.instance.listDayMission[map].getValue;
+		float normal = MissionChecker.instance.listNormalMission[map].getValue;
+		float gold = data.Gold;
+
+		GamePlayer.Exec("send PopupObjects OpenGameClear");
+		Assert.Equal(gold + day + normal, data.Gold);
+		Assert.True(data.bStages[map] && data.bDayMission[map] && data.bMission[map]);
+		Assert.Equal(100.0, Social.Achievements[Service.achievement_S5]);	// mission 4's achievement
+		GamePlayer.Exec("send PopupObjects OpenGameClear");
+		Assert.Equal(gold + day + normal, data.Gold);
+
+		// the next day the lobby's day bonus opens the day missions again
+		data.lastPlayDate = DateTime.Now.AddDays(-1);
+		InGameData.instance.SaveData();
+		GamePlayer.Boot("Lobby");
+		GamePlayer.Exec("wait 1.5");
+		Assert.False(InGameData.instance.data.bDayMission[map]);
+		Assert.True(InGameData.instance.data.bMission[map]);
+	}
+
+	[Fact]
+	public void LevelPetAndCharacterMissionsPayAtTheirThresholds()
+	{
+		GamePlayer.Boot("Lobby");
+		GameData data = InGameData.instance.data;
+		MissionChecker missions = MissionChecker.instance;
+		float gold = data.Gold;
+
+		missions.unlockLevel(4);
+		Assert.Equal(gold, data.Gold);
+		missions.unlockLevel(10);
+		Assert.Equal(gold + 500 + 1000, data.Gold);
+		Assert.False(data.bMission[10]);
+		Assert.True(Social.Achievements.ContainsKey(Service.achievement_L10));
+
+		gold = data.Gold;
+		for (int i = 0; i < 4; i++)
+			data.bPetLock[i] = true;
+		missions.unlockPet();
+		Assert.Equal(gold, data.Gold);
+		for (int i = 0; i < 23; i++)
+			data.bPetLock[i] = true;
+		missions.unlockPet();
+		Assert.Equal(gold + 500 + 1000 + 1500 + 10000, data.Gold);
+		Assert.True(Social.Achievements.ContainsKey(Service.achievement_AP));
+
+		// buying the last of the five characters in the lobby
+		for (int i = 0; i < 4; i++)
+			data.bLock[i] = true;
+		data.Gold = 1000;
+		GamePlayer.Exec("click SelectCharacter4");
+		GamePlayer.Exec("click CharacterBuyBtn");
+		GamePlayer.Exec("wait 0.5");
+		GamePlayer.Exec("click Button2Ok");
+		Assert.True(data.bLock[4] && data.bMission[7]);
+		Assert.Equal(1000f, data.Gold);
+		Assert.True(Social.Achievements.ContainsKey(Service.achievement_AC));
+	}
+
+	[Fact]
+	public void ACloudLoadBringsBackWhatTheSaveStoredAfterARestartToo()
+	{
+		GamePlayer.Boot("Lobby");
+		InGameData.instance.data.Gold = 5000;
+		GamePlayer.Exec("click OpenSaveGame");
+		InGameData.instance.data.Gold = 1;
+		GamePlayer.Exec("click OpenLoadGame");
+		Assert.Equal(5000f, InGameData.instance.data.Gold);
+
+		InGameData.instance.data.Gold = 2;
+		InGameData.instance.SaveData();
+		GamePlayer.Boot("Lobby");
+		Assert.Equal(2f, InGameData.instance.data.Gold);
+		GamePlayer.Exec("click OpenLoadGame");
+		Assert.Equal(5000f, InGameData.instance.data.Gold);
+	}
+
+	[Fact]
+	public void OfflineTheSaveAndLoadButtonsDoNothing()
+	{
+		Settings.Offline = true;
+		GamePlayer.Boot("Lobby");
+		InGameData.instance.data.Gold = 5000;
+		GamePlayer.Exec("click OpenSaveGame");
+		InGameData.instance.data.Gold = 1;
+		GamePlayer.Exec("click OpenLoadGame");
+		Assert.Equal(1f, InGameData.instance.data.Gold);
+		Assert.Equal("", PlayerPrefs.GetString("CloudSave", ""));
+	}
+}
