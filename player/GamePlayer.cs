@@ -34,6 +34,9 @@ public static class GamePlayer
 		return Capture(() => Run(line.Trim().Split(new[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries)));
 	}
 
+	// Scene name; per active object in creation order: open popups (objects holding an AnimationMaker, or a UIPanel
+	// with the TweenScale PopupManager closes popups by), label texts, progress bar values, running tweens (an
+	// object's first one); then the clickable buttons (active, collider on).
 	public static string Show()
 	{
 		StringBuilder sb = new StringBuilder("scene: " + Application.loadedLevelName + "\n");
@@ -45,14 +48,14 @@ public static class GamePlayer
 			Collider collider = go.GetComponent<Collider>();
 			if (go.GetComponent<UIButton>() != null && (collider == null || collider.enabled))
 				buttons.Add(go.name);
+			if (go.GetComponent<AnimationMaker>() != null || (go.GetComponent<UIPanel>() != null && go.GetComponent<TweenScale>() != null))
+				sb.Append("popup: " + go.name + "\n");
 			UILabel label = go.GetComponent<UILabel>();
 			if (label != null && !string.IsNullOrEmpty(label.text))
 				sb.Append("label " + go.name + ": " + label.text.Replace("\n", " / ") + "\n");
 			UIProgressBar bar = go.GetComponent<UIProgressBar>();
 			if (bar != null)
 				sb.Append("bar " + go.name + ": " + bar.value.ToString("0.##", CultureInfo.InvariantCulture) + "\n");
-			if (go.GetComponent<UIPanel>() != null || go.name.StartsWith("Popup"))
-				sb.Append("popup: " + go.name + "\n");
 			UITweener tween = go.GetComponent<UITweener>();
 			if (tween != null && tween.enabled)
 				sb.Append("tween: " + go.name + "\n");
@@ -80,8 +83,11 @@ public static class GamePlayer
 				Input.SetTouch(null);
 				return;
 			case "key":
-				if (a.Length == 2 && Enum.TryParse(a[1], true, out key)) { Input.PressKey(key); Frames(2); return; }
-				break;
+				if (a.Length != 2)
+					break;
+				if (Enum.TryParse(a[1], true, out key)) { Input.PressKey(key); Frames(2); }
+				else Console.WriteLine("unknown key " + a[1]);
+				return;
 			case "send":
 				if (a.Length == 3)
 				{
@@ -96,7 +102,7 @@ public static class GamePlayer
 				Guard(() => Engine.ApplicationPause(cmd == "pause"));
 				return;
 			case "wait":
-				if (a.Length == 2 && Num(a[1], out x) && x >= 0) { Frames((int)Math.Round(x / Settings.Step)); return; }
+				if (a.Length == 2 && Num(a[1], out x) && x >= 0) { Frames((int)Math.Ceiling(x / Settings.Step - 1e-4)); return; }
 				break;
 			case "show":
 				Console.Write(Show());

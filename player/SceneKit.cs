@@ -72,7 +72,7 @@ public static class SceneKit
 		return tween;
 	}
 
-	// A popup: an object holding a UIPanel (the player's `show` lists active ones as open popups).
+	// A popup panel (the player's `show` lists an active one as open once it also holds the TweenScale PopupManager closes it by).
 	public static UIPanel Popup(string name, GameObject parent = null, bool active = false)
 	{
 		return Obj<UIPanel>(name, parent, active);

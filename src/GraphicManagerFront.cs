@@ -23,7 +23,7 @@ public class GraphicManagerFront : MonoBehaviour
 	private List<DataType.TexturePackEX> m_textures = new List<DataType.TexturePackEX>();
 	private List<UIAniplayerR> m_uiAnimations = new List<UIAniplayerR>();
 
-	void Awake()
+	protected virtual void Awake()
 	{
 		if (instance == null)
 		{
@@ -31,9 +31,15 @@ public class GraphicManagerFront : MonoBehaviour
 		}
 	}
 
-	public void OnDestroy()
+	public virtual void OnDestroy()
 	{
 		instance = null;
+	}
+
+	// The layer AnimationTable prepares the drawing for.
+	protected virtual bool DrawFront
+	{
+		get { return true; }
 	}
 
 	void Update()
@@ -56,7 +62,7 @@ public class GraphicManagerFront : MonoBehaviour
 			table = new AnimationTable(path);
 			m_tables.Add(path, table);
 		}
-		return table.GetAnimation(id, true);
+		return table.GetAnimation(id, DrawFront);
 	}
 
 	public void AddUIAnimation(UIAniplayerR ani)

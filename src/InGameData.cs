@@ -1,8 +1,8 @@
 /*
- * The saved game (data) and this run's counters. One instance lives across scenes: the scenes
- * carry one each, the first wins and later copies remove themselves. It is set in Awake because
- * other scripts read it in their Start. The game is kept as XML under the PlayerPrefs key
- * "GameData", so it survives a restart; a new game has every array at the size its users index it.
+ * The saved game (data) and this run's counters. One instance lives across scenes (made by the
+ * first scene; a later copy removes itself). It is set in Awake because other scripts read it in
+ * their Start. The game is kept as XML under the PlayerPrefs key "GameData", so it survives a
+ * restart; a new game has every array at the size its users index it.
  */
 using UnityEngine;
 using System;
@@ -128,7 +128,7 @@ public class InGameData : MonoBehaviour
 		d.DayBonusValue = (int[])DayBonusValues.Clone();
 
 		d.bStages = new bool[(int)MAPTYPE.TOTAL];
-		d.bStages[0] = true;
+		d.bStages[0] = true;	// the stage select's first island
 		d.bDayMission = new bool[(int)MAPTYPE.TOTAL];
 		d.bMission = new bool[MissionCount];
 		return d;

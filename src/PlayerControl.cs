@@ -188,10 +188,11 @@ public class PlayerControl : MonoBehaviour
 
 		if(poisonLeft > 0f)
 		{
+			float poisonTime = poisonLeft < heroDelta ? poisonLeft : heroDelta;
 			poisonLeft -= heroDelta;
 			if(itemState != Item.TYPE.Unbeatable)
 			{
-				Hurt(poisonPerSec * heroDelta);
+				Hurt(poisonPerSec * poisonTime);
 			}
 		}
 		slowLeft -= heroDelta;
@@ -406,7 +407,8 @@ public class PlayerControl : MonoBehaviour
 		}
 
 		Exp += value;
-		if(Exp < NextExp)
+		// While a popup holds time (another level-up in the same frame) the level waits for the next kill.
+		if(Exp < NextExp || Time.timeScale == 0f)
 		{
 			return;
 		}

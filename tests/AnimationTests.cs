@@ -239,7 +239,7 @@ public class AnimationTests : IDisposable
 		GamePlayer.Exec("click PopCredits");
 		GamePlayer.Exec("wait 0.1");
 		AnimationMaker credits = StaticData.instance.PopupCredits;
-		UILabel developer = Engine.FindNewestActive("Developer").GetComponent<UILabel>();
+		UILabel developer = Engine.FindNewestActive("CreditsInfo").GetComponent<UILabel>();
 		Assert.True(credits.CheckAnimation());
 		GamePlayer.Exec("wait 1");
 		Assert.False(credits.CheckAnimation());

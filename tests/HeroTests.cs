@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
@@ -30,7 +31,7 @@ public class HeroTests
 		string buttons = Array.Find(shown, l => l.StartsWith("buttons:"));
 		string[] choices = Array.FindAll(buttons.Split(' '), b => b.EndsWith("SkillUP"));
 		Assert.Equal(3, choices.Length);
-		Assert.Equal(3, new System.Collections.Generic.HashSet<string>(choices).Count);
+		Assert.Equal(3, new HashSet<string>(choices).Count);
 
 		// each basic choice names the level it raises
 		string choice = choices[0];
@@ -57,11 +58,12 @@ public class HeroTests
 		hero.AtomicNumber = 100f;
 		GamePlayer.Exec("click Healing");
 		Assert.Equal(0f, hero.AtomicNumber);
-		Assert.Equal(10f + hero.MaxHP / 4.85f, hero.HP, 3);
+		Assert.Equal(10f + hero.MaxHP / (PlayerValues.instance.HealingDefaultValue + PlayerValues.instance.HealingLevelUP), hero.HP, 3);
 
 		hero.AtomicNumber = 100f;
 		GamePlayer.Exec("click Healing");
 		Assert.Equal(100f, hero.AtomicNumber);
+		hero.itemState = Item.TYPE.Unbeatable;
 		GamePlayer.Exec("wait 10");
 		hero.AtomicNumber = 100f;
 		GamePlayer.Exec("click Healing");
@@ -135,8 +137,8 @@ public class HeroTests
 		PopupManager.Instance.OpenGameClear();
 		Assert.Contains("label EndStageLabelGold: Earn : 70", GamePlayer.Show());
 		GamePlayer.Exec("click NextStage");
-		// the gold and the NORMAL map's day (100) and normal (1000) mission rewards
-		Assert.Equal(1170f, data.Gold);
+		// the gold and the NORMAL map's day (500) and normal (3000) mission rewards
+		Assert.Equal(3570f, data.Gold);
 		GamePlayer.Exec("wait 1.2");
 		Assert.Equal(10, data.stageLevel);
 		PlayerControl next = PlayerControl.instance;
@@ -147,7 +149,7 @@ public class HeroTests
 		Assert.Equal(damage, next.Weapon.fDamage);
 		Assert.Equal(1, next.ShieldLevel);
 		Assert.Equal(1, next.Weapon.sizeLevel);
-		Assert.Contains("buttons: TimeSlow Attack Big AllAttack Shield", GamePlayer.Show());
+		Assert.Contains("buttons: Shield Atomic", GamePlayer.Show());
 	}
 
 	[Fact]
@@ -167,7 +169,7 @@ public class HeroTests
 	[Fact]
 	public void PauseStopsTimeUntilClosedAndVibrationFollowsItsSwitch()
 	{
-		GamePlayer.Exec("pause");
+		GamePlayer.Exec("click OpenPause");
 		Assert.Equal(0f, Time.timeScale);
 		GamePlayer.Exec("click CloseAllPopup");
 		Assert.Equal(1f, Time.timeScale);

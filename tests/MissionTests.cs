@@ -30,22 +30,21 @@ public class MissionTests : IDisposable
 	{
 		GamePlayer.Boot("Game");
 		Assert.True(PlayService.instance.bLogin);
-		for (int run = 1; run <= 2; run++)
-		{
-			InGameData.instance.killMons = 7;
-			InGameData.instance.earnGold = 40;
-			InGameData.instance.stageClearTime = 12.5f;
-			InGameData.instance.infinityMission = true;
-			InGameData.instance.highScore = 120 * run;
-			GamePlayer.Exec("send INUIEvent GoLobby");
-		}
-		Assert.Equal(14, Social.Scores[Service.leaderboard_kill_monster]);
-		Assert.Equal(80, Social.Scores[Service.leaderboard_earn_gold]);
-		Assert.Equal(24, Social.Scores[Service.leaderboard_play_long_time]);
-		Assert.Equal(240, Social.Scores[Service.leaderboard_infinity_map_score]);
+		InGameData.instance.data.totalKill = 10;
+		InGameData.instance.killMons = 7;
+		InGameData.instance.earnGold = 40;
+		InGameData.instance.stageClearTime = 12.5f;
+		InGameData.instance.infinityMission = true;
+		InGameData.instance.highScore = 120;
+		GamePlayer.Exec("click IconLobby");
+		GamePlayer.Exec("click Button2Ok");
+		Assert.Equal(17, Social.Scores[Service.leaderboard_kill_monster]);
+		Assert.Equal(40, Social.Scores[Service.leaderboard_earn_gold]);
+		Assert.Equal(12, Social.Scores[Service.leaderboard_play_long_time]);
+		Assert.Equal(120, Social.Scores[Service.leaderboard_infinity_map_score]);
 
-		GamePlayer.Boot("Lobby");
-		Assert.Equal(14f, InGameData.instance.data.totalKill);
+		GamePlayer.Exec("wait 2");
+		Assert.Equal("Lobby", Application.loadedLevelName);
 		GamePlayer.Exec("click OpenRankSelecter");
 		GamePlayer.Exec("wait 1");
 		PlayService.instance.bLogin = false;
@@ -53,8 +52,9 @@ public class MissionTests : IDisposable
 		Assert.DoesNotContain("leaderboards screen", GamePlayer.Exec("wait 0.5"));
 		Assert.True(PopupObjects.Instance.waiting.active);
 		PlayService.instance.bLogin = true;
-		Assert.Contains(Service.leaderboard_kill_monster + "=14", GamePlayer.Exec("wait 0.1"));
+		Assert.Contains(Service.leaderboard_kill_monster + "=17", GamePlayer.Exec("wait 0.1"));
 		Assert.False(PopupObjects.Instance.waiting.active);
+		Assert.Contains("achievements screen", GamePlayer.Exec("click OpenAchivement"));
 	}
 
 	[Fact]
@@ -68,11 +68,11 @@ public class MissionTests : IDisposable
 		float normal = MissionChecker.instance.listNormalMission[map].getValue;
 		float gold = data.Gold;
 
-		GamePlayer.Exec("send PopupObjects OpenGameClear");
+		PopupManager.Instance.OpenGameClear();	// the boss is down
 		Assert.Equal(gold + day + normal, data.Gold);
 		Assert.True(data.bStages[map] && data.bDayMission[map] && data.bMission[map]);
 		Assert.Equal(100.0, Social.Achievements[Service.achievement_S5]);	// mission 4's achievement
-		GamePlayer.Exec("send PopupObjects OpenGameClear");
+		PopupManager.Instance.OpenGameClear();	// the boss is down
 		Assert.Equal(gold + day + normal, data.Gold);
 
 		// the next day the lobby's day bonus opens the day missions again

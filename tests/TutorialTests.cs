@@ -4,12 +4,21 @@ using UnityEngine;
 using Xunit;
 
 // The tutorial scene through the player: pages step by key, the language setting picks the root, the end leaves.
-public class TutorialTests
+public class TutorialTests : IDisposable
 {
+	readonly string dataDir = Settings.DataDir;
+	readonly SystemLanguage language = Settings.Language;
+
 	public TutorialTests()
 	{
 		Settings.DataDir = Path.Combine(Path.GetTempPath(), "tutorial-" + Guid.NewGuid().ToString("N"));
 		Settings.Language = SystemLanguage.English;
+	}
+
+	public void Dispose()
+	{
+		Settings.DataDir = dataDir;
+		Settings.Language = language;
 	}
 
 	[Fact]

@@ -38,9 +38,10 @@ public static class LobbyScene
 		{
 			lobby.PlayerLabels[i] = Hidden(Text(names, "PlayerLabel", 75 + i * 2));
 			UIButton select = Button(root, "SelectCharacter" + i, null, "Select");
+			CharacterButton character = Add<CharacterButton>(select.gameObject);
+			character.id = i;
+			select.onClick[0].target = character;
 			players.Add(select.gameObject);
-			select.onClick[0].target = Add<CharacterButton>(select.gameObject);
-			select.GetComponent<CharacterButton>().id = i;
 			Button(root, null, lobby, "OpenExpl" + expl[i]);
 		}
 		List<GameObject> menu = new List<GameObject>();
@@ -52,6 +53,7 @@ public static class LobbyScene
 		LogoScene.Credits(root, menu, players);
 
 		lobby.WhiteOut = Tween<TweenAlpha>(Art("WhiteOut", root, false), 0.5f, lobby, "EndWhiteOut");
+		lobby.WhiteOut.to = 0f;
 		lobby.fadeOut = Tween<TweenAlpha>(Art("FadeOut", root, false), 1f, lobby, "StageStart").gameObject;
 		lobby.PetShop = Tween<TweenAlpha>(Art("PetShopFade", root, false), 1f, lobby, "GoPetShop").gameObject;
 		lobby.fadeOut.GetComponent<TweenAlpha>().from = lobby.PetShop.GetComponent<TweenAlpha>().from = 0f;
@@ -67,9 +69,9 @@ public static class LobbyScene
 		string[] ups = { "PreHPUP", "PreHPRecoveryUP", "PreSpeedUP", "PreAtomicUP", "PreBallAttackUP", "PreBallCriticalUP", "PreBalance", "PreBallSpeedUP" };
 		for (int i = 0; i < stats.Length; i++)
 		{
-			typeof(UpgradeObjects).GetField("Lv" + stats[i]).SetValue(uo, Label(up.gameObject, "Lv" + stats[i], ""));
-			typeof(UpgradeObjects).GetField("Value" + stats[i]).SetValue(uo, Label(up.gameObject, "Value" + stats[i], ""));
-			typeof(UpgradeObjects).GetField("progress" + stats[i]).SetValue(uo, Obj<UIProgressBar>("progress" + stats[i], up.gameObject));
+			Set(uo, "Lv" + stats[i], Label(up.gameObject, "Lv" + stats[i], ""));
+			Set(uo, "Value" + stats[i], Label(up.gameObject, "Value" + stats[i], ""));
+			Set(uo, "progress" + stats[i], Obj<UIProgressBar>("progress" + stats[i], up.gameObject));
 			Button(up.gameObject, null, upgrade, ups[i]);
 		}
 		uo.LabelGold = Label(up.gameObject, "UpgradeGold", "");
@@ -146,29 +148,29 @@ public static class LobbyScene
 		po.popupBG = Art("PopupBG", po.gameObject, false);
 		po.insPopups = Obj<UIPanel>("Popups", root);
 		po.waiting = Hidden(Label(root, "Waiting", "waiting..."));
-		po.Button0 = Pop(po, "Button0");
-		po.Button0Title = new[] { Label(po.Button0.gameObject, "Title", "") };
-		po.Button0Content = new[] { Label(po.Button0.gameObject, "Content", "") };
-		po.Button0OkLabel = new[] { Label(po.Button0.gameObject, "OkLabel", "") };
-		po.Button1 = Pop(po, "Button1");
-		po.Button1Title = new[] { Label(po.Button1.gameObject, "Title", "") };
-		po.Button1Content = new[] { Label(po.Button1.gameObject, "Content", "") };
-		po.Button1Ok = Button(po.Button1.gameObject, "Button1Ok", pm, "ClosePopup");
-		po.Button1OkLabel = new[] { Label(po.Button1Ok.gameObject, "OkLabel", "") };
-		po.Button2 = Pop(po, "Button2");
-		po.Button2Title = new[] { Label(po.Button2.gameObject, "Title", "") };
-		po.Button2Content = new[] { Label(po.Button2.gameObject, "Content", "") };
-		po.Button2Ok = Button(po.Button2.gameObject, "Button2Ok", pm, "ClosePopup");
-		po.Button2OkLabel = new[] { Label(po.Button2Ok.gameObject, "OkLabel", "") };
+		for (int n = 0; n < 3; n++)
+		{
+			string b = "Button" + n;
+			UIPanel panel = Pop(po, b);
+			Set(po, b, panel);
+			Set(po, b + "Title", new[] { Label(panel.gameObject, "Title", "") });
+			Set(po, b + "Content", new[] { Label(panel.gameObject, "Content", "") });
+			if (n == 0)
+				continue;
+			UIButton ok = Button(panel.gameObject, b + "Ok", pm, "ClosePopup");
+			Set(po, b + "Ok", ok);
+			Set(po, b + "OkLabel", new[] { Label(ok.gameObject, "OkLabel", "") });
+		}
 		po.Button2Cancel = Button(po.Button2.gameObject, "Button2Cancel", pm, "ClosePopup");
 		po.Button2CancelLabel = new[] { Label(po.Button2Cancel.gameObject, "CancelLabel", "") };
 		return po;
 	}
 
 	// A popup template (inactive; PopupManager clones it): fades and slides in, shrinks away when closed.
-	static UIPanel Pop(PopupObjects po, string name)
+	internal static UIPanel Pop(PopupObjects po, string name)
 	{
 		UIPanel panel = Popup(name, po.gameObject);
+		Add<Popup>(panel.gameObject);
 		Tween<TweenAlpha>(panel.gameObject, 0.3f).from = 0f;
 		Tween<TweenPosition>(panel.gameObject, 0.3f);
 		Tween<TweenScale>(panel.gameObject, 0.2f, play: false).to = Vector3.zero;
@@ -195,11 +197,11 @@ public static class LobbyScene
 		row.gameObject.SetActive(false);
 		UIGrid grid = Obj<UIGrid>("Grid", panel.gameObject);
 		grid.arrangement = UIGrid.Arrangement.Vertical;
-		typeof(T).GetField("grid").SetValue(list, grid);
-		typeof(T).GetField("segment").SetValue(list, row.gameObject);
-		typeof(T).GetField("segmentTitle").SetValue(list, Label(row.gameObject, "Title", ""));
-		typeof(T).GetField("ON").SetValue(list, Label(row.gameObject, "ON", "ON").gameObject);
-		typeof(T).GetField("OFF").SetValue(list, Label(row.gameObject, "OFF", "OFF").gameObject);
+		Set(list, "grid", grid);
+		Set(list, "segment", row.gameObject);
+		Set(list, "segmentTitle", Label(row.gameObject, "Title", ""));
+		Set(list, "ON", Label(row.gameObject, "ON", "ON").gameObject);
+		Set(list, "OFF", Label(row.gameObject, "OFF", "OFF").gameObject);
 		return panel;
 	}
 
@@ -213,6 +215,12 @@ public static class LobbyScene
 		set.toggleType = type;
 		button.onClick.Add(new EventDelegate(set, "ChangeToggle"));
 		return set.toggle;
+	}
+
+	// Sets a script's field named by the scene (fields that differ only by a number or a type in their name).
+	static void Set(object script, string field, object value)
+	{
+		script.GetType().GetField(field).SetValue(script, value);
 	}
 
 	static GameObject Hidden(Component c)

@@ -1,5 +1,6 @@
 // The "Logo2" scene (the first one): the logo fades in, then UIEvent.EnableTouch shows the touch button; its click
 // (LogoTouch) starts the FadeOut whose end calls GoLobby (tutorial on a first run, else the lobby). Exit quits.
+// Example sends the install, level-up and buyer packets through SocketManager at start.
 // Credits: UIEvent's credits popup for the scene with the character line-up (the lobby, see Credits).
 using System.Collections.Generic;
 using UnityEngine;
@@ -22,6 +23,10 @@ public static class LogoScene
 		data.FadeOut = Art("FadeOut", ui, false);
 		Tween<TweenColor>(data.FadeOut, 1f, ev, "GoLobby").from = new Color(0f, 0f, 0f, 0f);
 		Text(Button(ui, null, ev, "Exit").gameObject, "ExitLabel", 244);
+		SocketManager socket = Obj<SocketManager>("SocketManager");
+		socket.host = Settings.ServerHost;
+		socket.port = Settings.ServerPort;
+		Obj<Example>("Example");
 	}
 
 	// UIEvent's credits, for a scene whose Lobby lets PlayerSelecter.Reset select the saved character again:
@@ -39,7 +44,6 @@ public static class LogoScene
 		data.PopupCredits.AutoMaker = true;
 		data.PopupCredits.AlphaFade = true;
 		GameObject popup = data.PopupCredits.gameObject;
-		Label(popup, "Developer", "Brightloop Studio");
 		Text(popup, "CreditsInfo", 317);
 		Label(Button(popup, null, ev, "GoTutorlal").gameObject, "TutorialLabel", "Tutorial");
 		data.CreditsBtn = Button(popup, "CreditsBtn", ev, "CloseCredits").gameObject;

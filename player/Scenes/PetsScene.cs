@@ -10,7 +10,7 @@ public static class PetsScene
 	{
 		PlayerValues values = LobbyScene.Globals();
 		GameObject root = Obj("UI Root");
-		PopupObjects po = LobbyScene.Popups(root);
+		LobbyScene.Popups(root);
 
 		AnimalCrood row = Obj<AnimalCrood>("AnimalCrood");
 		foreach (Pet pet in values.listPetValue)
@@ -32,6 +32,7 @@ public static class PetsScene
 		shop.fadeOut = Tween<TweenAlpha>(Art("FadeOut", root, false), 1f, shop, "Home").gameObject;
 		shop.fadeOut.GetComponent<TweenAlpha>().from = 0f;
 		shop.WhiteOut = Tween<TweenAlpha>(Art("WhiteOut", root, false), 0.5f);
+		shop.WhiteOut.to = 0f;
 		Add<BlindChecker>(shop.WhiteOut.gameObject);
 	}
 }

@@ -102,8 +102,8 @@ public static class StageScene
 		ball.Line = Art("Chain");
 		ball.LengthStart = 2f;
 		ball.friction = 2f;
-		ball.movefriction = 0.5f;
-		ball.elasticty = 2f;
+		ball.movefriction = 0.1f;
+		ball.elasticty = 5f;
 		ball.size = 0.1f;
 		ball.fDamageLevelUP = 2f;
 		ball.fCriticalDamege = 2f;
@@ -386,8 +386,8 @@ public static class StageScene
 		EnemyMaker maker = Obj<EnemyMaker>("EnemyMaker");
 		maker.Default_Hp = 20f; maker.LevelUp_Hp = 0.1f;
 		maker.Default_Speed = 2.5f; maker.LevelUp_Speed = 0.01f;
-		maker.Default_Power = 5f; maker.LevelUp_Power = 0.1f;
-		maker.Default_Exp = 10f; maker.LevelUp_Exp = 0.1f;
+		maker.Default_Power = 2f; maker.LevelUp_Power = 0.05f;
+		maker.Default_Exp = 15f; maker.LevelUp_Exp = 0.1f;
 		maker.HitTime = 0.1f;
 		maker.smallSize = 1f; maker.normalSize = 1.5f; maker.bigSize = 2f;
 		maker.bulletSpeed = 8f;
@@ -451,7 +451,8 @@ public static class StageScene
 	}
 
 	// A monster prefab of an AI class: sphere collider, rigidbody, the clips it plays, a model with its material,
-	// and what its class looks up (friends to call, bullets); a boss is twice the size.
+	// and what its class looks up (friends to call, bullets); a boss is twice the size. AttackLength: a boss teleports
+	// within its root, a rabbit stops that near, the shooters shoot from there.
 	static void Monster(string cls, GameObject parent, bool boss, GameObject friends, GameObject bullet, GameObject trace)
 	{
 		GameObject go = Obj(cls, parent);
@@ -462,7 +463,7 @@ public static class StageScene
 				f.SetValue(ai, Activator.CreateInstance(f.FieldType));
 		ai.IdleTime = 1f;
 		ai.MoveTime = 2f;
-		ai.AttackLength = 8f;
+		ai.AttackLength = boss ? 25f : cls == "Rabbit" ? 2f : 8f;
 		Add<SphereCollider>(go).radius = 1f;
 		Add<Rigidbody>(go).constraints = RigidbodyConstraints.FreezeRotation | RigidbodyConstraints.FreezePositionY;
 		Animation ani = Add<Animation>(go);

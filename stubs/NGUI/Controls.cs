@@ -31,7 +31,7 @@ public class UIGrid : UIWidgetContainer
 public class UIToggle : UIWidgetContainer
 {
 	public List<EventDelegate> onChange = new List<EventDelegate>();
-	bool state;
+	[SerializeField] bool state;
 
 	/// <summary>Checked or not; a change runs onChange.</summary>
 	public bool value

@@ -1,10 +1,12 @@
 // Stands in for NGUI's EventDelegate: a call kept in a list (button clicks, tween ends), either a
-// method named on a MonoBehaviour (found by reflection when run) or a plain Action.
+// method named on a MonoBehaviour (found by reflection when run) or a plain Action. Like a serialized
+// field, Instantiate copies the target and method name (an Action is not copied).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
+[Serializable]
 public class EventDelegate
 {
 	public MonoBehaviour target;

@@ -448,9 +448,7 @@ namespace UnityEngine
 			go.activeSelfFlag = src.activeSelfFlag;
 			Transform st = src.transform, t = go.transform;
 			if (parent != null) { t.parentT = parent; parent.children.Add(t); }
-			t.localPosition = st.localPosition;
-			t.localEulerAngles = st.localEulerAngles;
-			t.localScale = st.localScale;
+			t.CopyLocal(st);
 			map[src] = go;
 			map[st] = t;
 			foreach (Component sc in src.components)

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum KeyCode { None = 0, Escape = 27 }
+	public enum KeyCode { None = 0, Escape = 27, Space = 32 }
 
 	public struct Touch
 	{

@@ -142,7 +142,7 @@ namespace UnityEngine
 		{
 			Transform tr = transform;
 			Vector3 o = tr.InverseTransformPoint(ray.origin);
-			Vector3 d = Vector3.Div(tr.WorldRot.Transposed() * ray.direction, tr.lossyScale);
+			Vector3 d = tr.InverseTransformVector(ray.direction);
 			Vector3 min = center - size * 0.5f, max = center + size * 0.5f;
 			float tmin = float.NegativeInfinity, tmax = float.PositiveInfinity;
 			t = 0;

@@ -11,27 +11,63 @@ namespace UnityEngine
 		internal Transform parentT;
 		internal readonly List<Transform> children = new List<Transform>();
 		Vector3 localPos = Vector3.zero, localEuler = Vector3.zero, localScl = Vector3.one;
+		Rot localRot = Rot.Identity;
 
 		public Vector3 localPosition { get { return localPos; } set { localPos = value; } }
-		public Vector3 localEulerAngles { get { return localEuler; } set { localEuler = Rot.Normalize(value); } }
+		public Vector3 localEulerAngles
+		{
+			get { return localEuler; }
+			set { localEuler = Rot.Normalize(value); localRot = Rot.FromEuler(localEuler); }
+		}
 		public Vector3 localScale { get { return localScl; } set { localScl = value; } }
 
-		internal Rot LocalRot { get { return Rot.FromEuler(localEuler); } }
-		internal Rot WorldRot { get { return parentT == null ? LocalRot : parentT.WorldRot * LocalRot; } }
-		internal void SetWorldRot(Rot r) { localEuler = (parentT == null ? r : parentT.WorldRot.Transposed() * r).ToEuler(); }
+		internal void CopyLocal(Transform s) { localPos = s.localPos; localEuler = s.localEuler; localRot = s.localRot; localScl = s.localScl; }
+		internal Rot WorldRot
+		{
+			get
+			{
+				Rot r = localRot;
+				for (Transform p = parentT; !(p is null); p = p.parentT) r = p.localRot * r;
+				return r;
+			}
+		}
+		internal void SetWorldRot(Rot r)
+		{
+			localRot = parentT is null ? r : parentT.WorldRot.Transposed() * r;
+			localEuler = localRot.ToEuler();
+		}
 
 		internal Vector3 lossyScale
 		{
-			get { return parentT == null ? localScl : Vector3.Mul(parentT.lossyScale, localScl); }
+			get { return parentT is null ? localScl : Vector3.Mul(parentT.lossyScale, localScl); }
 		}
 
-		internal Vector3 TransformPoint(Vector3 p) { return position + WorldRot * Vector3.Mul(lossyScale, p); }
-		internal Vector3 InverseTransformPoint(Vector3 p) { return Vector3.Div(WorldRot.Transposed() * (p - position), lossyScale); }
+		// local point of this transform -> world (the chain of scale, rotation, translation up to the root)
+		internal Vector3 TransformPoint(Vector3 v)
+		{
+			for (Transform t = this; !(t is null); t = t.parentT) v = t.localPos + t.localRot * Vector3.Mul(t.localScl, v);
+			return v;
+		}
+
+		internal Vector3 InverseTransformPoint(Vector3 v) { return Inverse(v, true); }
+		internal Vector3 InverseTransformVector(Vector3 v) { return Inverse(v, false); }
+
+		Vector3 Inverse(Vector3 v, bool point)
+		{
+			List<Transform> chain = new List<Transform>();
+			for (Transform t = this; !(t is null); t = t.parentT) chain.Add(t);
+			for (int i = chain.Count - 1; i >= 0; i--)
+			{
+				Transform t = chain[i];
+				v = Vector3.Div(t.localRot.Transposed() * (point ? v - t.localPos : v), t.localScl);
+			}
+			return v;
+		}
 
 		public Vector3 position
 		{
-			get { return parentT == null ? localPos : parentT.TransformPoint(localPos); }
-			set { localPos = parentT == null ? value : parentT.InverseTransformPoint(value); }
+			get { return parentT is null ? localPos : parentT.TransformPoint(localPos); }
+			set { localPos = parentT is null ? value : parentT.InverseTransformPoint(value); }
 		}
 
 		public Transform parent
@@ -103,21 +139,38 @@ namespace UnityEngine
 		// Rotates about an axis given in local space (Space.Self).
 		public void Rotate(Vector3 axis, float angle)
 		{
-			localEuler = (LocalRot * Rot.AxisAngle(axis, angle)).ToEuler();
+			localRot = localRot * Rot.AxisAngle(axis, angle);
+			localEuler = localRot.ToEuler();
 		}
 	}
 
-	// 3x3 rotation matrix used inside the stand-in.
+	// 3x3 rotation matrix used inside the stand-in (rows r0, r1, r2).
 	internal struct Rot
 	{
-		float[] m;
-		public float this[int r, int c] { get { return m[r * 3 + c]; } }
+		float a, b, c, d, e, f, g, h, i;
+		public static readonly Rot Identity = FromRows(1, 0, 0, 0, 1, 0, 0, 0, 1);
 
-		public static Rot FromRows(params float[] v) { return new Rot { m = v }; }
-
-		public static Rot FromEuler(Vector3 e)
+		public float this[int r, int col]
 		{
-			double x = e.x * Math.PI / 180, y = e.y * Math.PI / 180, z = e.z * Math.PI / 180;
+			get
+			{
+				switch (r * 3 + col)
+				{
+					case 0: return a; case 1: return b; case 2: return c;
+					case 3: return d; case 4: return e; case 5: return f;
+					case 6: return g; case 7: return h; default: return i;
+				}
+			}
+		}
+
+		public static Rot FromRows(float a, float b, float c, float d, float e, float f, float g, float h, float i)
+		{
+			return new Rot { a = a, b = b, c = c, d = d, e = e, f = f, g = g, h = h, i = i };
+		}
+
+		public static Rot FromEuler(Vector3 eu)
+		{
+			double x = eu.x * Math.PI / 180, y = eu.y * Math.PI / 180, z = eu.z * Math.PI / 180;
 			float cx = (float)Math.Cos(x), sx = (float)Math.Sin(x), cy = (float)Math.Cos(y), sy = (float)Math.Sin(y);
 			float cz = (float)Math.Cos(z), sz = (float)Math.Sin(z);
 			Rot ry = FromRows(cy, 0, sy, 0, 1, 0, -sy, 0, cy);
@@ -129,61 +182,55 @@ namespace UnityEngine
 		public static Rot AxisAngle(Vector3 axis, float angle)
 		{
 			Vector3 k = axis.normalized;
-			double a = angle * Math.PI / 180;
-			float c = (float)Math.Cos(a), s = (float)Math.Sin(a), t = 1 - c;
+			double an = angle * Math.PI / 180;
+			float c = (float)Math.Cos(an), s = (float)Math.Sin(an), t = 1 - c;
 			return FromRows(
 				c + t * k.x * k.x, t * k.x * k.y - s * k.z, t * k.x * k.z + s * k.y,
 				t * k.x * k.y + s * k.z, c + t * k.y * k.y, t * k.y * k.z - s * k.x,
 				t * k.x * k.z - s * k.y, t * k.y * k.z + s * k.x, c + t * k.z * k.z);
 		}
 
+		// Euler angles (degrees, 0..360) of R = Ry * Rx * Rz.
 		public Vector3 ToEuler()
 		{
-			double sx = -this[1, 2];
+			double sx = -f;
 			if (sx > 1) sx = 1; if (sx < -1) sx = -1;
 			double x = Math.Asin(sx), y, z;
 			if (Math.Abs(sx) < 0.99999)
 			{
-				y = Math.Atan2(this[0, 2], this[2, 2]);
-				z = Math.Atan2(this[1, 0], this[1, 1]);
+				y = Math.Atan2(c, i);
+				z = Math.Atan2(d, e);
 			}
 			else
 			{
-				y = Math.Atan2(-this[2, 0], this[0, 0]);
+				y = Math.Atan2(-g, a);
 				z = 0;
 			}
 			const double k = 180 / Math.PI;
 			return Normalize(new Vector3((float)(x * k), (float)(y * k), (float)(z * k)));
 		}
 
-		public static Vector3 Normalize(Vector3 e) { return new Vector3(Wrap(e.x), Wrap(e.y), Wrap(e.z)); }
-		static float Wrap(float a)
+		public static Vector3 Normalize(Vector3 v) { return new Vector3(Wrap(v.x), Wrap(v.y), Wrap(v.z)); }
+		static float Wrap(float an)
 		{
-			a %= 360f;
-			if (a < 0) a += 360f;
-			return a >= 360f ? 0 : a;
+			an %= 360f;
+			if (an < 0) an += 360f;
+			return an >= 360f ? 0 : an;
 		}
 
-		public Rot Transposed()
+		public Rot Transposed() { return FromRows(a, d, g, b, e, h, c, f, i); }
+
+		public static Rot operator *(Rot p, Rot q)
 		{
-			return FromRows(m[0], m[3], m[6], m[1], m[4], m[7], m[2], m[5], m[8]);
+			return FromRows(
+				p.a * q.a + p.b * q.d + p.c * q.g, p.a * q.b + p.b * q.e + p.c * q.h, p.a * q.c + p.b * q.f + p.c * q.i,
+				p.d * q.a + p.e * q.d + p.f * q.g, p.d * q.b + p.e * q.e + p.f * q.h, p.d * q.c + p.e * q.f + p.f * q.i,
+				p.g * q.a + p.h * q.d + p.i * q.g, p.g * q.b + p.h * q.e + p.i * q.h, p.g * q.c + p.h * q.f + p.i * q.i);
 		}
 
-		public static Rot operator *(Rot a, Rot b)
+		public static Vector3 operator *(Rot p, Vector3 v)
 		{
-			float[] r = new float[9];
-			for (int i = 0; i < 3; i++)
-				for (int j = 0; j < 3; j++)
-					r[i * 3 + j] = a.m[i * 3] * b.m[j] + a.m[i * 3 + 1] * b.m[3 + j] + a.m[i * 3 + 2] * b.m[6 + j];
-			return new Rot { m = r };
-		}
-
-		public static Vector3 operator *(Rot a, Vector3 v)
-		{
-			return new Vector3(
-				a.m[0] * v.x + a.m[1] * v.y + a.m[2] * v.z,
-				a.m[3] * v.x + a.m[4] * v.y + a.m[5] * v.z,
-				a.m[6] * v.x + a.m[7] * v.y + a.m[8] * v.z);
+			return new Vector3(p.a * v.x + p.b * v.y + p.c * v.z, p.d * v.x + p.e * v.y + p.f * v.z, p.g * v.x + p.h * v.y + p.i * v.z);
 		}
 	}
 }

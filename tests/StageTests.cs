@@ -1,0 +1,124 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Issue 10 (stage play: maps, the hero on the pad, the ball, the camera) and issue 16's CroodMaker, through the
+// NewGame scene as the player builds it.
+public class StageTests : IDisposable
+{
+	readonly string dir = Path.Combine(Path.GetTempPath(), "stage-tests-" + Guid.NewGuid().ToString("N"));
+
+	public StageTests()
+	{
+		Settings.DataDir = dir;
+		Settings.Seed = 1;
+		GamePlayer.Boot("NewGame");
+		Engine.Log = s => { };
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+		Engine.Log = Console.WriteLine;
+		if (Directory.Exists(dir))
+			Directory.Delete(dir, true);
+	}
+
+	static void Run(string line)
+	{
+		GamePlayer.Exec(line);
+	}
+
+	// Swinging: the hero runs round the pad's centre (180, 180), a quarter circle each 0.4 s.
+	static readonly string[] circle = { "touch 240 180", "touch 180 240", "touch 120 180", "touch 180 120" };
+
+	[Fact]
+	public void EachMapBuildsItsGroundWeatherAndPlacesTheHeroOnIt()
+	{
+		MAPTYPE[] byStage = { MAPTYPE.NORMAL, MAPTYPE.MAPLE, MAPTYPE.SNOW, MAPTYPE.DESERT, MAPTYPE.CEMETERY, MAPTYPE.RED, MAPTYPE.CURSE };
+		for (int stage = 0; stage < 7; stage++)
+		{
+			InGameData.instance.data.stageType = stage;
+			Application.LoadLevel("NewGame");
+			Run("wait 1.5");
+
+			DynamicMapMaker map = DynamicMapMaker.instance;
+			Assert.Equal(byStage[stage], map.type);
+			Assert.StartsWith(map.type + "Ground", map.collider.name);
+			Assert.True(map.CheckOnNavMesh(PlayerControl.instance.transform.position));
+			Assert.True(map.InsObj.transform.childCount > 0);
+			Assert.False(map.DynamicRoot.active);
+			bool rain = map.type == MAPTYPE.CURSE || map.type == MAPTYPE.CEMETERY;
+			Assert.Equal(rain, EffectManager.instance.thunder.enabled);
+			Assert.Equal(rain, EffectManager.instance.Rain.active || EffectManager.instance.RainBlack.active);
+		}
+	}
+
+	[Fact]
+	public void HeldPadTouchMovesTheHeroAndReleaseStopsIt()
+	{
+		Run("wait 1.5");
+		Transform hero = PlayerControl.instance.transform;
+		Vector3 start = hero.position;
+
+		Run("touch 180 260");
+		Run("wait 1");
+		Assert.Equal(565f, ControlManager.instance.PadPoint.transform.localPosition.y, 2);
+		Assert.InRange(start.z - hero.position.z, 0.9f * PlayerControl.instance.speed, 1.1f * PlayerControl.instance.speed);
+		Assert.Equal(start.x, hero.position.x, 3);
+
+		Run("release");
+		Run("wait 0.1");
+		Vector3 stopped = hero.position;
+		Run("wait 0.5");
+		Assert.Equal(stopped, hero.position);
+		Assert.Equal(new Vector3(500f, 500f, 0f), ControlManager.instance.PadPoint.transform.localPosition);
+
+		Run("touch 1000 500");
+		Run("wait 0.5");
+		Assert.Equal(stopped, hero.position);
+	}
+
+	[Fact]
+	public void SwingingChargesTheGaugeAndZoomsOutWithinBounds()
+	{
+		Run("wait 1");
+		PlayerControl pc = PlayerControl.instance;
+		pc.itemState = Item.TYPE.Unbeatable;
+		float min = 10f, max = 8f;
+		for (int i = 0; i < 25; i++)
+		{
+			Run(circle[i % 4]);
+			Run("wait 0.4");
+			min = Math.Min(min, CameraControl.instance.size);
+			max = Math.Max(max, CameraControl.instance.size);
+			Assert.InRange((pc.Weapon.transform.position - pc.transform.position).magnitude, 0f, pc.LimitLength + 0.01f);
+		}
+		Assert.True(pc.AtomicNumber > 20f);
+		Assert.Equal(8f, min);
+		Assert.Equal(10f, max);
+		Assert.Equal(10f, CameraControl.instance.Cameras[0].orthographicSize);
+
+		float charged = pc.AtomicNumber;
+		Run("release");
+		Run("wait 4");
+		Assert.True(pc.AtomicNumber < charged);
+		Assert.Equal(8f, CameraControl.instance.size);
+	}
+
+	[Fact]
+	public void CroodMakerSamplesTheGroundOfTheStage()
+	{
+		Run("wait 1");
+		CroodMaker crood = CroodMaker.instance;
+		Assert.NotEmpty(crood.bottomQuad);
+		foreach (QuadZone zone in crood.bottomQuad)
+			foreach (Vector3 p in zone.listGenPoint)
+			{
+				Assert.True(DynamicMapMaker.instance.CheckOnNavMesh(p));
+				Assert.False(crood.CheckOverRideCrood(p + new Vector3(3f, 0f, 3f)));
+			}
+		Assert.True(crood.CheckOverRideCrood(new Vector3(5000f, 0f, 5000f)));
+	}
+}
