@@ -36,7 +36,7 @@ public static class GamePlayer
 
 	// Scene name; per active object in creation order: open popups (objects holding an AnimationMaker, or a UIPanel
 	// with the TweenScale PopupManager closes popups by), label texts, progress bar values, running tweens (an
-	// object's first one); then the clickable buttons (active, collider on).
+	// object's first one); then the clickable buttons (active, enabled, collider on).
 	public static string Show()
 	{
 		StringBuilder sb = new StringBuilder("scene: " + Application.loadedLevelName + "\n");
@@ -45,8 +45,7 @@ public static class GamePlayer
 		{
 			if (!go.activeInHierarchy)
 				continue;
-			Collider collider = go.GetComponent<Collider>();
-			if (go.GetComponent<UIButton>() != null && (collider == null || collider.enabled))
+			if (TakesClicks(go))
 				buttons.Add(go.name);
 			if (go.GetComponent<AnimationMaker>() != null || (go.GetComponent<UIPanel>() != null && go.GetComponent<TweenScale>() != null))
 				sb.Append("popup: " + go.name + "\n");
@@ -114,17 +113,25 @@ public static class GamePlayer
 		Console.WriteLine("unknown command: " + string.Join(" ", a) + " (click NAME, touch X Y, release, key KEYCODE, send OBJECT METHOD, pause, resume, wait SECONDS, show, quit)");
 	}
 
-	// click NAME: the newest active object of that name; its UIButton's onClick runs (the clicked object is
-	// passed to methods that take a GameObject).
+	// click NAME: the newest active object of that name; a toggle on it flips, then its UIButton's onClick runs
+	// (the clicked object is passed to methods that take a GameObject).
 	static void Click(string name)
 	{
 		GameObject go = Engine.FindNewestActive(name);
 		if (go == null) { Console.WriteLine("no active object " + name); return; }
 		UIButton button = go.GetComponent<UIButton>();
-		Collider collider = go.GetComponent<Collider>();
+		UIToggle toggle = go.GetComponent<UIToggle>();
 		if (button == null) Console.WriteLine(name + " is not a button");
-		else if (collider != null && !collider.enabled) Console.WriteLine(name + " does not take clicks now (collider off)");
-		else Guard(() => button.Click());
+		else if (!TakesClicks(go)) Console.WriteLine(name + " does not take clicks now (button or collider off)");
+		else Guard(() => { if (toggle != null) toggle.value = !toggle.value; button.Click(); });
+	}
+
+	// NGUI's rule: an enabled button whose collider (if any) is on.
+	static bool TakesClicks(GameObject go)
+	{
+		UIButton button = go.GetComponent<UIButton>();
+		Collider collider = go.GetComponent<Collider>();
+		return button != null && button.enabled && (collider == null || collider.enabled);
 	}
 
 	static void Frames(int n)

@@ -317,6 +317,17 @@ public class PlayerControl : MonoBehaviour
 		Hurt(damage);
 	}
 
+	// A monster's bullet hurts the hero by the damage its shooter gave it, and goes back to EmptyBox.
+	void OnCollisionEnter(Collision collision)
+	{
+		Bullet bullet = collision.gameObject.GetComponent<Bullet>();
+		if(bullet != null)
+		{
+			AddDamage(bullet.damage);
+			EmptyBox.instance.AddObject(bullet.gameObject);
+		}
+	}
+
 	// Poison: perSec for duration, less the anti-poison share. Slow: slowTime, less the anti-slow
 	// share; a longer slow already running is kept.
 	public void AddSPDamage(float perSec, float duration, float slowTime)

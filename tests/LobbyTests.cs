@@ -121,8 +121,7 @@ public class LobbyTests : IDisposable
 		string s = GamePlayer.Show();
 		Assert.DoesNotContain("label Lock1:", s);
 		Assert.Contains("label Lock2: locked", s);
-		Assert.True(Engine.FindNewestActive("Open1Stage").GetComponent<UIButton>().enabled);
-		Assert.False(Engine.FindNewestActive("Open2Stage").GetComponent<UIButton>().enabled);
+		Assert.Contains("does not take clicks", GamePlayer.Exec("click Open2Stage"));
 		LobbyPlay.Click("Open8Stage");
 		Assert.True(InGameData.instance.infinityMission);
 		Assert.Equal(1.15f, InGameData.defaultSpeed);

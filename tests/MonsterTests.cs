@@ -57,6 +57,21 @@ public class MonsterTests : IDisposable
 	}
 
 	[Fact]
+	public void AMonstersBulletHurtsTheHeroAndIsRecycled()
+	{
+		PlayerControl hero = PlayerControl.instance;
+		float hp = hero.HP;
+		Bullet bullet = new GameObject("Bullet").AddComponent<Bullet>();
+		bullet.gameObject.AddComponent<SphereCollider>();
+		bullet.lifeTime = 3f;
+		bullet.damage = hero.MaxShield + 10f;
+		bullet.transform.position = hero.transform.position;
+		Run("wait 0.1");
+		Assert.True(hero.HP < hp);
+		Assert.False(bullet.gameObject.activeSelf);
+	}
+
+	[Fact]
 	public void TheTenthWaveBringsTheMapsBossAndItsBar()
 	{
 		EnemyMaker.instance.StageLevel = 10;

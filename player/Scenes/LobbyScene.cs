@@ -205,15 +205,14 @@ public static class LobbyScene
 		return panel;
 	}
 
-	// An item toggle of the ready popup: a click flips it (as NGUI's toggle does), then SetToggle sets InGameData's flag.
+	// An item toggle of the ready popup: a click flips it (NGUI's toggle), then SetToggle sets InGameData's flag.
 	static UIToggle Item(GameObject parent, string name, TOGGLE type)
 	{
-		UIButton button = Button(parent, name, null, "Flip");
-		button.onClick[0].target = Add<ToggleFlip>(button.gameObject);
+		UIButton button = Button(parent, name, null, "ChangeToggle");
 		SetToggle set = Add<SetToggle>(button.gameObject);
+		button.onClick[0].target = set;
 		set.toggle = Add<UIToggle>(button.gameObject);
 		set.toggleType = type;
-		button.onClick.Add(new EventDelegate(set, "ChangeToggle"));
 		return set.toggle;
 	}
 
@@ -229,24 +228,14 @@ public static class LobbyScene
 		return c.gameObject;
 	}
 
-	// A character of the row: a click selects it in the lobby and makes it the played character.
+	// A character of the row: a click selects it in the lobby.
 	sealed class CharacterButton : MonoBehaviour
 	{
 		public int id;
 
 		void Select()
 		{
-			InGameData.instance.data.type = (PlayerControl.Type)id;
 			Lobby.Instance.SelectCharacter(id);
-		}
-	}
-
-	sealed class ToggleFlip : MonoBehaviour
-	{
-		void Flip()
-		{
-			UIToggle toggle = GetComponent<UIToggle>();
-			toggle.value = !toggle.value;
 		}
 	}
 }

@@ -3,7 +3,7 @@
 // the UI camera), the camera, the HUD (INUIObjects: coin label, vibration label, boss bar, skill buttons), the
 // fades, the in-game popups, the ground of every map with the templates DynamicMapMaker scatters, EnemyMaker's
 // monster prefabs of every AI class under its roots, EffectManager's effect prefabs, weather, thunder and lights,
-// the pet models, CroodMaker and the game's singletons when the stage is entered directly. Art is blank
+// the pet models, CroodMaker, move's walker and the game's singletons when the stage is entered directly. Art is blank
 // placeholders. Buttons are named after the method they call; the pad is touched in screen pixels around (180, 180).
 using System;
 using System.Collections.Generic;
@@ -61,7 +61,7 @@ public static class StageScene
 
 	public static void Build(string sceneName)
 	{
-		LobbyScene.Globals();
+		PlayerValues values = LobbyScene.Globals();
 		Obj<SoundControl>("SoundControl");
 		Obj<AnalyticsManager>("AnalyticsManager");
 
@@ -71,7 +71,7 @@ public static class StageScene
 		uiCamera.orthographicSize = 1f;
 
 		// singletons of the stage; the effects first, as the ball takes its trail from them in Start
-		EffectManager fx = Effects(ui);
+		Effects(ui);
 		Obj<EmptyBox>("EmptyBox");
 		INUIEvent ev = Obj<INUIEvent>("INUIEvent");
 		Obj<LevelUPManager>("LevelUPManager");
@@ -141,7 +141,8 @@ public static class StageScene
 		GameObject hud = Hud(ui, ev, uiEvent, bridge, out stageInfo);
 		Popups(ui, hud, ev);
 		Map(stageInfo);
-		Pets(hero);
+		Pets(values);
+		Walker();
 
 		// placed last: a child keeps its world place when parented, so children are made while parents are at rest
 		ballGo.transform.position = new Vector3(0f, 0f, -2f);
@@ -242,20 +243,20 @@ public static class StageScene
 		Button(hud, null, pm, "OpenPause");
 		Button(hud, null, pm, "OpenInfo");
 
-		po.paused = Pop(po, "Paused");
+		po.paused = LobbyScene.Pop(po, "Paused");
 		Button(po.paused.gameObject, null, pm, "CloseAllPopup");
 
-		po.Infomation = Pop(po, "Infomation");
+		po.Infomation = LobbyScene.Pop(po, "Infomation");
 		po.InfomationLabel = Label(po.Infomation.gameObject, "InfomationLabel", "");
 		Button(po.Infomation.gameObject, null, pm, "CloseInfo");
 
-		po.LevelUP = Pop(po, "LevelUP");
+		po.LevelUP = LobbyScene.Pop(po, "LevelUP");
 		LevelUPObjects lo = Add<LevelUPObjects>(po.LevelUP.gameObject);
 		lo.Grid = Obj<UIGrid>("Grid", po.LevelUP.gameObject);
 		lo.Basic = Choices(lo.Grid.gameObject, ev, typeof(BasicSkill));
 		lo.Skill = Choices(lo.Grid.gameObject, ev, typeof(SubSkill));
 
-		po.EndStage = Pop(po, "EndStage");
+		po.EndStage = LobbyScene.Pop(po, "EndStage");
 		po.EndStageLabelScore = Label(po.EndStage.gameObject, "EndStageLabelScore", "");
 		po.EndStageLabelGold = Label(po.EndStage.gameObject, "EndStageLabelGold", "");
 		po.EndStageLabelKill = Label(po.EndStage.gameObject, "EndStageLabelKill", "");
@@ -263,7 +264,7 @@ public static class StageScene
 		Button(po.EndStage.gameObject, null, ev, "NextStage");
 		Button(po.EndStage.gameObject, null, ev, "GoLobby");
 
-		po.FailStage = Pop(po, "FailStage");
+		po.FailStage = LobbyScene.Pop(po, "FailStage");
 		po.FailStageLabelScore = Label(po.FailStage.gameObject, "FailStageLabelScore", "");
 		po.FailStageLabelGold = Label(po.FailStage.gameObject, "FailStageLabelGold", "");
 		po.FailStageLabelKill = Label(po.FailStage.gameObject, "FailStageLabelKill", "");
@@ -282,25 +283,15 @@ public static class StageScene
 		return buttons;
 	}
 
-	// An in-game popup template (inactive; PopupManager clones it): fades and slides in, shrinks away when closed.
-	static UIPanel Pop(PopupObjects po, string name)
-	{
-		UIPanel panel = Popup(name, po.gameObject);
-		Add<Popup>(panel.gameObject);
-		Tween<TweenAlpha>(panel.gameObject, 0.3f).from = 0f;
-		Tween<TweenPosition>(panel.gameObject, 0.3f);
-		Tween<TweenScale>(panel.gameObject, 0.2f, play: false).to = Vector3.zero;
-		return panel;
-	}
-
 	// EffectManager: every effect prefab (an object with its particle as first child), the weapon trails, the
 	// criticals, the coin, the HUD damage text, the weather, thunder and lightning.
-	static EffectManager Effects(GameObject ui)
+	static void Effects(GameObject ui)
 	{
 		EffectManager fx = Obj<EffectManager>("EffectManager");
 		GameObject prefabs = Obj("EffectPrefabs", null, false);
+		string[] weathers = { "Rain", "RainBlack", "Snow", "SnowRed", "Fall1", "Fall2" };
 		foreach (FieldInfo f in typeof(EffectManager).GetFields())
-			if (f.FieldType == typeof(GameObject))
+			if (f.FieldType == typeof(GameObject) && f.Name != "FXEffectRoot" && f.Name != "Coin" && Array.IndexOf(weathers, f.Name) < 0)
 				f.SetValue(fx, Effect(f.Name, prefabs));
 		fx.DeadEffect = new[] { Effect("DeadEffect0", prefabs), Effect("DeadEffect1", prefabs) };
 		foreach (GameObject boom in new[] { fx.Explosion, fx.ExplosionNone, fx.ExplosionIce, fx.ExplosionFire, fx.ExplosionElectric, fx.ExplosionDark })
@@ -329,7 +320,7 @@ public static class StageScene
 		fx.listUFT = new List<UIFollowTarget>();
 
 		GameObject weather = Obj("Weather");
-		foreach (string w in new[] { "Rain", "RainBlack", "Snow", "SnowRed", "Fall1", "Fall2" })
+		foreach (string w in weathers)
 		{
 			GameObject go = Obj(w, weather, false);
 			Add<ParticleSystem>(go).duration = float.PositiveInfinity;
@@ -348,7 +339,6 @@ public static class StageScene
 		Add<Light>(fx.thunder.gameObject).intensity = 0.5f;
 		fx.thunder.enabled = false;
 		Add<Light>(Obj<Lightning>("Lightning").gameObject).intensity = 0.8f;
-		return fx;
 	}
 
 	// An effect prefab: the object EffectManager clones and the particle system it watches as the first child.
@@ -477,28 +467,34 @@ public static class StageScene
 	}
 
 	// The pet beside the hero: PetManager with the pet models (named by PlayerValues' pet table) it picks from.
-	static void Pets(GameObject hero)
+	static void Pets(PlayerValues values)
 	{
 		PetManager pet = Obj<PetManager>("Pet");
-		pet.transform.position = hero.transform.position;
 		pet.animalroot = Obj("Animals", pet.gameObject);
-		foreach (string model in PetModels())
+		foreach (Pet p in values.listPetValue)
 		{
-			GameObject go = Model(model, pet.animalroot);
+			GameObject go = Model(p.modelname, pet.animalroot);
 			Animation ani = Add<Animation>(go);
 			ani.AddClip("idle_01", 1f);
 			ani.AddClip("run", 1f);
 		}
 	}
 
-	// The pet table's model names (a PlayerValues made for this scene fills its table only when it wakes).
-	static IEnumerable<string> PetModels()
+	// move's walker: a human model whose NavMeshAgent walks the island between four waypoints.
+	static void Walker()
 	{
-		PlayerValues values = (PlayerValues)UnityEngine.Object.FindObjectOfType(typeof(PlayerValues));
-		if (values.listPetValue.Count == 0)
-			values.ReInit();
-		foreach (Pet p in values.listPetValue)
-			yield return p.modelname;
+		move walker = Add<move>(Model("Walker", null));
+		Add<NavMeshAgent>(walker.gameObject).speed = 2f;
+		Animation ani = Add<Animation>(walker.gameObject);
+		ani.AddClip("HUMAN_WALK", 1f);
+		ani.AddClip("HUMAN_IDLE", 1f);
+		walker.destinations = new Transform[4];
+		for (int i = 0; i < 4; i++)
+		{
+			walker.destinations[i] = Obj("Waypoint" + i).transform;
+			walker.destinations[i].position = new Vector3(i % 2 == 0 ? -10f : 10f, 0f, i < 2 ? -10f : 10f);
+		}
+		walker.goal = walker.destinations[0];
 	}
 
 	// Blank art: a placeholder object with a renderer holding its own material.
