@@ -6,20 +6,9 @@ using Xunit;
 // The first scene through the player: touch to start routes by the TUTORIAL pref, exit, language; the lobby's credits.
 public class LogoTests : IDisposable
 {
-	readonly string dataDir = Settings.DataDir;
-	readonly SystemLanguage language = Settings.Language;
+	public LogoTests() { LobbyPlay.NewData(); }
 
-	public LogoTests()
-	{
-		Settings.DataDir = Path.Combine(Path.GetTempPath(), "logo-" + Guid.NewGuid().ToString("N"));
-		Settings.Language = SystemLanguage.English;
-	}
-
-	public void Dispose()
-	{
-		Settings.DataDir = dataDir;
-		Settings.Language = language;
-	}
+	public void Dispose() { LobbyPlay.End(); }
 
 	[Theory]
 	[InlineData(0, "tutorial")]

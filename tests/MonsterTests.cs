@@ -6,22 +6,17 @@ using Xunit;
 // Issue 11 (waves, monsters, hits, deaths, coins and the pet) through the NewGame scene as the player builds it.
 public class MonsterTests : IDisposable
 {
-	readonly string dir = Path.Combine(Path.GetTempPath(), "monster-tests-" + Guid.NewGuid().ToString("N"));
-
 	public MonsterTests()
 	{
-		Settings.DataDir = dir;
-		Settings.Seed = 1;
+		LobbyPlay.NewData();
 		GamePlayer.Boot("NewGame");
 		Engine.Log = s => { };
 	}
 
 	public void Dispose()
 	{
-		Engine.Reset();
+		LobbyPlay.End();
 		Engine.Log = Console.WriteLine;
-		if (Directory.Exists(dir))
-			Directory.Delete(dir, true);
 	}
 
 	static void Run(string line)

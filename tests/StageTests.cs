@@ -7,22 +7,17 @@ using Xunit;
 // NewGame scene as the player builds it.
 public class StageTests : IDisposable
 {
-	readonly string dir = Path.Combine(Path.GetTempPath(), "stage-tests-" + Guid.NewGuid().ToString("N"));
-
 	public StageTests()
 	{
-		Settings.DataDir = dir;
-		Settings.Seed = 1;
+		LobbyPlay.NewData();
 		GamePlayer.Boot("NewGame");
 		Engine.Log = s => { };
 	}
 
 	public void Dispose()
 	{
-		Engine.Reset();
+		LobbyPlay.End();
 		Engine.Log = Console.WriteLine;
-		if (Directory.Exists(dir))
-			Directory.Delete(dir, true);
 	}
 
 	static void Run(string line)

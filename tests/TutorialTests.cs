@@ -6,20 +6,9 @@ using Xunit;
 // The tutorial scene through the player: pages step by key, the language setting picks the root, the end leaves.
 public class TutorialTests : IDisposable
 {
-	readonly string dataDir = Settings.DataDir;
-	readonly SystemLanguage language = Settings.Language;
+	public TutorialTests() { LobbyPlay.NewData(); }
 
-	public TutorialTests()
-	{
-		Settings.DataDir = Path.Combine(Path.GetTempPath(), "tutorial-" + Guid.NewGuid().ToString("N"));
-		Settings.Language = SystemLanguage.English;
-	}
-
-	public void Dispose()
-	{
-		Settings.DataDir = dataDir;
-		Settings.Language = language;
-	}
+	public void Dispose() { LobbyPlay.End(); }
 
 	[Fact]
 	public void KeysStepThroughTheEnglishPagesThenDisappearSetsThePrefAndLoadsTheLobby()
