@@ -27,12 +27,12 @@ public class PacketTests : IDisposable
 		if (Directory.Exists(data)) Directory.Delete(data, true);
 	}
 
-	static SocketManager Client(int port)
+	// The first scene holds Example and the SocketManager, pointed at the server port setting.
+	void Client(int port)
 	{
-		SocketManager socket = new GameObject("SocketManager").AddComponent<SocketManager>();
-		socket.port = port;
-		new GameObject("Example").AddComponent<Example>();
-		return socket;
+		Settings.ServerPort = port;
+		GamePlayer.Boot("Logo2");
+		Engine.Log = log.Add;
 	}
 
 	[Fact]
