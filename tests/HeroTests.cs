@@ -6,7 +6,7 @@ using Xunit;
 
 // Issues 12 and 13 through the stage scene: level-up choices, a skill's gates, damage and resistances, death and
 // the ad replay, clear and the next stage, leaving for the lobby, pause and vibration.
-public class HeroTests
+public class HeroTests : IDisposable
 {
 	PlayerControl hero;
 	GameData data;
@@ -20,6 +20,8 @@ public class HeroTests
 		hero = PlayerControl.instance;
 		data = InGameData.instance.data;
 	}
+
+	public void Dispose() { LobbyPlay.End(); }
 
 	[Fact]
 	public void ALevelUpOffersThreeChoicesAndTheConfirmedOneApplies()

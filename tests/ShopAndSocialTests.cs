@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using Xunit;
@@ -12,7 +13,6 @@ public class ShopAndSocialTests : IDisposable
 
 	public void Dispose()
 	{
-		StandardPurchasingModule.TestPaid = false;
 		LobbyPlay.End();
 	}
 
@@ -43,8 +43,8 @@ public class ShopAndSocialTests : IDisposable
 	[Fact]
 	public void APaidPurchaseAddsItsGoldCountsItAndSaves()
 	{
-		StandardPurchasingModule.TestPaid = true;
 		GamePlayer.Boot("Lobby");
+		PaidStore.Open();
 		Click("OpenShop");
 		Assert.Contains("ProcessPurchase: PASS. Product: 'Item_2'", Click("IAP2"));
 		Assert.Equal(30000f, Data.Gold);
@@ -161,5 +161,30 @@ public class ShopAndSocialTests : IDisposable
 		Assert.Equal(("8", "Bo", "http://p/8.jpg", false, true), (bo.ID, bo.Name, bo.FaceUrl, bo.UseApp, bo.AbleInvite));
 		FBUtil.DeserializeJSONFriends("{\"id\":\"7\"}", out friends);
 		Assert.Empty(friends);
+	}
+
+	// The billing stand-in answers unpaid; here test code alone plays a store that takes the payment.
+	sealed class PaidStore : IStoreController, IExtensionProvider
+	{
+		readonly IStoreListener listener;
+
+		PaidStore(IStoreListener listener, ProductCollection products)
+		{
+			this.listener = listener;
+			this.products = products;
+		}
+
+		public ProductCollection products { get; private set; }
+
+		public void InitiatePurchase(Product product) { listener.ProcessPurchase(new PurchaseEventArgs(product)); }
+
+		// Hands the lobby's UnityIAP this store in place of the one it was initialized with.
+		public static void Open()
+		{
+			UnityIAP iap = (UnityIAP)UnityEngine.Object.FindObjectOfType(typeof(UnityIAP));
+			FieldInfo field = typeof(UnityIAP).GetField("m_StoreController", BindingFlags.NonPublic | BindingFlags.Static);
+			PaidStore store = new PaidStore(iap, ((IStoreController)field.GetValue(null)).products);
+			iap.OnInitialized(store, store);
+		}
 	}
 }

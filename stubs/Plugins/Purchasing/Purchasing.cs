@@ -1,6 +1,6 @@
 // Stands in for Unity IAP (UnityEngine.Purchasing, UnityEngine.Purchasing.Extension), the billing
 // service: initializing hands the listener a store holding the configured products; a purchase is
-// answered UNPAID (OnPurchaseFailed, PaymentDeclined) unless a test has set StandardPurchasingModule.TestPaid.
+// answered UNPAID (OnPurchaseFailed, PaymentDeclined): there is no billing here.
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine.Purchasing.Extension;
@@ -70,7 +70,7 @@ namespace UnityEngine.Purchasing
 	{
 		public Product purchasedProduct { get; private set; }
 
-		internal PurchaseEventArgs(Product product) { purchasedProduct = product; }
+		public PurchaseEventArgs(Product product) { purchasedProduct = product; }
 	}
 
 	/// <summary>A product's ids per store: `new IDs { { "money_1", AppleAppStore.Name }, ... }`.</summary>
@@ -95,10 +95,6 @@ namespace UnityEngine.Purchasing
 
 	public class StandardPurchasingModule : IPurchasingModule
 	{
-		/// <summary>Set by tests only: true makes every purchase succeed (ProcessPurchase) instead of
-		/// failing unpaid. The game never sets it; tests set it back to false when done.</summary>
-		public static bool TestPaid;
-
 		public static StandardPurchasingModule Instance() { return new StandardPurchasingModule(); }
 	}
 
@@ -141,16 +137,8 @@ namespace UnityEngine.Purchasing
 
 			public void InitiatePurchase(Product product)
 			{
-				if (StandardPurchasingModule.TestPaid)
-				{
-					Debug.Log("Store: " + product.definition.storeSpecificId + " bought (paid: test setting)");
-					listener.ProcessPurchase(new PurchaseEventArgs(product));
-				}
-				else
-				{
-					Debug.Log("Store: " + product.definition.storeSpecificId + " not bought: payment declined (no billing here)");
-					listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-				}
+				Debug.Log("Store: " + product.definition.storeSpecificId + " not bought: payment declined (no billing here)");
+				listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
 			}
 		}
 	}
