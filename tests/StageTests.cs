@@ -51,6 +51,35 @@ public class StageTests : IDisposable
 	}
 
 	[Fact]
+	public void TheBallsCriticalFollowsClassAndMapAndItsDamageHalvesInARush()
+	{
+		Run("wait 0.5");
+		PlayerControl hero = PlayerControl.instance;
+		BallControl ball = hero.Weapon;
+		ball.fCritical = 0.3f;
+		ball.fCriticalRate = 0f;
+		float Critical(PlayerControl.Type type, MAPTYPE map)
+		{
+			hero.type = type;
+			DynamicMapMaker.instance.type = map;
+			return ball.GetCriticalRate();
+		}
+		Assert.Equal(0.4f, Critical(PlayerControl.Type.Archer, MAPTYPE.CEMETERY), 3);
+		Assert.Equal(0.2f, Critical(PlayerControl.Type.Archer, MAPTYPE.DESERT), 3);
+		Assert.Equal(0.4f, Critical(PlayerControl.Type.Viking, MAPTYPE.SNOW), 3);
+		Assert.Equal(0.2f, Critical(PlayerControl.Type.Alien, MAPTYPE.CURSE), 3);
+		Assert.Equal(0.3f, Critical(PlayerControl.Type.Alien, MAPTYPE.NORMAL), 3);
+
+		// a roll lies between the balance share (at most 0.8) of the base and the base; a rush halves it
+		InGameData.instance.powerUP = false;
+		ball.fBalance = 1f;
+		float top = ball.fDamage + ball.fDamageLevelUP * hero.AttackLevel;
+		Assert.InRange(ball.GetDamage(), 0.8f * top, top);
+		hero.attackTime = 1f;
+		Assert.InRange(ball.GetDamage(), 0.4f * top, 0.5f * top);
+	}
+
+	[Fact]
 	public void HeldPadTouchMovesTheHeroAndReleaseStopsIt()
 	{
 		Run("wait 1.5");
