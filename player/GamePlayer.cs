@@ -114,9 +114,11 @@ public static class GamePlayer
 	}
 
 	// click NAME: the newest active object of that name; a toggle on it flips, then its UIButton's onClick runs
-	// (the clicked object is passed to methods that take a GameObject).
+	// (the clicked object is passed to methods that take a GameObject). A tap comes frames after what the last one
+	// opened, so what has not started yet starts first.
 	static void Click(string name)
 	{
+		Guard(Engine.RunStarts);
 		GameObject go = Engine.FindNewestActive(name);
 		if (go == null) { Console.WriteLine("no active object " + name); return; }
 		UIButton button = go.GetComponent<UIButton>();

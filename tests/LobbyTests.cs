@@ -128,6 +128,10 @@ public class LobbyTests : IDisposable
 		LobbyPlay.Click("ReadyItem", "Open1Stage");
 		Assert.Contains("There are many animals at island of wildness.", GamePlayer.Show());
 		Assert.False(InGameData.instance.infinityMission);
+		LobbyPlay.Click("ReadyStageItemPower", "ReadyStageItemAtomic");
+		// a reopened popup shows no item on, and charges for none
+		LobbyPlay.Click("ReadyItem", "Open1Stage");
+		Assert.False(InGameData.instance.powerUP || InGameData.instance.chargeUP);
 		LobbyPlay.Click("ReadyStageItemPower", "ReadyStageItemRecovery");
 		Assert.True(InGameData.instance.powerUP && InGameData.instance.recoveryUP && !InGameData.instance.chargeUP);
 

@@ -23,16 +23,19 @@ public static class LobbyScene
 
 		lobby.labelGold = new[] { Label(root, "Gold", "") };
 		lobby.AdGift = new[] { Label(root, "AdGift", ""), Label(root, "AdGift", "") };
-		lobby.selectLabel = Text(root, "SelectLabel", 2).gameObject;
-		lobby.upgradeBtn = Hidden(Button(root, null, lobby, "UpgradeBtn"));
-		lobby.startBtn = Hidden(Button(root, null, lobby, "StartBtn"));
-		lobby.lockBtn = Hidden(Button(root, null, lobby, "CharacterBuyBtn"));
+		// the character line-up, which the credits hide (PlayerSelecter.listPlayers): the selected one's buttons,
+		// its name, and each character with its info button
+		GameObject selected = Obj("SelectedCharacter", root);
+		lobby.selectLabel = Text(selected, "SelectLabel", 2).gameObject;
+		lobby.upgradeBtn = Hidden(Button(selected, null, lobby, "UpgradeBtn"));
+		lobby.startBtn = Hidden(Button(selected, null, lobby, "StartBtn"));
+		lobby.lockBtn = Hidden(Button(selected, null, lobby, "CharacterBuyBtn"));
 		GameObject names = Obj("PlayerLabels", root);
 		lobby.tweenPLAlpha = Tween<TweenAlpha>(names, 0.3f, play: false);
 		lobby.tweenPLAlpha.from = 0f;
 		lobby.tweenPLPosition = Tween<TweenPosition>(names, 0.3f, play: false);
 		lobby.PlayerLabels = new GameObject[5];
-		List<GameObject> players = new List<GameObject>();
+		List<GameObject> players = new List<GameObject> { selected, names };
 		string[] expl = { "Pladin", "Clown", "Barbarian", "Viking", "Alien" };
 		for (int i = 0; i < 5; i++)
 		{
@@ -42,7 +45,7 @@ public static class LobbyScene
 			character.id = i;
 			select.onClick[0].target = character;
 			players.Add(select.gameObject);
-			Button(root, null, lobby, "OpenExpl" + expl[i]);
+			Button(select.gameObject, null, lobby, "OpenExpl" + expl[i]);
 		}
 		List<GameObject> menu = new List<GameObject>();
 		foreach (string m in new[] { "ClickPetShop", "OpenSaveGame", "OpenLoadGame", "MoreGames" })
@@ -205,14 +208,14 @@ public static class LobbyScene
 		return panel;
 	}
 
-	// An item toggle of the ready popup: a click flips it (NGUI's toggle), then SetToggle sets InGameData's flag.
+	// An item toggle of the ready popup: a click flips it (NGUI's toggle); on its start and each change SetToggle
+	// sets InGameData's flag to what it shows.
 	static UIToggle Item(GameObject parent, string name, TOGGLE type)
 	{
-		UIButton button = Button(parent, name, null, "ChangeToggle");
-		SetToggle set = Add<SetToggle>(button.gameObject);
-		button.onClick[0].target = set;
-		set.toggle = Add<UIToggle>(button.gameObject);
+		SetToggle set = Add<SetToggle>(Button(parent, name, null, null).gameObject);
+		set.toggle = Add<UIToggle>(set.gameObject);
 		set.toggleType = type;
+		EventDelegate.Set(set.toggle.onChange, set, "ChangeToggle");
 		return set.toggle;
 	}
 

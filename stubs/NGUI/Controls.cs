@@ -32,12 +32,20 @@ public class UIToggle : UIWidgetContainer
 {
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] bool state;
+	bool started;
 
-	/// <summary>Checked or not; a change runs onChange.</summary>
+	/// <summary>Checked or not; once started, a change runs onChange.</summary>
 	public bool value
 	{
 		get { return state; }
-		set { if (state == value) return; state = value; EventDelegate.Execute(onChange, gameObject); }
+		set { if (state == value) return; state = value; if (started) EventDelegate.Execute(onChange, gameObject); }
+	}
+
+	// NGUI's toggle reports its state when it starts.
+	void Start()
+	{
+		started = true;
+		EventDelegate.Execute(onChange, gameObject);
 	}
 }
 

@@ -79,7 +79,32 @@ namespace UnityEngine
 			Time.delta = Settings.Step * Time.timeScale;
 			Time.timeD += Time.delta;
 			Input.BeginFrame();
+			RunStarts();
+			foreach (Component c in components.ToArray())
+			{
+				if (c.destroyed || !c.started || !c.enabledState) continue;
+				if (c is MonoBehaviour) Call(c, "Update", null); else c.EngineTick();
+			}
+			RunCoroutines();
+			foreach (Component c in components.ToArray())
+				if (c is MonoBehaviour && !c.destroyed && c.started && c.enabledState) Call(c, "LateUpdate", null);
+			RunStarts();	// Unity starts what this frame made before its physics step
+			CheckCollisions();
+			while (destroyQueue.Count > 0)
+			{
+				Object[] list = destroyQueue.ToArray();
+				destroyQueue.Clear();
+				foreach (Object o in list) DestroyNow(o);
+			}
+			objects.RemoveAll(o => o.destroyed);
+			components.RemoveAll(c => c.destroyed);
+			Input.EndFrame();
+			if (Application.pendingLevel != null) LoadScene(Application.pendingLevel);
+		}
 
+		// Start (void or a coroutine) on each enabled component that has not started yet.
+		public static void RunStarts()
+		{
 			while (startQueue.Count > 0)
 			{
 				List<Component> list = startQueue;
@@ -93,25 +118,6 @@ namespace UnityEngine
 					if (r is IEnumerator e) StartCoroutine((MonoBehaviour)c, e);
 				}
 			}
-			foreach (Component c in components.ToArray())
-			{
-				if (c.destroyed || !c.started || !c.enabledState) continue;
-				if (c is MonoBehaviour) Call(c, "Update", null); else c.EngineTick();
-			}
-			RunCoroutines();
-			foreach (Component c in components.ToArray())
-				if (c is MonoBehaviour && !c.destroyed && c.started && c.enabledState) Call(c, "LateUpdate", null);
-			CheckCollisions();
-			while (destroyQueue.Count > 0)
-			{
-				Object[] list = destroyQueue.ToArray();
-				destroyQueue.Clear();
-				foreach (Object o in list) DestroyNow(o);
-			}
-			objects.RemoveAll(o => o.destroyed);
-			components.RemoveAll(c => c.destroyed);
-			Input.EndFrame();
-			if (Application.pendingLevel != null) LoadScene(Application.pendingLevel);
 		}
 
 		public static void Run(float seconds)
