@@ -13,12 +13,10 @@ using UnityEngine;
 public static class GamePlayer
 {
 	// true after `quit` or Application.Quit
-	public static bool Quit { get { return quit || Engine.QuitRequested; } }
-	static bool quit;
+	public static bool Quit { get { return Engine.QuitRequested; } }
 
 	public static void Boot(string scene)
 	{
-		quit = false;
 		Guard(() =>
 		{
 			Engine.Reset();
@@ -107,7 +105,7 @@ public static class GamePlayer
 				Console.Write(Show());
 				return;
 			case "quit":
-				quit = true;
+				Guard(Engine.ApplicationQuit);
 				return;
 		}
 		Console.WriteLine("unknown command: " + string.Join(" ", a) + " (click NAME, touch X Y, release, key KEYCODE, send OBJECT METHOD, pause, resume, wait SECONDS, show, quit)");

@@ -12,5 +12,6 @@ public static class Program
 		string line;
 		while (!GamePlayer.Quit && (line = Console.ReadLine()) != null)
 			Console.Write(GamePlayer.Exec(line));
+		Console.Write(GamePlayer.Exec("quit"));	// the end of input quits the app too
 	}
 }

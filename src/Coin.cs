@@ -2,7 +2,7 @@
  * A coin pickup that removes itself with a dead-coin effect after 20 seconds. While the pet's
  * autoGold flag is 1, coins within MagnetLength of the pet on the ground plane slide toward it at
  * 1.5 times the player's speed. Within 0.3 units a coin is collected for one gold, or two with
- * boosterGold, and plays a sound and refreshes the coin display.
+ * boosterGold, and plays a sound and refreshes the coin display. The hero running into it collects it too.
  */
 using UnityEngine;
 using System.Collections;
@@ -49,16 +49,22 @@ public class Coin : MonoBehaviour {
 
             if (length.magnitude < 0.3f)
             {
-                SoundControl.instance.MakeEffectItemGet(transform.position);
-                InGameData.instance.earnGold++;
-                if (PetManager.instance.petValue.boosterGold == 1)
-                {
-                    InGameData.instance.earnGold++;
-                }
-				EmptyBox.instance.AddObject(gameObject);
-
-                INUIEvent.instance.RenewCoinValue();
+                Collect();
             }
         }
+    }
+
+    // The pet's pull or the hero running into the coin (PlayerControl.OnCollisionEnter) collects it.
+    public void Collect()
+    {
+        SoundControl.instance.MakeEffectItemGet(transform.position);
+        InGameData.instance.earnGold++;
+        if (PetManager.instance.petValue.boosterGold == 1)
+        {
+            InGameData.instance.earnGold++;
+        }
+        EmptyBox.instance.AddObject(gameObject);
+
+        INUIEvent.instance.RenewCoinValue();
     }
 }

@@ -36,8 +36,8 @@ public class ControlManager : MonoBehaviour
     {
         if (pause)
         {
-            PopupManager.Instance.OpenPause();
             Time.timeScale = 0;
+            PopupManager.Instance.OpenPause();
         }
     }
 

@@ -105,12 +105,13 @@ public class DynamicMapMaker : MonoBehaviour
     }
 
     /// <summary>
-    /// Sets timeScale to 1, builds the whole map synchronously, then starts lateStart for music and
-    /// weather.
+    /// Sets timeScale to 1 and the speed a pause goes back to to the stage's, builds the whole map
+    /// synchronously, then starts lateStart for music and weather.
     /// </summary>
     public void Init()
     {
 		Time.timeScale = 1;
+		InGameData.resumeSpeed = InGameData.defaultSpeed;
         makeTotalProcess();
         StartCoroutine(lateStart());
     }

@@ -1,8 +1,9 @@
 /*
  * The saved game (data) and this run's counters. One instance lives across scenes (made by the
- * first scene; a later copy removes itself). It is set in Awake because other scripts read it in
- * their Start. The game is kept as XML under the PlayerPrefs key "GameData", so it survives a
- * restart; a new game has every array at the size its users index it.
+ * scene that finds none, LobbyScene.Globals in the player; a later copy removes itself). It is set
+ * in Awake because other scripts read it in their Start. The game is kept as XML under the
+ * PlayerPrefs key "GameData", so it survives a restart, and is saved when the app goes to the
+ * background or quits; a new game has every array at the size its users index it.
  */
 using UnityEngine;
 using System;
@@ -50,7 +51,12 @@ public class InGameData : MonoBehaviour
 		instance = this;
 		DontDestroyOnLoad(gameObject);
 
-		string saved = PlayerPrefs.GetString(SaveKey, "");
+		LoadData(PlayerPrefs.GetString(SaveKey, ""));
+	}
+
+	// A saved game's text, as SaveData gives it; "" is a new game.
+	public void LoadData(string saved)
+	{
 		if(saved == "")
 		{
 			data = NewData();
@@ -69,11 +75,26 @@ public class InGameData : MonoBehaviour
 		}
 	}
 
-	public void SaveData()
+	// Saves the game and gives the text saved.
+	public string SaveData()
 	{
 		StringWriter writer = new StringWriter();
 		new XmlSerializer(typeof(GameData)).Serialize(writer, data);
 		PlayerPrefs.SetString(SaveKey, writer.ToString());
+		return writer.ToString();
+	}
+
+	void OnApplicationPause(bool paused)
+	{
+		if(paused)
+		{
+			SaveData();
+		}
+	}
+
+	void OnApplicationQuit()
+	{
+		SaveData();
 	}
 
 	// A new day: remember it, and the day missions can be won again.

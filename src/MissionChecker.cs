@@ -92,8 +92,7 @@ public class MissionChecker : MonoBehaviour
         switch (type)
         {
             case MAPTYPE.NORMAL:
-                InGameData.instance.data.bStages[(int)MAPTYPE.NORMAL] = true;
-                InGameData.instance.data.bStages[(int)MAPTYPE.CURSE] = true;
+                InGameData.instance.data.bStages[(int)MAPTYPE.MAPLE] = true;
 
                 if (!InGameData.instance.data.bDayMission[(int)MAPTYPE.NORMAL])
                 {
@@ -111,7 +110,7 @@ public class MissionChecker : MonoBehaviour
                 }
                 break;
             case MAPTYPE.MAPLE:
-                InGameData.instance.data.bStages[(int)MAPTYPE.MAPLE] = true;
+                InGameData.instance.data.bStages[(int)MAPTYPE.SNOW] = true;
 
                 if (!InGameData.instance.data.bDayMission[(int)MAPTYPE.MAPLE])
                 {
@@ -129,7 +128,7 @@ public class MissionChecker : MonoBehaviour
                 }
                 break;
             case MAPTYPE.SNOW:
-                InGameData.instance.data.bStages[(int)MAPTYPE.SNOW] = true;
+                InGameData.instance.data.bStages[(int)MAPTYPE.DESERT] = true;
 
                 if (!InGameData.instance.data.bDayMission[(int)MAPTYPE.SNOW])
                 {
@@ -147,7 +146,7 @@ public class MissionChecker : MonoBehaviour
                 }
                 break;
             case MAPTYPE.DESERT:
-                InGameData.instance.data.bStages[(int)MAPTYPE.DESERT] = true;
+                InGameData.instance.data.bStages[(int)MAPTYPE.CEMETERY] = true;
 
                 if (!InGameData.instance.data.bDayMission[(int)MAPTYPE.DESERT])
                 {
@@ -165,7 +164,7 @@ public class MissionChecker : MonoBehaviour
                 }
                 break;
             case MAPTYPE.CEMETERY:
-                InGameData.instance.data.bStages[(int)MAPTYPE.CEMETERY] = true;
+                InGameData.instance.data.bStages[(int)MAPTYPE.RED] = true;
 
                 if (!InGameData.instance.data.bDayMission[(int)MAPTYPE.CEMETERY])
                 {
@@ -183,7 +182,7 @@ public class MissionChecker : MonoBehaviour
                 }
                 break;
             case MAPTYPE.RED:
-                InGameData.instance.data.bStages[(int)MAPTYPE.RED] = true;
+                InGameData.instance.data.bStages[(int)MAPTYPE.CURSE] = true;
 
                 if (!InGameData.instance.data.bDayMission[(int)MAPTYPE.RED])
                 {

@@ -312,12 +312,13 @@ public class PlayerControl : MonoBehaviour
 
 		if(VibrateState)
 		{
-			Debug.Log("Vibrate");
+			Handheld.Vibrate();
 		}
 		Hurt(damage);
 	}
 
-	// A monster's bullet hurts the hero by the damage its shooter gave it, and goes back to EmptyBox.
+	// A monster's bullet hurts the hero by the damage its shooter gave it, and goes back to EmptyBox;
+	// a coin the hero runs into is collected.
 	void OnCollisionEnter(Collision collision)
 	{
 		Bullet bullet = collision.gameObject.GetComponent<Bullet>();
@@ -325,6 +326,11 @@ public class PlayerControl : MonoBehaviour
 		{
 			AddDamage(bullet.damage);
 			EmptyBox.instance.AddObject(bullet.gameObject);
+		}
+		Coin coin = collision.gameObject.GetComponent<Coin>();
+		if(coin != null)
+		{
+			coin.Collect();
 		}
 	}
 

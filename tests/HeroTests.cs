@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -73,6 +74,47 @@ public class HeroTests : IDisposable
 	}
 
 	[Fact]
+	public void TheOtherSkillsOnAFullGaugeSlowTimeChaseHitAllGrowShieldAndGoAtomic()
+	{
+		hero.TimeSlowLevel = hero.BoomerangLevel = hero.BigLevel = hero.AAttackLevel = hero.ShieldLevel = 1;
+		LevelUPManager.instance.RenewSKillButton();
+		hero.HPRecover = 0f;
+		GamePlayer.Exec("wait 2");	// the first monsters are out
+		Transform all = EnemyMaker.instance.InsMonsters.transform;
+		List<AIBase> monsters = Enumerable.Range(0, all.childCount).Select(i => all.GetChild(i).GetComponent<AIBase>()).ToList();
+		float[] before = monsters.Select(m => m.Hp).ToArray();
+		Assert.NotEmpty(before);
+		Use("AllAttack");
+		Assert.All(monsters, m => Assert.True(m.Hp < before[monsters.IndexOf(m)]));
+
+		hero.AddDamage(40f);	// takes the first shield
+		float hp = hero.HP;
+		Use("Shield");
+		hero.AddDamage(10f);
+		Assert.Equal(hp, hero.HP);
+
+		Use("Attack");
+		GamePlayer.Exec("wait 0.1");
+		Assert.Contains(hero.Weapon.Target.GetComponent<AIBase>(), monsters);
+		Assert.False(hero.Weapon.Line.active);
+
+		Use("Big");
+		Assert.Equal(Item.TYPE.Unbeatable, hero.itemState);
+		Assert.True(hero.transform.localScale.x > 1f);
+
+		Use("TimeSlow");
+		Assert.Equal(0.5f, Time.timeScale);
+		Use("Atomic");
+		Assert.True(hero.AtomicState);
+	}
+
+	void Use(string skill)
+	{
+		hero.AtomicNumber = 100f;
+		GamePlayer.Exec("click " + skill);
+	}
+
+	[Fact]
 	public void HitsTakeTheShieldFirstAndResistancesCutPoisonAndSlow()
 	{
 		hero.HPRecover = 0f;
@@ -128,19 +170,26 @@ public class HeroTests : IDisposable
 	}
 
 	[Fact]
-	public void AClearBanksTheGoldAndTheNextStageKeepsTheHerosValues()
+	public void AClearPaysTheIslandsMissionsOnceOpensTheNextAndTheNextStagePlaysOn()
 	{
+		Social.Achievements.Clear();
 		InGameData.instance.earnGold = 70f;
 		LevelUPManager.instance.HPSkillUP();
 		LevelUPManager.instance.ShieldSkillUP();
 		LevelUPManager.instance.PowerSkillUP();
 		float maxHP = hero.MaxHP, speed = hero.speed, damage = hero.Weapon.fDamage;
 
+		PopupManager.Instance.OpenGameClear();	// Wildness's boss is down
+		string shown = GamePlayer.Show();
+		Assert.Contains("label EndStageLabelGold: Earn : 70", shown);
+		Assert.Contains("label Title: Island of Wildness Complete", shown);
+		Assert.Equal(new[] { true, true, false }, data.bStages.Take(3));
+		Assert.Equal(new[] { true, false }, data.bMission.Take(2));
+		Assert.Equal(new[] { MissionChecker.instance.listNormalMission[0].gpsID }, Social.Achievements.Keys);
 		PopupManager.Instance.OpenGameClear();
-		Assert.Contains("label EndStageLabelGold: Earn : 70", GamePlayer.Show());
 		GamePlayer.Exec("click NextStage");
-		// the gold and the NORMAL map's day (500) and normal (3000) mission rewards
-		Assert.Equal(3570f, data.Gold);
+		// the gold and Wildness's day (100) and normal (1000) mission rewards, once
+		Assert.Equal(1170f, data.Gold);
 		GamePlayer.Exec("wait 1.2");
 		Assert.Equal(10, data.stageLevel);
 		PlayerControl next = PlayerControl.instance;
@@ -152,20 +201,26 @@ public class HeroTests : IDisposable
 		Assert.Equal(1, next.ShieldLevel);
 		Assert.Equal(1, next.Weapon.sizeLevel);
 		Assert.Contains("buttons: Shield Atomic", GamePlayer.Show());
+
+		// the next island goes on after a pause and a level-up
+		GamePlayer.Exec("click OpenPause");
+		GamePlayer.Exec("click CloseAllPopup");
+		Assert.Equal(1f, Time.timeScale);
+		next.AddExp(next.NextExp);
+		Assert.Equal(0f, Time.timeScale);
+		GamePlayer.Exec("click " + Array.Find(GamePlayer.Show().Split(' ', '\n'), b => b.EndsWith("SkillUP")));
+		GamePlayer.Exec("click Button2Ok");
+		GamePlayer.Exec("wait 0.5");
+		Assert.Equal(1f, Time.timeScale);
 	}
 
 	[Fact]
-	public void HomeBanksTheRunsGoldAndLoadsTheLobby()
+	public void RunningIntoACoinPicksItUp()
 	{
-		InGameData.instance.earnGold = 120f;
-		GamePlayer.Exec("click IconLobby");
-		Assert.Equal(0f, Time.timeScale);
-		GamePlayer.Exec("click Button2Ok");
-		Assert.Equal(120f, data.Gold);
-		Assert.Equal(120f, data.totalEarnMoney);
-		Assert.Equal(0f, InGameData.instance.earnGold);
-		GamePlayer.Exec("wait 1.2");
-		Assert.Equal("Lobby", Application.loadedLevelName);
+		EffectManager.instance.MakeCoin(hero.transform.position);
+		GamePlayer.Exec("wait 0.1");
+		Assert.Equal(1f, InGameData.instance.earnGold);
+		Assert.Contains("label Coin: 1", GamePlayer.Show());
 	}
 
 	[Fact]

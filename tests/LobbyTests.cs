@@ -31,14 +31,17 @@ public class LobbyTests : IDisposable
 		LobbyPlay.Click("Button1Ok", "ClosePopup");
 		Assert.DoesNotContain("DayBonus(Clone)", GamePlayer.Show());
 
-		// the next day, linked to Facebook: day 2 with 20 % more; again the same day: nothing
+		// quit; the next day, linked to Facebook: day 2 with 20 % more and the day missions open again; again the
+		// same day: nothing
 		Data.lastPlayDate = DateTime.Now.AddDays(-1);
-		InGameData.instance.SaveData();
+		Data.bDayMission[0] = true;
+		GamePlayer.Exec("quit");
 		PlayerPrefs.SetInt("FaceBook", 1);
 		GamePlayer.Boot("Lobby");
 		LobbyPlay.Wait(1.5f);
 		Assert.Contains("200You'v got golds!(FaceBook Bonus : 40)", GamePlayer.Show());
 		Assert.Equal(490f, Data.Gold);
+		Assert.False(Data.bDayMission[0]);
 		GamePlayer.Boot("Lobby");
 		LobbyPlay.Wait(1.5f);
 		Assert.DoesNotContain("Today Bonus", GamePlayer.Show());

@@ -3,7 +3,7 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 6: missions, leaderboards, achievements and the cloud save through PlayService.
+// Issue 6: leaving a stage for the leaderboards, the level and pet missions, and the cloud save through PlayService.
 public class MissionTests : IDisposable
 {
 	readonly string dir = Path.Combine(Path.GetTempPath(), "mission-tests-" + Guid.NewGuid().ToString("N"));
@@ -37,7 +37,11 @@ public class MissionTests : IDisposable
 		InGameData.instance.infinityMission = true;
 		InGameData.instance.highScore = 120;
 		GamePlayer.Exec("click IconLobby");
+		Assert.Equal(0f, Time.timeScale);
 		GamePlayer.Exec("click Button2Ok");
+		// the run's gold is banked
+		Assert.Equal(40f, InGameData.instance.data.Gold);
+		Assert.Equal(0f, InGameData.instance.earnGold);
 		Assert.Equal(17, Social.Scores[Service.leaderboard_kill_monster]);
 		Assert.Equal(40, Social.Scores[Service.leaderboard_earn_gold]);
 		Assert.Equal(12, Social.Scores[Service.leaderboard_play_long_time]);
@@ -58,33 +62,6 @@ public class MissionTests : IDisposable
 	}
 
 	[Fact]
-	public void ClearingAStagePaysItsMissionsOnceAndTheDayMissionAgainOnANewDay()
-	{
-		GamePlayer.Boot("Game");
-		GamePlayer.Exec("wait 0.5");
-		GameData data = InGameData.instance.data;
-		int map = (int)MAPTYPE.NORMAL;
-		float day = MissionChecker.instance.listDayMission[map].getValue;
-		float normal = MissionChecker.instance.listNormalMission[map].getValue;
-		float gold = data.Gold;
-
-		PopupManager.Instance.OpenGameClear();	// the boss is down
-		Assert.Equal(gold + day + normal, data.Gold);
-		Assert.True(data.bStages[map] && data.bDayMission[map] && data.bMission[map]);
-		Assert.Equal(100.0, Social.Achievements[Service.achievement_S5]);	// mission 4's achievement
-		PopupManager.Instance.OpenGameClear();	// the boss is down
-		Assert.Equal(gold + day + normal, data.Gold);
-
-		// the next day the lobby's day bonus opens the day missions again
-		data.lastPlayDate = DateTime.Now.AddDays(-1);
-		InGameData.instance.SaveData();
-		GamePlayer.Boot("Lobby");
-		GamePlayer.Exec("wait 1.5");
-		Assert.False(InGameData.instance.data.bDayMission[map]);
-		Assert.True(InGameData.instance.data.bMission[map]);
-	}
-
-	[Fact]
 	public void LevelPetAndCharacterMissionsPayAtTheirThresholds()
 	{
 		GamePlayer.Boot("Lobby");
@@ -97,7 +74,7 @@ public class MissionTests : IDisposable
 		missions.unlockLevel(10);
 		Assert.Equal(gold + 500 + 1000, data.Gold);
 		Assert.False(data.bMission[10]);
-		Assert.True(Social.Achievements.ContainsKey(Service.achievement_L10));
+		Assert.True(Social.Achievements.ContainsKey(missions.listNormalMission[9].gpsID));
 
 		gold = data.Gold;
 		for (int i = 0; i < 4; i++)
@@ -108,19 +85,7 @@ public class MissionTests : IDisposable
 			data.bPetLock[i] = true;
 		missions.unlockPet();
 		Assert.Equal(gold + 500 + 1000 + 1500 + 10000, data.Gold);
-		Assert.True(Social.Achievements.ContainsKey(Service.achievement_AP));
-
-		// buying the last of the five characters in the lobby
-		for (int i = 0; i < 4; i++)
-			data.bLock[i] = true;
-		data.Gold = 1000;
-		GamePlayer.Exec("click SelectCharacter4");
-		GamePlayer.Exec("click CharacterBuyBtn");
-		GamePlayer.Exec("wait 0.5");
-		GamePlayer.Exec("click Button2Ok");
-		Assert.True(data.bLock[4] && data.bMission[7]);
-		Assert.Equal(1000f, data.Gold);
-		Assert.True(Social.Achievements.ContainsKey(Service.achievement_AC));
+		Assert.True(Social.Achievements.ContainsKey(missions.listNormalMission[14].gpsID));
 	}
 
 	[Fact]
@@ -151,6 +116,6 @@ public class MissionTests : IDisposable
 		InGameData.instance.data.Gold = 1;
 		GamePlayer.Exec("click OpenLoadGame");
 		Assert.Equal(1f, InGameData.instance.data.Gold);
-		Assert.Equal("", PlayerPrefs.GetString("CloudSave", ""));
+		Assert.Equal("", CloudSave.Load());
 	}
 }

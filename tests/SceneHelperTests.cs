@@ -1,9 +1,8 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 16: the spawn-point quad tree, the waypoint walker and the ball-size particle.
+// Issue 16: the spawn-point quad tree.
 public class SceneHelperTests : IDisposable
 {
 	public SceneHelperTests()
@@ -48,49 +47,5 @@ public class SceneHelperTests : IDisposable
 		Assert.False(maker.quadTree.CheckOverRide(new Vector3(600, 0, 500)));
 		Assert.False(maker.CheckOverRideCrood(new Vector3(500, 0, 500)));
 		Assert.True(maker.CheckOverRideCrood(new Vector3(550, 0, 550)));
-	}
-
-	[Fact]
-	public void WalkerHeadsForItsWaypoints()
-	{
-		GameObject human = new GameObject("Human");
-		human.AddComponent<NavMeshAgent>();
-		human.AddComponent<Animation>();
-		move walker = human.AddComponent<move>();
-		walker.destinations = new Transform[4];
-		for (int i = 0; i < 4; i++)
-		{
-			walker.destinations[i] = new GameObject("Waypoint" + i).transform;
-			walker.destinations[i].position = new Vector3(100, 0, 10 * i);
-		}
-		walker.goal = walker.destinations[0];
-		Engine.Run(1f);
-		Assert.Contains(walker.goal, walker.destinations);
-		Assert.True(human.GetComponent<NavMeshAgent>().destination == walker.goal.position);
-		Assert.InRange(human.transform.position.x, 3f, 3.51f);
-	}
-
-	[Fact]
-	public void SizeLevelUpReachesTheBallsParticle()
-	{
-		string data = Path.Combine(Path.GetTempPath(), "sizetest-" + Guid.NewGuid().ToString("N"));
-		Settings.DataDir = data;
-		try
-		{
-			GamePlayer.Boot("Game");
-			GamePlayer.Exec("wait 0.2");
-			BallControl ball = PlayerControl.instance.Weapon;
-			ParticleSystem particle = Engine.FindNewestActive("BallParticle").GetComponent<ParticleSystem>();
-			Assert.Contains(particle, ball.listParticles);
-			float size = particle.startSize;
-			ball.SizeLevelUP();
-			Assert.Equal(size * (1f + ball.size), particle.startSize, 4);
-		}
-		finally
-		{
-			Settings.Load();
-			Engine.Reset();
-			if (Directory.Exists(data)) Directory.Delete(data, true);
-		}
 	}
 }

@@ -1,7 +1,7 @@
 using System;
 using Xunit;
 
-// Issue 3: every scene the scripts load opens from a fresh data folder and plays ten seconds with no exception.
+// Issue 3: every scene the scripts load ("Game" is the NewGame scene again) opens from a fresh data folder and plays ten seconds with no exception.
 public class SceneTests : IDisposable
 {
 	public SceneTests() { LobbyPlay.NewData(); }
@@ -14,7 +14,6 @@ public class SceneTests : IDisposable
 	[InlineData("Lobby")]
 	[InlineData("Pets")]
 	[InlineData("NewGame")]
-	[InlineData("Game")]
 	public void EachSceneOpensAndRunsTenSecondsWithoutAnError(string scene)
 	{
 		GamePlayer.Boot(scene);

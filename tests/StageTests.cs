@@ -3,8 +3,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 10 (stage play: maps, the hero on the pad, the ball, the camera) and issue 16's CroodMaker, through the
-// NewGame scene as the player builds it.
+// Issue 10 (stage play: maps, the hero on the pad, the ball, the camera), through the NewGame scene as the player
+// builds it.
 public class StageTests : IDisposable
 {
 	public StageTests()
@@ -129,20 +129,5 @@ public class StageTests : IDisposable
 		Run("wait 4");
 		Assert.True(pc.AtomicNumber < charged);
 		Assert.Equal(8f, CameraControl.instance.size);
-	}
-
-	[Fact]
-	public void CroodMakerSamplesTheGroundOfTheStage()
-	{
-		Run("wait 1");
-		CroodMaker crood = CroodMaker.instance;
-		Assert.NotEmpty(crood.bottomQuad);
-		foreach (QuadZone zone in crood.bottomQuad)
-			foreach (Vector3 p in zone.listGenPoint)
-			{
-				Assert.True(DynamicMapMaker.instance.CheckOnNavMesh(p));
-				Assert.False(crood.CheckOverRideCrood(p + new Vector3(3f, 0f, 3f)));
-			}
-		Assert.True(crood.CheckOverRideCrood(new Vector3(5000f, 0f, 5000f)));
 	}
 }

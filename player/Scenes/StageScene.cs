@@ -17,13 +17,13 @@ public static class StageScene
 	// tenth wave), sub-roots split by '|', a sub-root's groups (one is picked per wave) by '/'.
 	static readonly string[] maps =
 	{
-		"Slime Bat / Rabbit Slime | Werewolf Orc / Orc Bat | Skeleton SkeletonKnight Ghost | DeathKnight",          // SNOW
-		"Ghost Zombie | MiniDemon SkeletonMage / Ghost MiniDemon | Werewolf SkeletonKnight MiniDemon | FireDemon",   // CURSE
-		"Zombie Skeleton | Ghost SkeletonArcher Mummy / Zombie Ghost | SkeletonKnight SkeletonMage Zombie | Necromancer / Lich", // CEMETERY
-		"Rabbit Snail | MountRabbit Slime Werewolf | Orc CrawlingBug Bat | ForestWolf",                              // MAPLE
 		"Rabbit Slime | Snail MountRabbit Bat | CrawlingBug Orc Werewolf | ForestGuardian",                          // NORMAL
-		"Bat Orc | MiniDemon Werewolf | Dragon MiniDemon Ghost | MagmaDemon",                                        // RED
+		"Rabbit Snail | MountRabbit Slime Werewolf | Orc CrawlingBug Bat | ForestWolf",                              // MAPLE
+		"Slime Bat / Rabbit Slime | Werewolf Orc / Orc Bat | Skeleton SkeletonKnight Ghost | DeathKnight",          // SNOW
 		"CrawlingBug Snail | Mummy Skeleton Bat | Dragon SkeletonArcher Mummy | FireDragon",                         // DESERT
+		"Zombie Skeleton | Ghost SkeletonArcher Mummy / Zombie Ghost | SkeletonKnight SkeletonMage Zombie | Necromancer / Lich", // CEMETERY
+		"Bat Orc | MiniDemon Werewolf | Dragon MiniDemon Ghost | MagmaDemon",                                        // RED
+		"Ghost Zombie | MiniDemon SkeletonMage / Ghost MiniDemon | Werewolf SkeletonKnight MiniDemon | FireDemon",   // CURSE
 	};
 
 	// The clips each AI class plays (';' between names).
@@ -126,7 +126,7 @@ public static class StageScene
 		cam.Cameras = new List<Camera> { Add<Camera>(cam.gameObject) };
 		cam.Balls = new List<GameObject> { ballGo };
 		cam.Player = hero;
-		cam.vecCameraPosition = new Vector3(0f, 15f, -15f);
+		cam.vecCameraPosition = new Vector3(0f, 15f, 15f);
 
 		// pad: TouchBG under Pad under its bottom-left anchor (the three local positions ControlManager adds up);
 		// the knob PadPoint rests at (500, 500) in the anchor
@@ -146,7 +146,7 @@ public static class StageScene
 
 		// placed last: a child keeps its world place when parented, so children are made while parents are at rest
 		ballGo.transform.position = new Vector3(0f, 0f, -2f);
-		cam.transform.localEulerAngles = new Vector3(45f, 0f, 0f);
+		cam.transform.localEulerAngles = new Vector3(45f, 180f, 0f);	// looking toward -z, the pad's "up" (ControlManager)
 		anchor.transform.localPosition = new Vector3(-Screen.width * 1000f / Screen.height, -1000f, 0f);
 		pad.transform.localPosition = control.PadPoint.transform.localPosition = new Vector3(PadCentre, PadCentre, 0f);
 		ui.transform.position = new Vector3(0f, 1000f, 0f);
@@ -311,6 +311,7 @@ public static class StageScene
 		fx.FXEffectRoot = Obj("FXEffectRoot");
 		Coin coin = Obj<Coin>("Coin", prefabs);
 		coin.boxCollider = Add<BoxCollider>(coin.gameObject);
+		coin.boxCollider.size = new Vector3(1f, 3f, 1f);	// a coin floats one unit up; its box reaches the hero
 		Model("Model", coin.gameObject);
 		fx.Coin = coin.gameObject;
 

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine's Application, Screen, PlayerPrefs, Resources and their enums.
+// Stands in for the Unity engine's Application, Screen, Handheld, PlayerPrefs, Resources and their enums.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -30,7 +30,12 @@ namespace UnityEngine
 		public static SystemLanguage systemLanguage { get { return Settings.Language; } }
 		public static bool isPlaying { get { return true; } }
 		public static void OpenURL(string url) { Engine.Log("OpenURL " + url); }
-		public static void Quit() { Engine.QuitRequested = true; Engine.Log("Application.Quit"); }
+		public static void Quit() { Engine.Log("Application.Quit"); Engine.ApplicationQuit(); }
+	}
+
+	public static class Handheld
+	{
+		public static void Vibrate() { Engine.Log("Handheld.Vibrate: the device vibrates"); }
 	}
 
 	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }

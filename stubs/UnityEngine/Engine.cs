@@ -133,6 +133,15 @@ namespace UnityEngine
 				if (c is MonoBehaviour && !c.destroyed && c.awoken && c.go.activeInHierarchy) Call(c, "OnApplicationPause", paused);
 		}
 
+		// The app quitting (Application.Quit, or the player ending): OnApplicationQuit on active objects, once.
+		public static void ApplicationQuit()
+		{
+			if (QuitRequested) return;
+			QuitRequested = true;
+			foreach (Component c in components.ToArray())
+				if (c is MonoBehaviour && !c.destroyed && c.awoken && c.go.activeInHierarchy) Call(c, "OnApplicationQuit", null);
+		}
+
 		// ---- registry and life cycle ----
 
 		internal static void RegisterObject(GameObject go) { objects.Add(go); }
