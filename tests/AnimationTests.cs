@@ -4,7 +4,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 
-// Issue 15: the 2D animation library on a small data set written here in the layout AnimationTable reads.
+// Issue 15: the 2D animation library, on the placeholder data the game ships (Resources/ani: animation 1, a blank
+// sprite sliding (0,0) -> (40,20) in 4 frames, back in 2) or on a set written here in the layout AnimationTable reads.
 public class AnimationTests : IDisposable
 {
 	const int NOR = (int)DataType.INTERPOLATION.NOR;
@@ -12,18 +13,6 @@ public class AnimationTests : IDisposable
 
 	public AnimationTests()
 	{
-		// ani 1: sprite 7 slides (0,0) -> (40,20) in 4 frames, back in 2; its attack rectangle and flag 1 follow it.
-		// ani 2: (0,0) -> (10,0) in 2 frames, back in 2. ani 3: one key of 3 frames holding a child (ani 2, sprite 9).
-		MemoryStream table = new MemoryStream(), data = new MemoryStream();
-		BinaryWriter t = new BinaryWriter(table), w = new BinaryWriter(data);
-		t.Write(3);
-		t.Write(1); t.Write((int)data.Position); w.Write(1); w.Write(2); Key(w, 4, 0, 0); Key(w, 2, 40, 20);
-		t.Write(2); t.Write((int)data.Position); w.Write(2); w.Write(2); Key(w, 2, 0, 0); Key(w, 2, 10, 0);
-		t.Write(3); t.Write((int)data.Position); w.Write(3); w.Write(1); Key(w, 3, 5, 5, 9, 2);
-		Directory.CreateDirectory(Path.Combine(resources, "ani"));
-		File.WriteAllBytes(Path.Combine(resources, "ani", "tables.bytes"), table.ToArray());
-		File.WriteAllBytes(Path.Combine(resources, "ani", "animations.bytes"), data.ToArray());
-		Settings.ResourcesDir = resources;
 		Engine.Reset();
 		new GameObject("GraphicManagerFront").AddComponent<GraphicManagerFront>();
 		new GameObject("GraphicManagerBack").AddComponent<GraphicManagerBack>();
@@ -34,7 +23,24 @@ public class AnimationTests : IDisposable
 	{
 		Engine.Reset();
 		Settings.Load();
-		Directory.Delete(resources, true);
+		if (Directory.Exists(resources))
+			Directory.Delete(resources, true);
+	}
+
+	// Reads the set written here instead: ani 1 as shipped, each key with an attack rectangle and flag 1 following it;
+	// ani 2: (0,0) -> (10,0) in 2 frames, back in 2. ani 3: one key of 3 frames holding a child (ani 2, sprite 9).
+	void Write()
+	{
+		MemoryStream table = new MemoryStream(), data = new MemoryStream();
+		BinaryWriter t = new BinaryWriter(table), w = new BinaryWriter(data);
+		t.Write(3);
+		t.Write(1); t.Write((int)data.Position); w.Write(1); w.Write(2); Key(w, 4, 0, 0); Key(w, 2, 40, 20);
+		t.Write(2); t.Write((int)data.Position); w.Write(2); w.Write(2); Key(w, 2, 0, 0); Key(w, 2, 10, 0);
+		t.Write(3); t.Write((int)data.Position); w.Write(3); w.Write(1); Key(w, 3, 5, 5, 9, 2);
+		Directory.CreateDirectory(Path.Combine(resources, "ani"));
+		File.WriteAllBytes(Path.Combine(resources, "ani", "tables.bytes"), table.ToArray());
+		File.WriteAllBytes(Path.Combine(resources, "ani", "animations.bytes"), data.ToArray());
+		Settings.ResourcesDir = resources;
 	}
 
 	// One key frame: a draw object, an attack rectangle (10x10) and flag 1, all at (x, y), easing NOR.
@@ -58,6 +64,7 @@ public class AnimationTests : IDisposable
 	[Fact]
 	public void LoadedAnimationPlaysToTheEndThroughInterpolatedFrames()
 	{
+		Write();
 		AnimationPlayerEX player = new AnimationPlayerEX(GraphicManagerFront.instance.GetAnimation("ani", 1), true);
 		player.Play(false);
 		float[] xs = { 0, 10, 20, 30, 40, 20 };
@@ -127,6 +134,7 @@ public class AnimationTests : IDisposable
 	[Fact]
 	public void ChildAnimationRunsAndLoopsInsideItsParent()
 	{
+		Write();
 		AnimationPlayerEX player = new AnimationPlayerEX(GraphicManagerFront.instance.GetAnimation("ani", 3), true);
 		ChildAnimationEX child = Drawn(player).dummyAnimation;
 		Assert.Equal(4, child.animation.interpolateFrames.Count);
@@ -163,7 +171,7 @@ public class AnimationTests : IDisposable
 		icon.AddComponent<UISprite>().depth = 4;
 		UIAniplayerR ani = icon.AddComponent<UIAniplayerR>();
 		ani.aniPath = "ani";
-		ani.Basic = 2;
+		ani.Basic = 1;
 		ani.Execute = 1;
 		ani.drawFront = true;
 		UIStateR state = icon.AddComponent<UIStateR>();

@@ -8,10 +8,10 @@ namespace UnityEngine
 	{
 		public static string DataDir;
 		static string resourcesDir;
-		// GAME_RESOURCES, or <DataDir>/Resources when not set
+		// GAME_RESOURCES, or when not set the Resources folder the build copies beside the program (src/Resources)
 		public static string ResourcesDir
 		{
-			get { return resourcesDir ?? Path.Combine(DataDir, "Resources"); }
+			get { return resourcesDir ?? Path.Combine(AppContext.BaseDirectory, "Resources"); }
 			set { resourcesDir = value; }
 		}
 		public static SystemLanguage Language;
