@@ -36,7 +36,8 @@ public static class GamePlayer
 
 	// Scene name; per active object in creation order: open popups (objects holding an AnimationMaker, or a UIPanel
 	// with the TweenScale PopupManager closes popups by), label texts, progress bar values, running tweens (an
-	// object's first one); then the clickable buttons (active, enabled, collider on).
+	// object's first one), playing frame animations (UIAniplayerR: the animation id of its state and the frame);
+	// then the clickable buttons (active, enabled, collider on).
 	public static string Show()
 	{
 		StringBuilder sb = new StringBuilder("scene: " + Application.loadedLevelName + "\n");
@@ -58,6 +59,12 @@ public static class GamePlayer
 			UITweener tween = go.GetComponent<UITweener>();
 			if (tween != null && tween.enabled)
 				sb.Append("tween: " + go.name + "\n");
+			UIAniplayerR ani = go.GetComponent<UIAniplayerR>();
+			if (ani != null && ani.IsPlaying())
+			{
+				int id = go.GetComponent<UIStateR>().mSTATE == UIStateR.STATE.EXECUTE ? ani.Execute : ani.Basic;
+				sb.Append("animation: " + go.name + " " + id + " frame " + ani.GetCurrentFrame() + "\n");
+			}
 		}
 		sb.Append("buttons: " + string.Join(" ", buttons) + "\n");
 		return sb.ToString();

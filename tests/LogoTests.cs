@@ -43,20 +43,34 @@ public class LogoTests : IDisposable
 		Assert.Contains(title, GamePlayer.Show());
 	}
 
+	// Issue 23: the credits' frame animation (the shipped placeholder, 6 frames looping) plays while they are open.
 	[Fact]
-	public void CreditsOpenHidingTheMenuAndCloseByTheirButton()
+	public void CreditsSlideAndFadeInOverTheHiddenMenuPlayingTheirAnimationAndCloseByTheirButton()
 	{
 		GamePlayer.Boot("Lobby");
 		GamePlayer.Exec("wait 0.5");
 		GamePlayer.Exec("click PopCredits");
-		string open = GamePlayer.Exec("wait 1.1") + GamePlayer.Show();
+		GamePlayer.Exec("wait 0.1");
+		UILabel info = Engine.FindNewestActive("CreditsInfo").GetComponent<UILabel>();
+		Assert.InRange(info.transform.localPosition.x, -1599f, -1f);
+		Assert.InRange(info.alpha, 0.01f, 0.99f);
+		string open = GamePlayer.Exec("wait 1") + GamePlayer.Show();
+		Assert.Equal(0f, info.transform.localPosition.x);
+		Assert.Equal(1f, info.alpha);
 		Assert.Contains("popup: PopupCredits", open);
+		Assert.Contains("animation: CreditsAnimation 1 frame 1\n", open);
 		Assert.Contains("CreditsBtn", open);
 		Assert.DoesNotContain("ClickPetShop", open);
+		GamePlayer.Exec("wait 0.06");
+		Assert.Contains("animation: CreditsAnimation 1 frame 4\n", GamePlayer.Show());
 		GamePlayer.Exec("click CreditsBtn");
 		Assert.Contains("no active object CreditsBtn", GamePlayer.Exec("click CreditsBtn"));
-		string closed = GamePlayer.Exec("wait 0.6") + GamePlayer.Show();
+		GamePlayer.Exec("wait 0.1");
+		Assert.InRange(info.alpha, 0.01f, 0.99f);
+		string closed = GamePlayer.Exec("wait 0.5") + GamePlayer.Show();
+		Assert.Equal(0f, info.alpha);
 		Assert.DoesNotContain("PopupCredits", closed);
+		Assert.DoesNotContain("animation:", closed);
 		Assert.Contains("ClickPetShop", closed);
 		Assert.DoesNotContain("error", closed.ToLowerInvariant());
 	}

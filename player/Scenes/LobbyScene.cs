@@ -51,6 +51,9 @@ public static class LobbyScene
 			menu.Add(Button(root, null, pm, m).gameObject);
 		menu.Add(Button(root, null, ad, "OpenADGift").gameObject);
 		LogoScene.Credits(root, menu, players);
+		// the 2D animation renderers (the credits' frame animation draws through them)
+		Obj<GraphicManagerFront>("GraphicManagerFront");
+		Obj<GraphicManagerBack>("GraphicManagerBack");
 
 		lobby.WhiteOut = Tween<TweenAlpha>(Art("WhiteOut", root, false), 0.5f, lobby, "EndWhiteOut");
 		lobby.WhiteOut.to = 0f;

@@ -30,8 +30,10 @@ public static class LogoScene
 	}
 
 	// UIEvent's credits, for a scene whose Lobby lets PlayerSelecter.Reset select the saved character again:
-	// a PopCredits button (joined to lobbyButtons) opens PopupCredits (an AnimationMaker popup with the GoTutorlal
-	// button); its CreditsBtn, shown a second later, closes it. players: the character line-up objects.
+	// a PopCredits button (joined to lobbyButtons) opens PopupCredits (an AnimationMaker popup whose elements slide
+	// and fade in: a text, the GoTutorlal button and a frame animation, the placeholder Resources/ani's animation 1,
+	// drawn through GraphicManagerFront/Back, which the lobby holds); its CreditsBtn, shown a second later, closes it.
+	// players: the character line-up objects.
 	// Also StaticData.FadeOut, which UIEvent.InGame plays before loading "Game". Returns the UIEvent.
 	public static UIEvent Credits(GameObject ui, List<GameObject> lobbyButtons, List<GameObject> players)
 	{
@@ -43,8 +45,15 @@ public static class LogoScene
 		data.PopupCredits = Obj<AnimationMaker>("PopupCredits", ui, false);
 		data.PopupCredits.AutoMaker = true;
 		data.PopupCredits.AlphaFade = true;
+		data.PopupCredits.AppearFlowType = AnimationFlow.LEFT_RIGHT;
+		data.PopupCredits.MovementScale = 1f;
 		GameObject popup = data.PopupCredits.gameObject;
 		Text(popup, "CreditsInfo", 317);
+		UIAniplayerR ani = Add<UIAniplayerR>(Art("CreditsAnimation", popup));
+		ani.aniPath = "ani";
+		ani.Basic = 1;
+		ani.drawFront = true;
+		Add<UIStateR>(ani.gameObject);
 		Label(Button(popup, null, ev, "GoTutorlal").gameObject, "TutorialLabel", "Tutorial");
 		data.CreditsBtn = Button(popup, "CreditsBtn", ev, "CloseCredits").gameObject;
 		data.CreditsBtn.SetActive(false);
