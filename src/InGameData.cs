@@ -80,8 +80,9 @@ public class InGameData : MonoBehaviour
 	{
 		StringWriter writer = new StringWriter();
 		new XmlSerializer(typeof(GameData)).Serialize(writer, data);
-		PlayerPrefs.SetString(SaveKey, writer.ToString());
-		return writer.ToString();
+		string saved = writer.ToString();
+		PlayerPrefs.SetString(SaveKey, saved);
+		return saved;
 	}
 
 	void OnApplicationPause(bool paused)
