@@ -32,7 +32,6 @@ public class UIToggle : UIWidgetContainer
 {
 	public List<EventDelegate> onChange = new List<EventDelegate>();
 	[SerializeField] bool state;
-	bool started;
 
 	/// <summary>Checked or not; once started, a change runs onChange.</summary>
 	public bool value
@@ -44,7 +43,6 @@ public class UIToggle : UIWidgetContainer
 	// NGUI's toggle reports its state when it starts.
 	void Start()
 	{
-		started = true;
 		EventDelegate.Execute(onChange, gameObject);
 	}
 }
