@@ -4,20 +4,18 @@ using System.Runtime.Serialization;
 
 public class AllowAllAssemblyVersionsDeserializationBinder : SerializationBinder
 {
+	static readonly Type[] packetTypes = { typeof(ADID_PACKET), typeof(BASE_PACKET), typeof(DEVICETYPE), typeof(PACKETTYPE) };
+
 	public override Type BindToType(string assemblyName, string typeName)
 	{
 		string name = new AssemblyName(assemblyName).Name;
-		foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+		foreach (Type type in packetTypes)
 		{
-			if (assembly.GetName().Name == name)
+			if (type.FullName == typeName && type.Assembly.GetName().Name == name)
 			{
-				Type type = assembly.GetType(typeName);
-				if (type != null)
-				{
-					return type;
-				}
+				return type;
 			}
 		}
-		return Type.GetType(typeName + ", " + name);
+		throw new SerializationException("Not a packet type: " + typeName);
 	}
 }

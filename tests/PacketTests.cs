@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Runtime.Serialization;
 using UnityEngine;
 using Xunit;
 
@@ -84,5 +85,13 @@ public class PacketTests : IDisposable
 	{
 		Assert.False(new ADID_PACKET().FromByteArray(new byte[0]));
 		Assert.False(new ADID_PACKET().FromByteArray(null));
+	}
+
+	[Fact]
+	public void FromByteArrayBindsOnlyThePacketsOwnTypes()
+	{
+		AllowAllAssemblyVersionsDeserializationBinder binder = new AllowAllAssemblyVersionsDeserializationBinder();
+		Assert.Equal(typeof(ADID_PACKET), binder.BindToType("Game, Version=9.9.9.9", "ADID_PACKET"));
+		Assert.Throws<SerializationException>(() => binder.BindToType(typeof(Uri).Assembly.FullName, typeof(Uri).FullName));
 	}
 }
