@@ -55,7 +55,7 @@ public class DeathKnight : AIBase // 전사신착
 	public override void Hit()
 	{
 		base.Hit();
-		if (Hp < 0)
+		if (Hp <= 0)
 		{
 			AIState = AISEGMENT.DIE;
 			ProcessAni();
@@ -309,7 +309,7 @@ public class DeathKnight : AIBase // 전사신착
 	public void Hit(BallControl control, Vector3 position)
 	{
 		base.Hit (control, position);
-		if (Hp < 0)
+		if (Hp <= 0)
 		{
 			AIState = AISEGMENT.DIE;
 			ProcessAni();

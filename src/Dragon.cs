@@ -26,7 +26,7 @@ public class Dragon : AIBase
 	public override void Hit()
 	{
 		base.Hit();
-		if (Hp < 0)
+		if (Hp <= 0)
 		{
 			AIState = AISEGMENT.DIE;
 			ProcessAni();
@@ -276,7 +276,7 @@ public class Dragon : AIBase
 	public void Hit(BallControl control, Vector3 position)
 	{
 		base.Hit (control, position);
-		if (Hp < 0)
+		if (Hp <= 0)
 		{
 			AIState = AISEGMENT.DIE;
 			ProcessAni();

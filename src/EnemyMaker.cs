@@ -74,7 +74,7 @@ public class EnemyMaker : MonoBehaviour
 					boss = obj.GetComponent<AIBase>();
 					stageInfo.text = "BOSS Stage!";
 				}
-				else if(boss.Hp < 0)
+				else if(boss.Hp <= 0)
 				{
 					yield return new WaitForSeconds( 0.5f );
 					while(true)

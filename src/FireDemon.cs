@@ -54,7 +54,7 @@ public class FireDemon : AIBase
 	public override void Hit()
 	{
 		base.Hit ();
-		if (Hp < 0) 
+		if (Hp <= 0) 
 		{
 			AIState = AISEGMENT.DIE;
 			ProcessAni();
@@ -327,7 +327,7 @@ public class FireDemon : AIBase
 	public void Hit( BallControl control, Vector3 position )
 	{
 		base.Hit (control, position);
-		if (Hp < 0) 
+		if (Hp <= 0) 
 		{
 			AIState = AISEGMENT.DIE;
 			ProcessAni();

@@ -23,7 +23,7 @@ public class FireDragon : AIBase
 	public override void Hit()
 	{
 		base.Hit ();
-		if (Hp < 0) 
+		if (Hp <= 0) 
 		{
 			AIState = AISEGMENT.DIE;
 			ProcessAni();
@@ -294,7 +294,7 @@ public class FireDragon : AIBase
 	public void Hit( BallControl control, Vector3 position )
 	{
 		base.Hit (control, position);
-		if (Hp < 0) 
+		if (Hp <= 0) 
 		{
 			AIState = AISEGMENT.DIE;
 			ProcessAni();

@@ -72,7 +72,7 @@ public class ForestGuardian : AIBase
     {
         base.Hit();
 
-        if (Hp < 0f)
+        if (Hp <= 0f)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();
@@ -371,7 +371,7 @@ public class ForestGuardian : AIBase
     {
         base.Hit(control, position);
 
-        if (Hp < 0f)
+        if (Hp <= 0f)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();

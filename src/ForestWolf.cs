@@ -67,7 +67,7 @@ public class ForestWolf : AIBase
     {
         base.Hit();
 
-        if (Hp < 0f)
+        if (Hp <= 0f)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();
@@ -353,7 +353,7 @@ public class ForestWolf : AIBase
     {
         base.Hit(control, position);
 
-        if (Hp < 0f)
+        if (Hp <= 0f)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();

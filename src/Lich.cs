@@ -101,7 +101,7 @@ public class Lich : AIBase
 	{
 		base.Hit();
 	
-		if (this.Hp < 0f)
+		if (this.Hp <= 0f)
 		{
 			this.AIState = AISEGMENT.DIE;
 			this.ProcessAni();
@@ -397,7 +397,7 @@ public class Lich : AIBase
 	public void Hit( BallControl control, Vector3 position )
 	{
 		base.Hit(control, position);
-		if (this.Hp < 0f)
+		if (this.Hp <= 0f)
 		{
 			this.AIState = AISEGMENT.DIE;
 			this.ProcessAni();

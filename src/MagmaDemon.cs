@@ -63,7 +63,7 @@ public class MagmaDemon : AIBase
 	{
 		base.Hit();
 
-		if (this.Hp < 0f)
+		if (this.Hp <= 0f)
 		{
 			this.AIState = AISEGMENT.DIE;
 			this.ProcessAni();
@@ -361,7 +361,7 @@ public class MagmaDemon : AIBase
 	public void Hit( BallControl control, Vector3 position )
 	{
 		base.Hit(control, position);
-		if (this.Hp < 0f)
+		if (this.Hp <= 0f)
 		{
 			this.AIState = AISEGMENT.DIE;
 			this.ProcessAni();

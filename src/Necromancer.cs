@@ -75,7 +75,7 @@ public class Necromancer : AIBase
 	public override void Hit()
 	{
 		base.Hit();
-		if (Hp < 0f)
+		if (Hp <= 0f)
 		{
 			AIState = AISEGMENT.DIE;
 			ProcessAni();
@@ -342,7 +342,7 @@ public class Necromancer : AIBase
 	public void Hit(BallControl control, Vector3 position)
 	{
 		base.Hit(control, position);
-		if (Hp < 0f)
+		if (Hp <= 0f)
 		{
 			AIState = AISEGMENT.DIE;
 			ProcessAni();
