@@ -139,7 +139,7 @@ public class Language : MonoBehaviour
         Insert("펫 10마리를 구입하면 보상으로 " + "1000" + "골드를 받을 수 있습니다.", "Get " + "1000" + " gold if you buy 10 pets.");
         Insert("펫 10마리를 구입하였습니다.\n" + "보상으로 " + "1000" + "골드를 받았습니다.", "You've bought 10 pets. " + "1000" + " gold rewarded.");
         Insert("펫 15마리 수집", "Collect 15 pets");
-        Insert("펫 15마리를 구입하면 보상으로 " + "1000" + "골드를 받을 수 있습니다.", "Get " + "1500" + " gold if you buy 15 pets.");
+        Insert("펫 15마리를 구입하면 보상으로 " + "1500" + "골드를 받을 수 있습니다.", "Get " + "1500" + " gold if you buy 15 pets.");
         Insert("펫 15마리를 구입하였습니다.\n" + "보상으로 " + "1500" + "골드를 받았습니다.", "You've bought 15 pets. " + "1500" + " gold rewarded.");
         Insert("펫 마스터", "Pet Master");
         Insert("모든 펫을 구입하면 보상으로 " + "10000" + "골드를 받을 수 있습니다.", "Get " + "10000" + " gold if you buy every pet.");

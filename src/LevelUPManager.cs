@@ -170,8 +170,8 @@ public class LevelUPManager : MonoBehaviour {
 			                                  , Language.Instance.GetString(271), Language.Instance.GetString(272),"HPSkillUP", CloseType.Self);
 			break;
 		case LevelUPType.POWER :
-			float p1 = PlayerControl.instance.Weapon.fDamage;
-			float p2 = PlayerControl.instance.Weapon.fDamage + PlayerControl.instance.Weapon.fDamageLevelUP * (PlayerControl.instance.AttackLevel);
+			float p1 = PlayerControl.instance.Weapon.fDamage + PlayerControl.instance.Weapon.fDamageLevelUP * PlayerControl.instance.AttackLevel;
+			float p2 = PlayerControl.instance.Weapon.fDamage + PlayerControl.instance.Weapon.fDamageLevelUP * (PlayerControl.instance.AttackLevel + 1);
 			float p3 = PlayerControl.instance.Weapon.colliderFirst.radius;
 			float p4 = PlayerControl.instance.Weapon.colliderFirst.radius * (PlayerControl.instance.Weapon.size + 1f);
 			float p5 = PlayerControl.instance.Weapon.speed;

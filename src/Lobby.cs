@@ -449,6 +449,10 @@ public class Lobby : MonoBehaviour {
 			{
 				break;
 			}
+			if(!PopupObjects.Instance.waiting.active)
+			{
+				yield break;
+			}
 
 			yield return null;
 		}
@@ -474,6 +478,10 @@ public class Lobby : MonoBehaviour {
 			if(PlayService.instance.bLogin)
 			{
 				break;
+			}
+			if(!PopupObjects.Instance.waiting.active)
+			{
+				yield break;
 			}
 			
 			yield return null;
@@ -501,6 +509,10 @@ public class Lobby : MonoBehaviour {
 			{
 				break;
 			}
+			if(!PopupObjects.Instance.waiting.active)
+			{
+				yield break;
+			}
 			
 			yield return null;
 		}
@@ -526,6 +538,10 @@ public class Lobby : MonoBehaviour {
 			if(PlayService.instance.bLogin)
 			{
 				break;
+			}
+			if(!PopupObjects.Instance.waiting.active)
+			{
+				yield break;
 			}
 			
 			yield return null;

@@ -1037,6 +1037,7 @@ public class PopupManager : MonoBehaviour
             {
                 listPopups.Remove(obj);
                 Destroy(obj);
+                SetCloseBeforePopupBG();
             }
             else
                 StartCoroutine(postBeforeClosePopup(scl));
@@ -1058,6 +1059,7 @@ public class PopupManager : MonoBehaviour
             {
                 listPopups.Remove(obj);
                 Destroy(obj);
+                SetCloseBeforePopupBG();
             }
             else
                 StartCoroutine(postBeforeClosePopup(scl));
@@ -1079,6 +1081,7 @@ public class PopupManager : MonoBehaviour
 			{
 				listPopups.Remove(obj);
 				Destroy(obj);
+				SetCloseBeforePopupBG();
 			}
 			else
 				StartCoroutine(postBeforeClosePopup(scl));
@@ -1100,6 +1103,7 @@ public class PopupManager : MonoBehaviour
             {
                 listPopups.Remove(obj);
                 Destroy(obj);
+                SetCloseBeforePopupBG();
                 if(listPopups.Count == 0)
                     Time.timeScale = InGameData.resumeSpeed;
             }
