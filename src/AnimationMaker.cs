@@ -300,6 +300,7 @@ public class AnimationMaker : MonoBehaviour
                     if (tweenposition == null)
                     {
                         tweenposition = obj.AddComponent<TweenPosition>();
+                        tweenposition.original = obj.transform.localPosition;
                     }
 
                     obj.transform.localPosition = tweenposition.original;
@@ -419,6 +420,7 @@ public class AnimationMaker : MonoBehaviour
                     if (tweenposition == null)
                     {
                         tweenposition = obj.AddComponent<TweenPosition>();
+                        tweenposition.original = obj.transform.localPosition;
                     }
 
                     obj.transform.localPosition = tweenposition.original;
@@ -476,6 +478,8 @@ public class AnimationMaker : MonoBehaviour
                     tweenalpha.to = 1;
                     tweenalpha.delay = ((float)depth) * DelayScale + PreDelay;
                     tweenalpha.duration = 0.5f;
+                    tweenalpha.ResetToBeginning();
+                    tweenalpha.Play();
 
                     if (sprite != null)
                     {
@@ -520,6 +524,8 @@ public class AnimationMaker : MonoBehaviour
                     tweenposition.duration = 0.5f;
 
                     tweenposition.method = UITweener.Method.BounceIn;
+                    tweenposition.ResetToBeginning();
+                    tweenposition.Play();
                     obj.transform.localPosition = tweenposition.from;
                     
                 }

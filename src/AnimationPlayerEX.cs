@@ -222,6 +222,7 @@ public class AnimationPlayerEX
         isPlay = false;
         isEnd = true;
         frameIndex = 0; 
+        if (animation.interpolateFrames.Count == 0) return;
 
         //자식 스탑
         FrameEX current = (FrameEX)animation.interpolateFrames[frameIndex];
@@ -327,6 +328,7 @@ public class AnimationPlayerEX
             }
             else
             {
+                this.Stop(); //! 정지
 				if( isBackward )
 				{
                 	frameIndex = minframe;
@@ -335,8 +337,8 @@ public class AnimationPlayerEX
 				{
                 	frameIndex = maxframe - 1;
 				}
-                this.Stop(); //! 정지
                 isEnd = true;
+                return;
             }
         }
         
@@ -660,6 +662,7 @@ public class AnimationPlayerEX
 
     void ClearAnimationData()
     {
+        if (ReferenceEquals(animation, null)) return;
         animation.interpolateFrames.Clear();
     }
 

@@ -266,7 +266,7 @@ public class AnimationTable
 			r.Close();
 			stream.Close();
 
-			MakeDummyInfomation(Aniinfo);
+			MakeDummyInfomation(Aniinfo, null);
 
 			return Aniinfo;
 		}
@@ -326,7 +326,7 @@ public class AnimationTable
 						DebugEX.LogEngineParser(m_pathName + "Error drawObjectID = " + drawObject.originalSpriteID);
 
 					}
-					if (drawFront)
+					else if (drawFront)
 					{
 						drawObject.pack = GraphicManagerFront.instance.GetTexture(drawObject.info._atlasID);
 					}
@@ -514,14 +514,14 @@ public class AnimationTable
 			r.Close();
 			stream.Close();
 			
-			MakeDummyInfomation(Aniinfo);
+			MakeDummyInfomation(Aniinfo, drawFront);
 			
 			return Aniinfo;
 		}
 		return null;
 	}
 
-	private void MakeDummyInfomation(AnimationEX animation)
+	private void MakeDummyInfomation(AnimationEX animation, bool? drawFront)
 	{
 		for(int frameIndex=0 ; frameIndex < animation.keyFrames.Count ; frameIndex++)
 		{
@@ -535,7 +535,7 @@ public class AnimationTable
 				   && drawObject.dummyAniID != -1
 				   && object.ReferenceEquals(drawObject.dummyAnimation, null) )
 				{
-					ChildAnimationEX subAni = new ChildAnimationEX(GetAnimation( drawObject.dummyAniID));
+					ChildAnimationEX subAni = new ChildAnimationEX(drawFront.HasValue ? GetAnimation( drawObject.dummyAniID, drawFront.Value) : GetAnimation( drawObject.dummyAniID));
 					subAni.isLoop = drawObject.dummyLoop;
 					CloneChildInfomation(animation, subAni , drawObject.originalSpriteID, drawObject.connectID);	
 				}

@@ -281,6 +281,9 @@ public class ChildAnimationEX {
 			// 반복 재생이 아닐 때
 			else
 			{
+				// Stop sets frameIndex to 0 and fixedFrame to -1, so it comes first and a one-shot
+				// holds the end frame set just below.
+				Stop();
 				// 정방향인지 역방향인지 검사
 				if(isBackward)
 				{
@@ -290,9 +293,6 @@ public class ChildAnimationEX {
 				{
 					frameIndex	= right-1;
 				}
-				// Stop sets frameIndex to 0 and fixedFrame to -1, so after a one-shot ends the
-				// index is 0, not the end frame set just above.
-				Stop();
 			}
 
 		}

@@ -52,6 +52,6 @@ public class DebugEX : MonoBehaviour {
 
 	static public void LogWarningManager(string str)
 	{
-		Debug.LogError("LogWarningManager Message : " + str);
+		Debug.LogWarning("LogWarningManager Message : " + str);
 	}
 }

@@ -58,7 +58,7 @@ public class CollisionRectangleEX
 		l_botRight.x = rectangle.right;
 		l_botRight.y = rectangle.bottom;
 		
-		if(_imageRectangle.Contains(l_topLeft) || _imageRectangle.Contains(l_topRight) || _imageRectangle.Contains(l_botLeft) || _imageRectangle.Contains(l_botRight))
+		if(_imageRectangle.Contains(l_topLeft) || _imageRectangle.Contains(l_topRight) || _imageRectangle.Contains(l_botLeft) || _imageRectangle.Contains(l_botRight) || rectangle.Contains(new Vector2(_imageRectangle.left, _imageRectangle.top)))
 		{
 			ret = true;
 		}
@@ -295,7 +295,7 @@ public class DrawObjectEX
 			return Clone();
 		}
 		
-		DrawObjectEX ret = new DrawObjectEX(originalSpriteID);
+		DrawObjectEX ret = new DrawObjectEX(originalSpriteID, connectID);
 		// 座標
 		Vector2 difference;
 		difference.x = target.position.x - this.position.x;
@@ -340,7 +340,9 @@ public class DrawObjectEX
 		ret.imageType = this.imageType;
 		ret.dummyAniID = this.dummyAniID;
 		ret.dummy = this.dummy;
+		ret.dummyLoop = this.dummyLoop;
 		ret.dummyAnimation = dummyAnimation;
+		ret.customTexture = this.customTexture;
 		ret.interpolation = this.interpolation;
 		ret.interpolationType = this.interpolationType;
 		ret.info = this.info;
@@ -354,7 +356,7 @@ public class DrawObjectEX
 	/// <returns></returns>
 	public DrawObjectEX Clone()
 	{
-		DrawObjectEX ret = new DrawObjectEX(originalSpriteID);
+		DrawObjectEX ret = new DrawObjectEX(originalSpriteID, connectID);
 
 		// 座標
 		ret.position.x = this.position.x;
@@ -384,7 +386,9 @@ public class DrawObjectEX
 		ret.interpolationType = this.interpolationType;
 		ret.dummyAniID = this.dummyAniID;
 		ret.dummy = this.dummy;
+		ret.dummyLoop = this.dummyLoop;
 		ret.dummyAnimation = this.dummyAnimation;
+		ret.customTexture = this.customTexture;
 		ret.info = this.info;
 		ret.pack = this.pack;
 

@@ -28,7 +28,7 @@ public class AnimationTests : IDisposable
 	}
 
 	// Reads the set written here instead: ani 1 as shipped, each key with an attack rectangle and flag 1 following it;
-	// ani 2: (0,0) -> (10,0) in 2 frames, back in 2. ani 3: one key of 3 frames holding a child (ani 2, sprite 9).
+	// ani 2: (0,0) -> (10,0) in 2 frames, back in 2. ani 3: one key of 3 frames holding a child (ani 2, sprite 9, connect id 4).
 	void Write()
 	{
 		MemoryStream table = new MemoryStream(), data = new MemoryStream();
@@ -36,7 +36,7 @@ public class AnimationTests : IDisposable
 		t.Write(3);
 		t.Write(1); t.Write((int)data.Position); w.Write(1); w.Write(2); Key(w, 4, 0, 0); Key(w, 2, 40, 20);
 		t.Write(2); t.Write((int)data.Position); w.Write(2); w.Write(2); Key(w, 2, 0, 0); Key(w, 2, 10, 0);
-		t.Write(3); t.Write((int)data.Position); w.Write(3); w.Write(1); Key(w, 3, 5, 5, 9, 2);
+		t.Write(3); t.Write((int)data.Position); w.Write(3); w.Write(1); Key(w, 3, 5, 5, 9, 2, 4);
 		Directory.CreateDirectory(Path.Combine(resources, "ani"));
 		File.WriteAllBytes(Path.Combine(resources, "ani", "tables.bytes"), table.ToArray());
 		File.WriteAllBytes(Path.Combine(resources, "ani", "animations.bytes"), data.ToArray());
@@ -44,12 +44,12 @@ public class AnimationTests : IDisposable
 	}
 
 	// One key frame: a draw object, an attack rectangle (10x10) and flag 1, all at (x, y), easing NOR.
-	static void Key(BinaryWriter w, int length, float x, float y, int sprite = 7, int child = -1)
+	static void Key(BinaryWriter w, int length, float x, float y, int sprite = 7, int child = -1, int connect = 0)
 	{
 		w.Write(length); w.Write(1);
 		w.Write(sprite); w.Write(x); w.Write(y); w.Write(new byte[] { 255, 255, 255, 255 });
 		w.Write(0f); w.Write(0f); w.Write(0f); w.Write(1f); w.Write(1f);
-		w.Write(0); w.Write(0); w.Write(0); w.Write(NOR); w.Write(true); w.Write(0);
+		w.Write(0); w.Write(0); w.Write(0); w.Write(NOR); w.Write(true); w.Write(connect);
 		w.Write(child != -1); w.Write(child); w.Write(true);
 		w.Write(1); w.Write((int)x); w.Write((int)y); w.Write(10); w.Write(10); w.Write(NOR); w.Write(-1);
 		w.Write(0);
@@ -132,7 +132,7 @@ public class AnimationTests : IDisposable
 	}
 
 	[Fact]
-	public void ChildAnimationRunsAndLoopsInsideItsParent()
+	public void ChildAnimationRunsLoopsAndStopsInsideItsParent()
 	{
 		Write();
 		AnimationPlayerEX player = new AnimationPlayerEX(GraphicManagerFront.instance.GetAnimation("ani", 3), true);
@@ -145,7 +145,18 @@ public class AnimationTests : IDisposable
 			player.Process();
 			Assert.Equal(frames[i], child.frameIndex);
 		}
-		Assert.Equal(5f, ((DrawObjectEX)((FrameEX)child.animation.interpolateFrames[1]).drawObjects[0]).position.x, 3);
+		DrawObjectEX inner = (DrawObjectEX)((FrameEX)child.animation.interpolateFrames[1]).drawObjects[0];
+		Assert.Equal(5f, inner.position.x, 3);
+		Assert.NotNull(inner.pack);
+		Texture2D face = new Texture2D(1, 1);
+		player.SetCustomTexture(face, 4);
+		Assert.Same(face, Drawn(player).customTexture);
+		Assert.True(Drawn(player).dummyLoop);
+
+		player.Play(false);
+		for (int i = 0; i < 3; i++) player.Process();
+		Assert.Equal(2, player.frameIndex);
+		Assert.False(child.isPlay);
 	}
 
 	[Fact]
@@ -155,6 +166,7 @@ public class AnimationTests : IDisposable
 		hit.rectangle = new Rect(0, 0, 10, 10);
 		Assert.True(hit.IsContain(new Rect(5, 5, 10, 10)));
 		Assert.False(hit.IsContain(new Rect(20, 20, 10, 10)));
+		Assert.True(hit.IsContain(new Rect(2, 2, 3, 3)));
 		Assert.True(hit.IsContain(new Vector2(5, 5)));
 		Assert.True(hit.IsContain(new Vector2(100, 100), new Vector2(105, 105)));
 		Assert.False(hit.IsContain(new Vector2(100, 100), new Vector2(5, 5)));

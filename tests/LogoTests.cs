@@ -63,6 +63,10 @@ public class LogoTests : IDisposable
 		Assert.DoesNotContain("ClickPetShop", open);
 		GamePlayer.Exec("wait 0.06");
 		Assert.Contains("animation: CreditsAnimation 1 frame 4\n", GamePlayer.Show());
+		StaticData.instance.PopupCredits.ReMakeAnimation();
+		GamePlayer.Exec("wait 1");
+		Assert.Equal(0f, info.transform.localPosition.x);
+		Assert.Equal(1f, info.alpha);
 		GamePlayer.Exec("click CreditsBtn");
 		Assert.Contains("no active object CreditsBtn", GamePlayer.Exec("click CreditsBtn"));
 		GamePlayer.Exec("wait 0.1");

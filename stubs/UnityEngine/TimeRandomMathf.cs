@@ -53,6 +53,7 @@ namespace UnityEngine
 	{
 		public static void Log(object message) { Engine.Log(message == null ? "Null" : message.ToString()); }
 		public static void LogError(object message) { Engine.Log("ERROR: " + (message == null ? "Null" : message.ToString())); }
+		public static void LogWarning(object message) { Engine.Log("WARNING: " + (message == null ? "Null" : message.ToString())); }
 		public static void Break() { Engine.Log("Debug.Break"); }
 	}
 }
