@@ -647,10 +647,10 @@ public class BallControl : MonoBehaviour {
 		vecLength = length - transform.position;
 		Length = vecLength.magnitude;
 
-		// Steering nudges the direction by 20 × scaled time and then renormalizes, so velocity
-		// stays a unit vector. Movement divides by timeScale, so the ball covers about speed × 3
+		// Steering nudges the direction by 20 × real time and then renormalizes, so velocity
+		// stays a unit vector. Movement divides by timeScale too, so the ball covers about speed × 3
 		// per real second even in slow motion.
-		velocity += vecLength.normalized * 20.0f * Time.deltaTime * Time.timeScale;
+		velocity += vecLength.normalized * 20.0f * Time.deltaTime / Time.timeScale;
 		velocity = velocity.normalized;
 		transform.position += velocity * Time.deltaTime / Time.timeScale * speed * 3f;
 		velocity.y = 0.0f;
@@ -848,6 +848,7 @@ public class BallControl : MonoBehaviour {
 		Vector3 length = Player.transform.position;
 		length.y = 0.0f;
 		vecLength = length - transform.position;
+		Length = vecLength.magnitude;
 		if(Length > LengthStart)
 		{
 			float distance = Length - LengthStart;
@@ -863,7 +864,7 @@ public class BallControl : MonoBehaviour {
 		Length = vecLength.magnitude;
 		if(Length > LengthLimit - BallID * 0.25f)
 		{
-			transform.position = Player.transform.position - vecLength.normalized * LengthLimit;
+			transform.position = Player.transform.position - vecLength.normalized * (LengthLimit - BallID * 0.25f);
 		}
 		
 		// Velocity grows by 0.75 × deltaTime each frame, about 1.5% at 50 frames per second, so

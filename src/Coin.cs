@@ -33,6 +33,7 @@ public class Coin : MonoBehaviour {
         }
         Vector3 angle = transform.localEulerAngles;
         angle.y += 180.0f * (Time.deltaTime / Time.timeScale);
+        transform.localEulerAngles = angle;
 
         if (PetManager.instance.petValue.autoGold == 1)
         {

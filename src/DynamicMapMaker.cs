@@ -315,9 +315,12 @@ public class DynamicMapMaker : MonoBehaviour
         // The exclusive upper bound makes any child index possible. A ground holder with no
         // children gives 0, and GetChild(0) then throws.
         int i = Random.Range(0, Ground[all].transform.GetChildCount());
+        // Inactive children are not grounds to pick: draw again until an active one comes up.
+        while (!Ground[all].transform.GetChild(i).gameObject.active)
+            i = Random.Range(0, Ground[all].transform.GetChildCount());
         Vector3 pos = Vector3.zero;
-        // If the chosen child is inactive, no ground is cloned, collider keeps its earlier value
-        // and the player is not moved. Later steps read collider.gameObject, so they need it set.
+        // The chosen child is active, so a ground is cloned and collider set; later steps read
+        // collider.gameObject.
         if (Ground[all].transform.GetChild(i).gameObject.active)
         {
             // The clone is parented to this object and placed at local (0, -1.5, 0).

@@ -428,7 +428,7 @@ public class EffectManager : MonoBehaviour
 	{
 		position.y = 1;
 		GameObject temp = null;
-		temp = (GameObject)Instantiate(DeadUndead);
+		temp = (GameObject)Instantiate(DeadDevil);
 		
 		temp.transform.position = position;
 		temp.gameObject.active = true;

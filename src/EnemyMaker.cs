@@ -88,7 +88,7 @@ public class EnemyMaker : MonoBehaviour
 						instance.KillAllEnemy();
 					}
 					Time.timeScale = 0;
-					if(InGameData.instance.infinityMission)
+					if(InGameData.instance != null && InGameData.instance.infinityMission)
 					{
 						INUIEvent.instance.InfinityNextStage();
 					}
@@ -260,7 +260,7 @@ public class EnemyMaker : MonoBehaviour
 				GameObject obj = GameObject.Instantiate ( listEnemys [ seed ] ) as GameObject;
 				AIBase ai = obj.GetComponent<AIBase>();
 				ai.Boss = false;
-				ai.Level = StageLevel + InGameData.instance.data.stageLevel;
+				ai.Level = StageLevel + (InGameData.instance != null ? InGameData.instance.data.stageLevel : 0);
 				obj.transform.parent = InsMonsters.transform;
 				obj.transform.position = normal;
 				obj.active = true;
@@ -285,7 +285,7 @@ public class EnemyMaker : MonoBehaviour
 				GameObject obj = GameObject.Instantiate ( privateEnemy [ seed ] ) as GameObject;
 				AIBase ai = obj.GetComponent<AIBase>();
 				ai.Boss = false;
-				ai.Level = StageLevel + InGameData.instance.data.stageLevel;
+				ai.Level = StageLevel + (InGameData.instance != null ? InGameData.instance.data.stageLevel : 0);
 				obj.transform.parent = InsMonsters.transform;
 				obj.transform.position = position;
 				obj.active = true;
@@ -315,7 +315,7 @@ public class EnemyMaker : MonoBehaviour
 				GameObject make = GameObject.Instantiate ( listEnemys [ seed ] ) as GameObject;
 				AIBase ai = make.GetComponent<AIBase>();
 				ai.Boss = true;
-				ai.Level = StageLevel + InGameData.instance.data.stageLevel;
+				ai.Level = StageLevel + (InGameData.instance != null ? InGameData.instance.data.stageLevel : 0);
 				make.transform.parent = InsMonsters.transform;
 				make.transform.position = normal;
 				make.active = true;

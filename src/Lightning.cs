@@ -17,7 +17,8 @@ public class Lightning : MonoBehaviour {
 	}
 	public void OnDestroy()
 	{
-		instance = null;
+		if(instance == this)
+			instance = null;
 	}
 
 	// Update is called once per frame

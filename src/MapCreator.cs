@@ -83,7 +83,10 @@ public class QuadZone
 	{
 		bool returnVar = false;
 
-		if(CheckInsert(position))
+		// Zones are widened by the 15 units kept between points, so points just over a zone's
+		// border are checked too.
+		if(start.x - 15.0f < position.x && start.x + quadSize + 15.0f >= position.x
+		&& start.y - 15.0f < position.z && start.y + quadSize + 15.0f >= position.z)
 		{
 			if(listGenPoint != null)
 			{

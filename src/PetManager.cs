@@ -47,7 +47,7 @@ public class PetManager : MonoBehaviour {
 	IEnumerator postStart()
 	{
 		yield return new WaitForSeconds(2.5f);
-		Vector3 pos = PlayerControl.instance.transform.forward * -1.5f;
+		Vector3 pos = PlayerControl.instance.transform.position + PlayerControl.instance.transform.forward * -1.5f;
 		pos -= Vector3.up;
 		EffectManager.instance.MakeTeleportEnd (pos);
 		yield return new WaitForSeconds (0.5f);

@@ -63,6 +63,18 @@ public class Thunder : MonoBehaviour
 		instance = null;
 	}
 
+	void Update ()
+	{
+		if(intensity < light.intensity)
+		{
+			light.intensity -= 0.33f * Time.deltaTime;
+		}
+		else
+		{
+			light.intensity = intensity;
+		}
+	}
+
 	public void SetKrrrr()
 	{
 		light.intensity = 1.10f;

@@ -26,8 +26,8 @@ public class WaveManager : MonoBehaviour
 		if(alpha.enabled == false)
 		{
 			root.gameObject.active = false;
+			this.enabled = false;
 		}
-		this.enabled = false;
 	}
 
 	public void SetWave(int stage)

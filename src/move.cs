@@ -1,6 +1,6 @@
 /*
- * Walks the agent to goal, then a coroutine keeps comparing its destination with goal's position
- * and, on a match, plays idle and retargets a random waypoint.
+ * Walks the agent to goal, then a coroutine keeps comparing its position with goal's position
+ * and, on arrival, plays idle and retargets a random waypoint.
  */
 using UnityEngine;
 using System;
@@ -29,7 +29,7 @@ public class move : MonoBehaviour {
 		while (rand) {
 			yield return new WaitForSeconds(0);
 			Debug.Log("randomDestination");
-			if (agent.destination == goal.position) {
+			if (transform.position == goal.position) {
 
 				GetComponent<Animation> ().Play ("HUMAN_IDLE");
 				// Integer Range excludes 4, so destinations needs at least four entries.

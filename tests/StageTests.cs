@@ -31,6 +31,11 @@ public class StageTests : IDisposable
 	[Fact]
 	public void EachMapBuildsItsGroundWeatherAndPlacesTheHeroOnIt()
 	{
+		// an inactive ground variant is never the one laid
+		DynamicMapMaker.instance.Ground[0].transform.GetChild(0).gameObject.active = false;
+		Run("wait 1.5");
+		Assert.Equal("NORMALGround1(Clone)", DynamicMapMaker.instance.collider.name);
+
 		MAPTYPE[] byStage = { MAPTYPE.NORMAL, MAPTYPE.MAPLE, MAPTYPE.SNOW, MAPTYPE.DESERT, MAPTYPE.CEMETERY, MAPTYPE.RED, MAPTYPE.CURSE };
 		for (int stage = 0; stage < 7; stage++)
 		{
@@ -48,6 +53,49 @@ public class StageTests : IDisposable
 			Assert.Equal(rain, EffectManager.instance.thunder.enabled);
 			Assert.Equal(rain, EffectManager.instance.Rain.active || EffectManager.instance.RainBlack.active);
 		}
+
+		// on the last (CURSE) map: the wave sign goes once faded, thunder flashes and fades back, the walker
+		// reaches its first waypoint
+		Light flash = EffectManager.instance.thunder.light;
+		move walker = (move)UnityEngine.Object.FindObjectOfType(typeof(move));
+		Transform first = walker.goal;
+		bool flashed = false, back = false, reached = false;
+		for (int i = 0; i < 150; i++)
+		{
+			Run("wait 0.1");
+			flashed |= flash.intensity > 0.5f;
+			back |= flashed && flash.intensity == 0.5f;
+			reached |= walker.transform.position == first.position;
+		}
+		Assert.False(WaveManager.instance.root.gameObject.active);
+		Assert.True(flashed && back);
+		Assert.True(reached);
+	}
+
+	[Fact]
+	public void ADevilKilledByTheBallLeavesTheDevilsDeathEffect()
+	{
+		InGameData.instance.data.stageType = 5;	// RED: its third wave brings mini demons (devils) and werewolves
+		Application.LoadLevel("NewGame");
+		Run("wait 0.1");
+		EnemyMaker.instance.StageLevel = 3;
+		Run("wait 5");
+		Transform monsters = EnemyMaker.instance.InsMonsters.transform;
+		AIBase demon = null;
+		for (int i = 0; i < monsters.childCount; i++)
+			demon = demon ?? monsters.GetChild(i).GetComponent<MiniDemon>();
+		demon.Hp = 1f;
+		BallControl ball = PlayerControl.instance.Weapon;
+		demon.transform.position = ball.transform.position;
+		ball.SetVelocity(new Vector3(30f, 0f, 0f));
+		Run("wait 2");
+
+		Assert.Equal(AISEGMENT.DIE, demon.AIState);
+		Transform fx = EffectManager.instance.FXEffectRoot.transform;
+		string effects = "";
+		for (int i = 0; i < fx.childCount; i++)
+			effects += fx.GetChild(i).name + " ";
+		Assert.Contains("DeadDevil(Clone)", effects);
 	}
 
 	[Fact]
@@ -97,6 +145,10 @@ public class StageTests : IDisposable
 		Vector3 stopped = hero.position;
 		Run("wait 0.5");
 		Assert.Equal(stopped, hero.position);
+		// the pet came (at 3 s) behind the hero where it stood
+		Vector3 pet = PetManager.instance.transform.position - hero.position;
+		pet.y = 0f;
+		Assert.InRange(pet.magnitude, 1.4f, 1.6f);
 		Assert.Equal(new Vector3(500f, 500f, 0f), ControlManager.instance.PadPoint.transform.localPosition);
 
 		Run("touch 1000 500");
