@@ -154,9 +154,9 @@ public class AIBase : MonoBehaviour {
 		float eleCheck = soldierAttcheck;
 		if(PlayerControl.instance.Weapon.element == ELEMENT.Air){
 			if(Undead){
-				eleCheck = 2.5f;
+				eleCheck *= 2.5f;
 			}else if(Devil){
-				eleCheck = 1.5f;
+				eleCheck *= 1.5f;
 			}
 		}
 
@@ -450,6 +450,8 @@ public class AIBase : MonoBehaviour {
 					Vector3 pos = PlayerControl.instance.transform.position;
 					float randX = Random.Range(-10f, 10f);
 					float randZ = Random.Range(-10f, 10f);
+					pos.x += randX;
+					pos.z += randZ;
 					if(DynamicMapMaker.instance.CheckOnNavMesh(pos)){
 						transform.position = pos;
 						EffectManager.instance.MakeDead(pos, 1f);

@@ -24,7 +24,7 @@ public class Bat : AIBase {
 	{
 		base.Hit();
 
-		if(Hp < 0){
+		if(Hp <= 0){
 			AIState = AISEGMENT.DIE;
 			ProcessAni();
 			collider.enabled = false;
@@ -262,7 +262,7 @@ public class Bat : AIBase {
 	public void Hit(BallControl control, Vector3 position){
 		base.Hit(control, position);
 
-		if(Hp < 0){
+		if(Hp <= 0){
 			AIState = AISEGMENT.DIE;
 			ProcessAni();
 			collider.enabled = false;

@@ -25,7 +25,7 @@ public class CrawlingBug : AIBase // 지렁이 신착
 	public override void Hit()
 	{
 		base.Hit();
-		if (Hp < 0)
+		if (Hp <= 0)
 		{
 			AIState = AISEGMENT.DIE;
 			ProcessAni();
@@ -262,7 +262,7 @@ public class CrawlingBug : AIBase // 지렁이 신착
 	public void Hit(BallControl control, Vector3 position)
 	{
 		base.Hit (control, position);
-		if (Hp < 0)
+		if (Hp <= 0)
 		{
 			AIState = AISEGMENT.DIE;
 			ProcessAni();

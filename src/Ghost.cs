@@ -29,7 +29,7 @@ public class Ghost : AIBase
     {
         base.Hit();
 
-        if (Hp < 0f)
+        if (Hp <= 0f)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();
@@ -319,7 +319,7 @@ public class Ghost : AIBase
     {
         base.Hit(control, position);
 
-        if (Hp < 0f)
+        if (Hp <= 0f)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();

@@ -33,7 +33,7 @@ public class MiniDemon : AIBase
 	{
 		base.Hit();
 
-		if (this.Hp < 0f)
+		if (this.Hp <= 0f)
 		{
 			this.AIState = AISEGMENT.DIE;
 			this.ProcessAni();
@@ -357,7 +357,7 @@ public class MiniDemon : AIBase
 	public void Hit( BallControl control, Vector3 position )
 	{
 		base.Hit(control, position);
-		if (this.Hp < 0f)
+		if (this.Hp <= 0f)
 		{
 			this.AIState = AISEGMENT.DIE;
 			this.ProcessAni();

@@ -24,7 +24,7 @@ public class MountRabbit : AIBase
 	public override void Hit()
 	{
 		base.Hit();
-		if (Hp < 0f)
+		if (Hp <= 0f)
 		{
 			AIState = AISEGMENT.DIE;
 			ProcessAni();
@@ -267,7 +267,7 @@ public class MountRabbit : AIBase
 	public void Hit(BallControl control, Vector3 position)
 	{
 		base.Hit(control, position);
-		if (Hp < 0f)
+		if (Hp <= 0f)
 		{
 			AIState = AISEGMENT.DIE;
 			ProcessAni();

@@ -22,7 +22,7 @@ public class Rabbit : AIBase {
     public override void Hit()
     {
         base.Hit();
-        if (Hp < 0)
+        if (Hp <= 0)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();
@@ -311,7 +311,7 @@ public class Rabbit : AIBase {
     public void Hit(BallControl control, Vector3 position)
     {
         base.Hit(control, position);
-        if (Hp < 0)
+        if (Hp <= 0)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();

@@ -73,7 +73,7 @@ public class Skeleton : AIBase {
     public override void Hit() {
         base.Hit();
 
-        if (Hp < 0)
+        if (Hp <= 0)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();
@@ -287,7 +287,7 @@ public class Skeleton : AIBase {
     public void Hit(BallControl control, Vector3 position)
     {
         base.Hit(control, position);
-        if (Hp < 0)
+        if (Hp <= 0)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();

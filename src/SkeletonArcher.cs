@@ -25,7 +25,7 @@ public class SkeletonArcher : AIBase
     public override void Hit()
     {
         base.Hit();
-        if(Hp < 0)
+        if(Hp <= 0)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();
@@ -100,7 +100,10 @@ public class SkeletonArcher : AIBase
     IEnumerator shot()
     {
         yield return new WaitForSeconds(0.5f);
-        makeBullet();
+        if (AIState == AISEGMENT.LONG_ATTACK)
+        {
+            makeBullet();
+        }
     }
     void makeBullet()
     {
@@ -300,7 +303,7 @@ public class SkeletonArcher : AIBase
     public void Hit(BallControl control, Vector3 position)
     {
         base.Hit(control, position);
-        if (Hp < 0)
+        if (Hp <= 0)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();

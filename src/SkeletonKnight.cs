@@ -24,7 +24,7 @@ public class SkeletonKnight : AIBase
     public override void Hit()
     {
         base.Hit();
-        if(Hp < 0)
+        if(Hp <= 0)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();
@@ -305,7 +305,7 @@ public class SkeletonKnight : AIBase
     public void Hit(BallControl control, Vector3 position)
     {
         base.Hit(control, position);
-        if (Hp < 0)
+        if (Hp <= 0)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();

@@ -25,7 +25,7 @@ public class SkeletonMage : AIBase
     public override void Hit()
     {
         base.Hit();
-        if(Hp < 0)
+        if(Hp <= 0)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();
@@ -108,7 +108,10 @@ public class SkeletonMage : AIBase
     IEnumerator shot()
     {
         yield return new WaitForSeconds(0.5f);
-        makeBullet();
+        if (AIState == AISEGMENT.LONG_ATTACK)
+        {
+            makeBullet();
+        }
     }
     void makeBullet()
     {
@@ -338,7 +341,7 @@ public class SkeletonMage : AIBase
     public void Hit(BallControl control, Vector3 position)
     {
         base.Hit(control, position);
-        if (Hp < 0)
+        if (Hp <= 0)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();

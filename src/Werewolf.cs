@@ -29,7 +29,7 @@ public class Werewolf : AIBase
     public override void Hit()
     {
         base.Hit();
-        if (Hp < 0F)
+        if (Hp <= 0F)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();
@@ -332,7 +332,7 @@ public class Werewolf : AIBase
     {
         base.Hit(control, position);
 
-        if (Hp < 0)
+        if (Hp <= 0)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();

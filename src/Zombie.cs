@@ -21,7 +21,7 @@ public class Zombie : AIBase {
 
   public override void Hit() {
     base.Hit();
-    if(Hp < 0f) {
+    if(Hp <= 0f) {
       AIState = AISEGMENT.DIE;
       ProcessAni();
       collider.enabled = false;
@@ -219,7 +219,7 @@ public class Zombie : AIBase {
 
   public void Hit(BallControl control, Vector3 position) {
     base.Hit(control, position);
-    if(Hp < 0f) {
+    if(Hp <= 0f) {
       AIState = AISEGMENT.DIE;
       ProcessAni();
       collider.enabled = false;

@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
 
@@ -122,5 +124,75 @@ public class MonsterTests : IDisposable
 		Assert.Equal(2f, InGameData.instance.earnGold);
 		Assert.Equal("2", INUIObjects.instance.labelCoin[0].text);
 		Assert.Equal(1, Coins());
+	}
+
+	// One monster of that class from EnemyMaker's prefabs, made beside the hero as a wave's friend is.
+	static AIBase Spawn(string cls)
+	{
+		EnemyMaker.instance.MakeEnemyNearPlayer(new List<GameObject> { Prefab(EnemyMaker.instance.listEnemyRoot[0].transform.parent, cls) });
+		return Monsters.GetChild(Monsters.childCount - 1).GetComponent<AIBase>();
+	}
+
+	static GameObject Prefab(Transform t, string cls)
+	{
+		if (t.name == cls)
+			return t.gameObject;
+		for (int i = 0; i < t.childCount; i++)
+			if (Prefab(t.GetChild(i), cls) is GameObject found)
+				return found;
+		return null;
+	}
+
+	[Fact]
+	public void AHitThatLeavesZeroHealthKillsTheMonster()
+	{
+		PlayerControl.instance.itemState = Item.TYPE.Unbeatable;
+		BallControl ball = PlayerControl.instance.Weapon;
+		ball.fDamage = 1.5f; // every hit, critical or not, takes 1
+		ball.fDamageLevelUP = 0f;
+		ball.fBalance = 1f;
+		ball.fCriticalDamege = 1f;
+		AIBase skill = Spawn("MountRabbit");
+		AIBase[] hit = { Spawn("Bat"), Spawn("MountRabbit"), Spawn("Rabbit"), Spawn("Skeleton") };
+
+		// appeared and standing idle: the all-attack skill, then the ball, leave each one at 1 - 1 = 0
+		Run("wait 0.5");
+		skill.Hp = 1f;
+		PlayerControl.instance.AtomicNumber = 100f;
+		Run("send INUIEvent AllAttack");
+		Assert.Equal(0f, skill.Hp);
+		Assert.Equal(AISEGMENT.DIE, skill.AIState);
+		foreach (AIBase monster in hit)
+		{
+			Assert.Equal(AISEGMENT.IDLE, monster.AIState);
+			monster.Hp = 1f;
+			monster.transform.position = ball.transform.position;
+			ball.SetVelocity(new Vector3(30f, 0f, 0f));
+			Run("wait 0.1");
+			Assert.Equal(0f, monster.Hp);
+			Assert.Equal(AISEGMENT.DIE, monster.AIState);
+		}
+		Run("wait 2");
+		Assert.False(skill.gameObject.active);
+		Assert.All(hit, m => Assert.False(m.gameObject.active));
+	}
+
+	[Fact]
+	public async Task AMonsterOffTheGroundComesBackBesideAHeroJustOffIt()
+	{
+		PlayerControl.instance.itemState = Item.TYPE.Unbeatable;
+		Run("wait 1");
+		AIBase monster = Spawn("Skeleton");
+		Vector3 edge = PlayerControl.instance.transform.position;
+		while (DynamicMapMaker.instance.CheckOnNavMesh(edge))
+			edge.x += 1f;
+		PlayerControl.instance.transform.position = edge + new Vector3(3f, 0f, 0f);
+		monster.transform.position = edge + new Vector3(40f, 0f, 0f);
+
+		// the check runs every 5 s; a game that freezes never ends the wait
+		Task wait = Task.Run(() => Run("wait 6"));
+		Assert.True(await Task.WhenAny(wait, Task.Delay(30000)) == wait, "the game froze");
+		Assert.True(DynamicMapMaker.instance.CheckOnNavMesh(monster.transform.position));
+		Assert.InRange((monster.transform.position - PlayerControl.instance.transform.position).magnitude, 0f, 15f);
 	}
 }
