@@ -457,6 +457,7 @@ public class AIBase : MonoBehaviour {
 						EffectManager.instance.MakeDead(pos, 1f);
 						break;
 					}
+					yield return null;
 
 				}
 			}

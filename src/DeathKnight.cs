@@ -76,6 +76,7 @@ public class DeathKnight : AIBase // 전사신착
 				transform.position = pos;
                 break;
 			}
+			yield return null;
 		}
 	}
 	private void ProcessAI()

@@ -78,6 +78,7 @@ public class FireDemon : AIBase
 				transform.position = position;
 				break;
 			}
+			yield return null;
 		}
 	}
 

@@ -100,6 +100,7 @@ public class ForestGuardian : AIBase
                 transform.position = pos;
                 break;
             }
+            yield return null;
         }
     }
 

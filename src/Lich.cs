@@ -126,6 +126,7 @@ public class Lich : AIBase
 				base.transform.position = newPosition;
 				break;
 			}
+			yield return null;
 		}
 		yield break;
 	}

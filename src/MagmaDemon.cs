@@ -88,6 +88,7 @@ public class MagmaDemon : AIBase
 				base.transform.position = newPosition;
 				break;
 			}
+			yield return null;
 		}
 		yield break;
 	}

@@ -70,6 +70,7 @@ public class MiniDemon : AIBase
 				EffectManager.instance.MakeTeleportEnd(this.transform.position);
 				break;
 			}
+			yield return null;
 		}
 		yield break;
 	}

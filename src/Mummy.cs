@@ -25,7 +25,7 @@ public class Mummy : AIBase
 	public override void Hit()
 	{
 		base.Hit();
-		if (Hp < 0f)
+		if (Hp <= 0f)
 		{
 			AIState = AISEGMENT.DIE;
 			ProcessAni();
@@ -262,7 +262,7 @@ public class Mummy : AIBase
 	public void Hit(BallControl control, Vector3 position)
 	{
 		base.Hit(control, position);
-		if (Hp < 0f)
+		if (Hp <= 0f)
 		{
 			AIState = AISEGMENT.DIE;
 			ProcessAni();

@@ -99,6 +99,7 @@ public class Necromancer : AIBase
 				base.transform.position = moveto;
 				break;
 			}
+			yield return null;
 		}
 	}
 

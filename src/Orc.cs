@@ -266,7 +266,7 @@ public class Orc : AIBase {
     }
     public override void Hit() {
         base.Hit();
-        if (Hp < 0)
+        if (Hp <= 0)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();
@@ -286,7 +286,7 @@ public class Orc : AIBase {
     public void Hit(BallControl control, Vector3 position)
     {
         base.Hit(control, position);
-        if (Hp < 0)
+        if (Hp <= 0)
         {
             AIState = AISEGMENT.DIE;
             ProcessAni();

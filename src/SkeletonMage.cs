@@ -228,6 +228,7 @@ public class SkeletonMage : AIBase
                 EffectManager.instance.MakeTeleportEnd(transform.position);
                 break;
             }
+            yield return null;
         }
     }
     // Update is called once per frame

@@ -182,7 +182,7 @@ public class MonsterTests : IDisposable
 	{
 		PlayerControl.instance.itemState = Item.TYPE.Unbeatable;
 		Run("wait 1");
-		AIBase monster = Spawn("Skeleton");
+		AIBase monster = Spawn("Skeleton"), mage = Spawn("SkeletonMage");
 		Vector3 edge = PlayerControl.instance.transform.position;
 		while (DynamicMapMaker.instance.CheckOnNavMesh(edge))
 			edge.x += 1f;
@@ -194,5 +194,16 @@ public class MonsterTests : IDisposable
 		Assert.True(await Task.WhenAny(wait, Task.Delay(30000)) == wait, "the game froze");
 		Assert.True(DynamicMapMaker.instance.CheckOnNavMesh(monster.transform.position));
 		Assert.InRange((monster.transform.position - PlayerControl.instance.transform.position).magnitude, 0f, 15f);
+
+		// a mage that teleports beside a hero standing far off the ground waits for ground: the game goes on
+		Vector3 far = edge + new Vector3(12f, 0f, 0f);
+		PlayerControl.instance.transform.position = far;
+		mage.transform.position = far + new Vector3(12f, 0f, 0f);
+		wait = Task.Run(() => Run("wait 3"));
+		Assert.True(await Task.WhenAny(wait, Task.Delay(30000)) == wait, "the game froze");
+		Assert.Equal(AISEGMENT.TELEPORT, mage.AIState);
+		PlayerControl.instance.transform.position = edge - new Vector3(2f, 0f, 0f);
+		Run("wait 2");
+		Assert.InRange((mage.transform.position - PlayerControl.instance.transform.position).magnitude, 0f, 4f);
 	}
 }
