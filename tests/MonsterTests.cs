@@ -153,7 +153,7 @@ public class MonsterTests : IDisposable
 		ball.fBalance = 1f;
 		ball.fCriticalDamege = 1f;
 		AIBase skill = Spawn("MountRabbit");
-		AIBase[] hit = { Spawn("Bat"), Spawn("MountRabbit"), Spawn("Rabbit"), Spawn("Skeleton") };
+		AIBase[] hit = { Spawn("Bat"), Spawn("MountRabbit"), Spawn("Rabbit"), Spawn("Skeleton"), Spawn("MiniDemon") };
 
 		// appeared and standing idle: the all-attack skill, then the ball, leave each one at 1 - 1 = 0
 		Run("wait 0.5");
@@ -175,6 +175,12 @@ public class MonsterTests : IDisposable
 		Run("wait 2");
 		Assert.False(skill.gameObject.active);
 		Assert.All(hit, m => Assert.False(m.gameObject.active));
+		// the mini demon, a devil, dies in the devil's own effect
+		Transform fx = EffectManager.instance.FXEffectRoot.transform;
+		string effects = "";
+		for (int i = 0; i < fx.childCount; i++)
+			effects += fx.GetChild(i).name + " ";
+		Assert.Contains("DeadDevil(Clone)", effects);
 	}
 
 	[Fact]

@@ -73,32 +73,6 @@ public class StageTests : IDisposable
 	}
 
 	[Fact]
-	public void ADevilKilledByTheBallLeavesTheDevilsDeathEffect()
-	{
-		InGameData.instance.data.stageType = 5;	// RED: its third wave brings mini demons (devils) and werewolves
-		Application.LoadLevel("NewGame");
-		Run("wait 0.1");
-		EnemyMaker.instance.StageLevel = 3;
-		Run("wait 5");
-		Transform monsters = EnemyMaker.instance.InsMonsters.transform;
-		AIBase demon = null;
-		for (int i = 0; i < monsters.childCount; i++)
-			demon = demon ?? monsters.GetChild(i).GetComponent<MiniDemon>();
-		demon.Hp = 1f;
-		BallControl ball = PlayerControl.instance.Weapon;
-		demon.transform.position = ball.transform.position;
-		ball.SetVelocity(new Vector3(30f, 0f, 0f));
-		Run("wait 2");
-
-		Assert.Equal(AISEGMENT.DIE, demon.AIState);
-		Transform fx = EffectManager.instance.FXEffectRoot.transform;
-		string effects = "";
-		for (int i = 0; i < fx.childCount; i++)
-			effects += fx.GetChild(i).name + " ";
-		Assert.Contains("DeadDevil(Clone)", effects);
-	}
-
-	[Fact]
 	public void TheBallsCriticalFollowsClassAndMapAndItsDamageHalvesInARush()
 	{
 		Run("wait 0.5");
