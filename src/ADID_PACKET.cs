@@ -10,14 +10,14 @@ public class ADID_PACKET : BASE_PACKET
     private string completeCode = null;
     private string userADID = null;
 
-    public ADID_PACKET(string packagename, string complatecode, string useradid)
+    public ADID_PACKET(string packagename, string completecode, string useradid)
     {
         if (Application.platform == RuntimePlatform.Android) { deviceType = DEVICETYPE.ANDROID; }
         else if (Application.platform == RuntimePlatform.IPhonePlayer) { deviceType = DEVICETYPE.IOS; }
         else { deviceType = DEVICETYPE.EDIT; }
         packetType = PACKETTYPE.ADID;
         this.packageName = packagename;
-        this.completeCode = complatecode;
+        this.completeCode = completecode;
         this.userADID = useradid;
     }
 
@@ -59,9 +59,7 @@ public class ADID_PACKET : BASE_PACKET
             b.Binder = new AllowAllAssemblyVersionsDeserializationBinder();
 
             MemoryStream ms = new MemoryStream(array);
-            var obj = b.Deserialize(ms);
-
-            ADID_PACKET receive_pkg = ((ADID_PACKET)obj);
+            ADID_PACKET receive_pkg = (ADID_PACKET)b.Deserialize(ms);
 
             deviceType = receive_pkg.deviceType;
             packetType = receive_pkg.packetType;
