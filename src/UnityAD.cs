@@ -157,7 +157,7 @@ public class UnityAD : MonoBehaviour
 			return 0;
 		
 		long nowticks = DateTime.Now.Ticks;
-		return (int)((ticks - nowticks)/10000000);
+		return (int)((ticks - nowticks)/TimeSpan.TicksPerSecond);
 	}
 
 	public void SetRemainTime (int sec)
