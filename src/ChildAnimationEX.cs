@@ -138,7 +138,7 @@ public class ChildAnimationEX {
 				{
 					// For frameLength 4 the rates are 0, 0.25, 0.5 and 0.75. They never reach 1,
 					// so the target pose itself first appears as the next segment's first frame.
-					float	rate	= (float) 1.0f * f / source.frameLength;
+					float	rate	= 1.0f * f / source.frameLength;
 					frameList[f].drawObjects.Add ( sourceObject.CreateDrawObject( targetObject, rate ));
 				}
 			}

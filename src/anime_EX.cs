@@ -125,16 +125,16 @@ public class CollisionRectangleEX
 			calcRate = (float)System.Math.Log10(rate * 9 + 1.0f);
 			break;
 		case INTERPOLATION.ACC:
-			calcRate = (float)(rate * rate);
+			calcRate = rate * rate;
 			break;
 		case INTERPOLATION.SIN:
 			calcRate = (float)System.Math.Sin(rate * (System.Math.PI * 0.5));
 			break;
 		case INTERPOLATION.NOR:
-			calcRate = (float)rate;
+			calcRate = rate;
 			break;
 		case INTERPOLATION.NONE:
-			calcRate = (float)rate;
+			calcRate = rate;
 			break;
 		}
 
@@ -283,13 +283,13 @@ public class DrawObjectEX
 			calcRate = (float)System.Math.Log10(rate * 9 + 1.0f);
 			break;
 		case INTERPOLATION.ACC:
-			calcRate = (float)(rate * rate);
+			calcRate = rate * rate;
 			break;
 		case INTERPOLATION.SIN:
 			calcRate = (float)System.Math.Sin(rate * (System.Math.PI * 0.5));
 			break;
 		case INTERPOLATION.NOR:
-			calcRate = (float)rate;
+			calcRate = rate;
 			break;
 		case INTERPOLATION.NONE:
 			return Clone();
