@@ -138,7 +138,7 @@ public class AnimationMaker : MonoBehaviour
         {
             AnimationMaker obj = listsubMaker[i];
 
-            if (obj.gameObject.gameObject.active)
+            if (obj.gameObject.active)
             {
                 if (obj.CheckAnimation()) result = true;
             }

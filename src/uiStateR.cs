@@ -24,7 +24,7 @@ public class UIStateR : MonoBehaviour {
             aniplayerresult = aniplayer.CheckView(this.mSTATE);
         }
 
-        if (!transform.gameObject.gameObject.active)
+        if (!transform.gameObject.active)
         {
             return false;
         }
@@ -114,7 +114,7 @@ public class UIStateR : MonoBehaviour {
 
     public void SetExecute()
     {
-        if (!transform.gameObject.gameObject.active) return;
+        if (!transform.gameObject.active) return;
         if (this.mSTATE == STATE.EXECUTE) return;
         this.mSTATE = STATE.EXECUTE;
 
