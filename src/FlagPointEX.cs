@@ -67,12 +67,12 @@ public class FlagPointEX
 		// Only flagID and position are set on the result, so its interpolation stays NONE.
 		FlagPointEX retFlag = new FlagPointEX();
 		retFlag.flagID					= this.flagID;
-		Vector2		tel;
-		tel.x							= next.position.x-this.position.x;
-		tel.y							= next.position.y-this.position.y;
+		Vector2		delta;
+		delta.x							= next.position.x-this.position.x;
+		delta.y							= next.position.y-this.position.y;
 		// Linear step along the eased fraction: going from (0,0) to (10,0) with ACC at rate 0.5
 		// gives (2.5,0).
-		retFlag.position 				= this.position + tel * realrate;
+		retFlag.position 				= this.position + delta * realrate;
 		
 		return retFlag;
 	}
