@@ -875,18 +875,18 @@ public class AnimationPlayerEX
                 //connectID가 없네... 무조건 0으로 연결
 
                 //위치기반 찾기
-                bool bFind2 = false;
+                bool bFind = false;
                 for (int k = 0; k != target.flags.Count; k++)
                 {
                     tFlag = (FlagPointEX)target.flags[k];
                     if (sFlag.flagID == tFlag.flagID)
                     {
-                        bFind2 = true;
+                        bFind = true;
                         break;
                     }
                 }
 
-                if (bFind2 && !ReferenceEquals(null, tFlag))
+                if (bFind && !ReferenceEquals(null, tFlag))
                 {
 
 
