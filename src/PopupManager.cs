@@ -513,7 +513,7 @@ public class PopupManager : MonoBehaviour
     public void ReadyGameFail()
     {
         PopupObjects.Instance.FailStageLabelScore.text = "Fight Score : " + InGameData.instance.highScore;
-        PopupObjects.Instance.FailStageLabelGold.text = "Earn : " + InGameData.instance.earnGold + "-> " + (int)((float)InGameData.instance.earnGold / 2.0f);
+        PopupObjects.Instance.FailStageLabelGold.text = "Earn : " + InGameData.instance.earnGold + "-> " + (int)(InGameData.instance.earnGold / 2.0f);
         PopupObjects.Instance.FailStageLabelKill.text = "Kill : " + InGameData.instance.killMons;
         InGameData.instance.earnGold /= 2.0f;
     }
@@ -602,8 +602,7 @@ public class PopupManager : MonoBehaviour
 
     public void ReadyDayMission(GameObject PopupBase)
     {
-        GameObject newPopup = PopupBase;
-        DayMissionObjects DMO = newPopup.GetComponent<DayMissionObjects>();
+        DayMissionObjects DMO = PopupBase.GetComponent<DayMissionObjects>();
         for (int i = 0; i < MissionChecker.instance.listDayMission.Count; i++)
         {
             DMO.segmentTitle.text = MissionChecker.instance.listDayMission[i].title;
@@ -626,12 +625,11 @@ public class PopupManager : MonoBehaviour
             segment.active = true;
         }
         DMO.grid.Reposition();
-        newPopup.active = false;
+        PopupBase.active = false;
     }
     public void ReadyNormalMission(GameObject PopupBase)
     {
-        GameObject newPopup = PopupBase;
-        NormalMissionObjects NMO = newPopup.GetComponent<NormalMissionObjects>();
+        NormalMissionObjects NMO = PopupBase.GetComponent<NormalMissionObjects>();
         for (int i = 0; i < MissionChecker.instance.listNormalMission.Count; i++)
         {
             NMO.segmentTitle.text = MissionChecker.instance.listNormalMission[i].title;
@@ -653,7 +651,7 @@ public class PopupManager : MonoBehaviour
             segment.active = true;
         }
         NMO.grid.Reposition();
-        newPopup.active = false;
+        PopupBase.active = false;
     }
     public void OpenDayMission()
     {
@@ -1261,18 +1259,15 @@ public class PopupManager : MonoBehaviour
     {
         if(Input.GetKeyDown(KeyCode.Escape) && !disableBack)
         {
-            string lobby = "lobby";
-            string pets = "pets";
-            string newgame = "newgame";
-            if (Application.loadedLevelName.ToLower() == lobby)
+            if (Application.loadedLevelName.ToLower() == "lobby")
             {
                 Instance.CloseBeforePopupLobby();
             }
-            else if (Application.loadedLevelName.ToLower() == pets)
+            else if (Application.loadedLevelName.ToLower() == "pets")
             {
                 Instance.CloseBeforePopupPets();
             }
-            else if (Application.loadedLevelName.ToLower() == newgame)
+            else if (Application.loadedLevelName.ToLower() == "newgame")
             {
                 Instance.CloseBeforePopupInGame();
             }
