@@ -136,18 +136,18 @@ public class UIEvent : MonoBehaviour {
 
 	void SkillIcon(GameObject obj)
 	{
-		int lintnumber = int.Parse(obj.name);
+		int skillIndex = int.Parse(obj.name);
 		for(int a = 0; a < 4; ++a)
 		{
 			StaticObjectBridge.instance.listSelectSkill[a].gameObject.active = false;
-			StaticObjectBridge.instance.listSkillUpBTN[a].gameObject.gameObject.active = false;
+			StaticObjectBridge.instance.listSkillUpBTN[a].gameObject.active = false;
 		}
-		StaticObjectBridge.instance.listSelectSkill[lintnumber].gameObject.active = true;
-		StaticObjectBridge.instance.listSkillUpBTN[lintnumber].gameObject.gameObject.active = true;
+		StaticObjectBridge.instance.listSelectSkill[skillIndex].gameObject.active = true;
+		StaticObjectBridge.instance.listSkillUpBTN[skillIndex].gameObject.active = true;
 
-		StaticObjectBridge.instance.labelContent1.text = StaticObjectBridge.instance.listSkillUpBTN[lintnumber].gameObject.GetComponent<Values>().strValue1;
-		StaticObjectBridge.instance.labelContent2.text = StaticObjectBridge.instance.listSkillUpBTN[lintnumber].gameObject.GetComponent<Values>().strValue2;
-		StaticObjectBridge.instance.labelContent3.text = StaticObjectBridge.instance.listSkillUpBTN[lintnumber].gameObject.GetComponent<Values>().strValue3;
+		StaticObjectBridge.instance.labelContent1.text = StaticObjectBridge.instance.listSkillUpBTN[skillIndex].gameObject.GetComponent<Values>().strValue1;
+		StaticObjectBridge.instance.labelContent2.text = StaticObjectBridge.instance.listSkillUpBTN[skillIndex].gameObject.GetComponent<Values>().strValue2;
+		StaticObjectBridge.instance.labelContent3.text = StaticObjectBridge.instance.listSkillUpBTN[skillIndex].gameObject.GetComponent<Values>().strValue3;
 	}
 
 	
