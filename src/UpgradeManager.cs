@@ -77,12 +77,12 @@ public class UpgradeManager : MonoBehaviour {
 	{
 		if(InGameData.instance.data.HP[(int)InGameData.instance.data.type] < PlayerValues.instance.LevelLimit)
 		{
-			float Calcu = InGameData.instance.data.HP[(int)InGameData.instance.data.type];
+			float level = InGameData.instance.data.HP[(int)InGameData.instance.data.type];
 
-			if(InGameData.instance.data.Gold < costLevelUP[(int)Calcu])
+			if(InGameData.instance.data.Gold < costLevelUP[(int)level])
 			{
 				PopupManager.Instance.Open1Button(Language.Instance.GetString(284), 
-				                                  Language.Instance.GetString(285)+costLevelUP[(int)Calcu].ToString()+Language.Instance.GetString(286), 
+				                                  Language.Instance.GetString(285)+costLevelUP[(int)level].ToString()+Language.Instance.GetString(286), 
 				                                  Language.Instance.GetString(226));
 			}
 			else
@@ -90,7 +90,7 @@ public class UpgradeManager : MonoBehaviour {
 				PopupManager.Instance.Open2Button(Object:this, 
 				                                  TitleText:Language.Instance.GetString(269),
 				                                  ContendText:Language.Instance.GetString(289)+
-					(Calcu+1).ToString()+Language.Instance.GetString(290)+costLevelUP[(int)Calcu].ToString()+Language.Instance.GetString(291), 
+					(level+1).ToString()+Language.Instance.GetString(290)+costLevelUP[(int)level].ToString()+Language.Instance.GetString(291), 
 				                                  button1:Language.Instance.GetString(271), 
 				                                  button2:Language.Instance.GetString(272), 
 				                                  calbackfunc:"HPUP", 
@@ -120,12 +120,12 @@ public class UpgradeManager : MonoBehaviour {
 	{
 		if(InGameData.instance.data.Recovery[(int)InGameData.instance.data.type] < PlayerValues.instance.LevelLimit)
 		{
-			float Calcu = InGameData.instance.data.Recovery[(int)InGameData.instance.data.type];
+			float level = InGameData.instance.data.Recovery[(int)InGameData.instance.data.type];
 
-			if(InGameData.instance.data.Gold < costLevelUP[(int)Calcu])
+			if(InGameData.instance.data.Gold < costLevelUP[(int)level])
 			{
 				PopupManager.Instance.Open1Button(Language.Instance.GetString(284), 
-				                                  Language.Instance.GetString(285)+costLevelUP[(int)Calcu].ToString()+Language.Instance.GetString(286), 
+				                                  Language.Instance.GetString(285)+costLevelUP[(int)level].ToString()+Language.Instance.GetString(286), 
 				                                  Language.Instance.GetString(226));
 			}
 			else
@@ -133,7 +133,7 @@ public class UpgradeManager : MonoBehaviour {
 				PopupManager.Instance.Open2Button(Object:this, 
 				                                  TitleText:Language.Instance.GetString(269),
 				                                  ContendText:Language.Instance.GetString(289)+
-					(Calcu+1).ToString()+Language.Instance.GetString(290)+costLevelUP[(int)Calcu].ToString()+Language.Instance.GetString(291), 
+					(level+1).ToString()+Language.Instance.GetString(290)+costLevelUP[(int)level].ToString()+Language.Instance.GetString(291), 
 				                                  button1:Language.Instance.GetString(271), 
 				                                  button2:Language.Instance.GetString(272), 
 				                                  calbackfunc:"HPRecoverUP", 
@@ -162,12 +162,12 @@ public class UpgradeManager : MonoBehaviour {
 	{
 		if(InGameData.instance.data.Speed[(int)InGameData.instance.data.type] < PlayerValues.instance.LevelLimit)
 		{
-			float Calcu = InGameData.instance.data.Speed[(int)InGameData.instance.data.type];
+			float level = InGameData.instance.data.Speed[(int)InGameData.instance.data.type];
 
-			if(InGameData.instance.data.Gold < costLevelUP[(int)Calcu])
+			if(InGameData.instance.data.Gold < costLevelUP[(int)level])
 			{
 				PopupManager.Instance.Open1Button(Language.Instance.GetString(284), 
-				                                  Language.Instance.GetString(285)+costLevelUP[(int)Calcu].ToString()+Language.Instance.GetString(286), 
+				                                  Language.Instance.GetString(285)+costLevelUP[(int)level].ToString()+Language.Instance.GetString(286), 
 				                                  Language.Instance.GetString(226));
 			}
 			else
@@ -175,7 +175,7 @@ public class UpgradeManager : MonoBehaviour {
 				PopupManager.Instance.Open2Button(Object:this, 
 				                                  TitleText:Language.Instance.GetString(269),
 				                                  ContendText:Language.Instance.GetString(289)+
-					(Calcu+1).ToString()+Language.Instance.GetString(290)+costLevelUP[(int)Calcu].ToString()+Language.Instance.GetString(291), 
+					(level+1).ToString()+Language.Instance.GetString(290)+costLevelUP[(int)level].ToString()+Language.Instance.GetString(291), 
 				                                  button1:Language.Instance.GetString(271), 
 				                                  button2:Language.Instance.GetString(272), 
 				                                  calbackfunc:"SpeedUP", 
@@ -204,18 +204,18 @@ public class UpgradeManager : MonoBehaviour {
 	{
 		if(InGameData.instance.data.Atomic[(int)InGameData.instance.data.type] < PlayerValues.instance.LevelLimit)
 		{
-			float Calcu = InGameData.instance.data.Atomic[(int)InGameData.instance.data.type];
-			if(InGameData.instance.data.Gold < costLevelUP[(int)Calcu])
+			float level = InGameData.instance.data.Atomic[(int)InGameData.instance.data.type];
+			if(InGameData.instance.data.Gold < costLevelUP[(int)level])
 			{
 				PopupManager.Instance.Open1Button(Language.Instance.GetString(284), 
-				                                  Language.Instance.GetString(285)+costLevelUP[(int)Calcu].ToString()+Language.Instance.GetString(286), 
+				                                  Language.Instance.GetString(285)+costLevelUP[(int)level].ToString()+Language.Instance.GetString(286), 
 				                                  Language.Instance.GetString(226));
 			}
 			else
 			{
 				PopupManager.Instance.Open2Button(Object:this, 
 				                                  TitleText:Language.Instance.GetString(269),
-				                                  ContendText:Language.Instance.GetString(289)+(Calcu+1).ToString()+Language.Instance.GetString(290)+costLevelUP[(int)Calcu].ToString()+Language.Instance.GetString(291), 
+				                                  ContendText:Language.Instance.GetString(289)+(level+1).ToString()+Language.Instance.GetString(290)+costLevelUP[(int)level].ToString()+Language.Instance.GetString(291), 
 				                                  button1:Language.Instance.GetString(271), 
 				                                  button2:Language.Instance.GetString(272), 
 				                                  calbackfunc:"AtomicUP", 
@@ -246,19 +246,19 @@ public class UpgradeManager : MonoBehaviour {
 	{
 		if(InGameData.instance.data.Attack[(int)InGameData.instance.data.type] < PlayerValues.instance.LevelLimit)
 		{
-			float Calcu = InGameData.instance.data.Attack[(int)InGameData.instance.data.type];
+			float level = InGameData.instance.data.Attack[(int)InGameData.instance.data.type];
 
-			if(InGameData.instance.data.Gold < costLevelUP[(int)Calcu])
+			if(InGameData.instance.data.Gold < costLevelUP[(int)level])
 			{
 				PopupManager.Instance.Open1Button(Language.Instance.GetString(284), 
-				                                  Language.Instance.GetString(285)+costLevelUP[(int)Calcu].ToString()+Language.Instance.GetString(286), 
+				                                  Language.Instance.GetString(285)+costLevelUP[(int)level].ToString()+Language.Instance.GetString(286), 
 				                                  Language.Instance.GetString(226));
 			}
 			else
 			{
 				PopupManager.Instance.Open2Button(Object:this, 
 				                                  TitleText:Language.Instance.GetString(269),
-				                                  ContendText:Language.Instance.GetString(289)+(Calcu+1).ToString()+Language.Instance.GetString(290)+costLevelUP[(int)Calcu].ToString()+Language.Instance.GetString(291), 
+				                                  ContendText:Language.Instance.GetString(289)+(level+1).ToString()+Language.Instance.GetString(290)+costLevelUP[(int)level].ToString()+Language.Instance.GetString(291), 
 				                                  button1:Language.Instance.GetString(271), 
 				                                  button2:Language.Instance.GetString(272), 
 				                                  calbackfunc:"BallAttackUP", 
@@ -287,19 +287,19 @@ public class UpgradeManager : MonoBehaviour {
 	{
 		if(InGameData.instance.data.BallSpeed[(int)InGameData.instance.data.type] < PlayerValues.instance.LevelLimit)
 		{
-			float Calcu = InGameData.instance.data.BallSpeed[(int)InGameData.instance.data.type];
+			float level = InGameData.instance.data.BallSpeed[(int)InGameData.instance.data.type];
 			
-			if(InGameData.instance.data.Gold < costLevelUP[(int)Calcu])
+			if(InGameData.instance.data.Gold < costLevelUP[(int)level])
 			{
 				PopupManager.Instance.Open1Button(Language.Instance.GetString(284), 
-				                                  Language.Instance.GetString(285)+costLevelUP[(int)Calcu].ToString()+Language.Instance.GetString(286), 
+				                                  Language.Instance.GetString(285)+costLevelUP[(int)level].ToString()+Language.Instance.GetString(286), 
 				                                  Language.Instance.GetString(226));
 			}
 			else
 			{
 				PopupManager.Instance.Open2Button(Object:this, 
 				                                  TitleText:Language.Instance.GetString(269),
-				                                  ContendText:Language.Instance.GetString(289)+(Calcu+1).ToString()+Language.Instance.GetString(290)+costLevelUP[(int)Calcu].ToString()+Language.Instance.GetString(291), 
+				                                  ContendText:Language.Instance.GetString(289)+(level+1).ToString()+Language.Instance.GetString(290)+costLevelUP[(int)level].ToString()+Language.Instance.GetString(291), 
 				                                  button1:Language.Instance.GetString(271), 
 				                                  button2:Language.Instance.GetString(272), 
 				                                  calbackfunc:"BallSpeedUP", 
@@ -328,19 +328,19 @@ public class UpgradeManager : MonoBehaviour {
 	{
 		if(InGameData.instance.data.Critical[(int)InGameData.instance.data.type] < PlayerValues.instance.LevelLimit)
 		{
-			float Calcu = InGameData.instance.data.Critical[(int)InGameData.instance.data.type];
+			float level = InGameData.instance.data.Critical[(int)InGameData.instance.data.type];
 			
-			if(InGameData.instance.data.Gold < costLevelUP[(int)Calcu])
+			if(InGameData.instance.data.Gold < costLevelUP[(int)level])
 			{
 				PopupManager.Instance.Open1Button(Language.Instance.GetString(284), 
-				                                  Language.Instance.GetString(285)+costLevelUP[(int)Calcu].ToString()+Language.Instance.GetString(286), 
+				                                  Language.Instance.GetString(285)+costLevelUP[(int)level].ToString()+Language.Instance.GetString(286), 
 				                                  Language.Instance.GetString(226));
 			}
 			else
 			{
 				PopupManager.Instance.Open2Button(Object:this, 
 				                                  TitleText:Language.Instance.GetString(269),
-				                                  ContendText:Language.Instance.GetString(289)+(Calcu+1).ToString()+Language.Instance.GetString(290)+costLevelUP[(int)Calcu].ToString()+Language.Instance.GetString(291), 
+				                                  ContendText:Language.Instance.GetString(289)+(level+1).ToString()+Language.Instance.GetString(290)+costLevelUP[(int)level].ToString()+Language.Instance.GetString(291), 
 				                                  button1:Language.Instance.GetString(271), 
 				                                  button2:Language.Instance.GetString(272), 
 				                                  calbackfunc:"BallCriticalUP", 
@@ -369,19 +369,19 @@ public class UpgradeManager : MonoBehaviour {
 	{
 		if(InGameData.instance.data.Balance[(int)InGameData.instance.data.type] < PlayerValues.instance.LevelLimit)
 		{
-			float Calcu = InGameData.instance.data.Balance[(int)InGameData.instance.data.type];
+			float level = InGameData.instance.data.Balance[(int)InGameData.instance.data.type];
 
-			if(InGameData.instance.data.Gold < costLevelUP[(int)Calcu])
+			if(InGameData.instance.data.Gold < costLevelUP[(int)level])
 			{
 				PopupManager.Instance.Open1Button(Language.Instance.GetString(284), 
-				                                  Language.Instance.GetString(285)+costLevelUP[(int)Calcu].ToString()+Language.Instance.GetString(286), 
+				                                  Language.Instance.GetString(285)+costLevelUP[(int)level].ToString()+Language.Instance.GetString(286), 
 				                                  Language.Instance.GetString(226));
 			}
 			else
 			{
 				PopupManager.Instance.Open2Button(Object:this, 
 				                                  TitleText:Language.Instance.GetString(269),
-				                                  ContendText:Language.Instance.GetString(289)+(Calcu+1).ToString()+Language.Instance.GetString(290)+costLevelUP[(int)Calcu].ToString()+Language.Instance.GetString(291), 
+				                                  ContendText:Language.Instance.GetString(289)+(level+1).ToString()+Language.Instance.GetString(290)+costLevelUP[(int)level].ToString()+Language.Instance.GetString(291), 
 				                                  button1:Language.Instance.GetString(271), 
 				                                  button2:Language.Instance.GetString(272), 
 				                                  calbackfunc:"Balance", 
