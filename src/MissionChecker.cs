@@ -56,27 +56,27 @@ public class MissionChecker : MonoBehaviour
 
     public void AddDay(string title, string expl, string getExpl, float getValue)
     {
-        Mission temp = new Mission();
+        Mission mission = new Mission();
 
-        temp.title = title;
-        temp.expl = expl;
-        temp.getExpl = getExpl;
-        temp.getValue = getValue;
+        mission.title = title;
+        mission.expl = expl;
+        mission.getExpl = getExpl;
+        mission.getValue = getValue;
 
-        listDayMission.Add(temp);
+        listDayMission.Add(mission);
     }
 
     public void AddNormal(string title, string expl, string getExpl, float getValue, string gpsID)
     {
-        Mission temp = new Mission();
+        Mission mission = new Mission();
 
-        temp.title = title;
-        temp.expl = expl;
-        temp.getExpl = getExpl;
-        temp.getValue = getValue;
-        temp.gpsID = gpsID;
+        mission.title = title;
+        mission.expl = expl;
+        mission.getExpl = getExpl;
+        mission.getValue = getValue;
+        mission.gpsID = gpsID;
 
-        listNormalMission.Add(temp);
+        listNormalMission.Add(mission);
     }
 
     public void OnDestroy()
@@ -286,15 +286,15 @@ public class MissionChecker : MonoBehaviour
     {
         if (!InGameData.instance.data.bMission[7])
         {
-            bool temp = true;
+            bool allUnlocked = true;
             for (int i = 0; i < 5; ++i)
             {
                 if (!InGameData.instance.data.bLock[i])
                 {
-                    temp = false;
+                    allUnlocked = false;
                 }
             }
-            if (temp)
+            if (allUnlocked)
             {
                 InGameData.instance.data.bMission[7] = true;
                 PopupManager.Instance.Open1Button(listNormalMission[7].title, listNormalMission[7].getExpl, Language.Instance.GetString(226));
