@@ -90,13 +90,13 @@ public class AnimalCrood : MonoBehaviour {
 	{
 		if(PreID != NowID)
 		{
-			float get_target = -NowID * 2;
+			float targetX = -NowID * 2;
 			Vector3 pos = transform.position;
-			float minus_val = get_target - pos.x;
-			pos.x += minus_val*Time.deltaTime* 4.0f;
+			float offsetX = targetX - pos.x;
+			pos.x += offsetX*Time.deltaTime* 4.0f;
 			transform.position = pos;
 			
-			if(Mathf.Abs(minus_val)<0.005f)
+			if(Mathf.Abs(offsetX)<0.005f)
 			{
 				PreID = NowID;
 				PetShop.instance.Reflash();

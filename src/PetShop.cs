@@ -71,9 +71,9 @@ public class PetShop : MonoBehaviour
 
     public void OpenBuy()
     {
-        string temp = PlayerValues.instance.listPetValue[AnimalCrood.instance.NowID].name + Language.Instance.GetString(293) + PlayerValues.instance.listPetValue[AnimalCrood.instance.NowID].cost.ToString() + Language.Instance.GetString(294);
+        string content = PlayerValues.instance.listPetValue[AnimalCrood.instance.NowID].name + Language.Instance.GetString(293) + PlayerValues.instance.listPetValue[AnimalCrood.instance.NowID].cost.ToString() + Language.Instance.GetString(294);
 
-        PopupManager.Instance.Open2Button(this, Language.Instance.GetString(231), temp, Language.Instance.GetString(228), Language.Instance.GetString(227), "ProcessBuy", CloseType.Self);
+        PopupManager.Instance.Open2Button(this, Language.Instance.GetString(231), content, Language.Instance.GetString(228), Language.Instance.GetString(227), "ProcessBuy", CloseType.Self);
 
 
     }
