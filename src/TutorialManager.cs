@@ -28,22 +28,22 @@ public class TutorialManager : MonoBehaviour
 
 			instance = this;
 
-			GameObject temp = null;
+			GameObject root = null;
 			if(Application.systemLanguage == SystemLanguage.Korean)
 			{
-				temp = tutorialRoot[0];
-				temp.active = true;
+				root = tutorialRoot[0];
+				root.active = true;
 			}
 			else
 			{
-				temp = tutorialRoot[1];
-				temp.active = true;
+				root = tutorialRoot[1];
+				root.active = true;
 			}
 				
 
-			for(int i=0; i<temp.transform.GetChildCount(); i++)
+			for(int i=0; i<root.transform.GetChildCount(); i++)
 			{
-				TutorialValue val = temp.transform.GetChild(i).gameObject.GetComponent<TutorialValue>();
+				TutorialValue val = root.transform.GetChild(i).gameObject.GetComponent<TutorialValue>();
 				
 				if(val != null)
 					listTutorials.Add(val);
