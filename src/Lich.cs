@@ -19,11 +19,11 @@ public class Lich : AIBase
 		yield return null;
 		this.Type = MONSTERTYPE.BOSS_RICH;
 		EnemySeed seed = EnemyMaker.instance.GetMonsterState(this.Type, this.Level);
-		this.Hp = (float)seed.Hp_Rate;
-		this.Speed = (float)seed.Speed_Rate;
+		this.Hp = seed.Hp_Rate;
+		this.Speed = seed.Speed_Rate;
 		this.OriginalSpeed = this.Speed;
-		this.Power = (float)seed.Power_Rate;
-		this.Exp = (float)seed.Exp_Rate;
+		this.Power = seed.Power_Rate;
+		this.Exp = seed.Exp_Rate;
 		this.MaxHp = this.Hp;
 		this.PlayAni("Idle", WrapMode.Loop);
 		this.GetEnemys();
