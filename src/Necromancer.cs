@@ -130,12 +130,12 @@ public class Necromancer : AIBase
 		case AISEGMENT.MOVE_PLAYER:
 		{
 			base.transform.LookAt(PlayerControl.instance.transform);
-			Vector3 vector4 = base.transform.position - PlayerControl.instance.transform.position;
-			vector4.y = 0f;
-			vector4 = vector4.normalized;
-			Vector3 position4 = base.transform.position;
-			position4 -= vector4 * Speed * Time.deltaTime;
-			Move(position4);
+			Vector3 moveVec = base.transform.position - PlayerControl.instance.transform.position;
+			moveVec.y = 0f;
+			moveVec = moveVec.normalized;
+			Vector3 pos = base.transform.position;
+			pos -= moveVec * Speed * Time.deltaTime;
+			Move(pos);
 			break;
 		}
 		case AISEGMENT.MOVE_RSIDE:
@@ -145,12 +145,12 @@ public class Necromancer : AIBase
 		case AISEGMENT.MOVE_RUSH:
 		{
 			base.transform.LookAt(PlayerControl.instance.transform);
-			Vector3 vector3 = base.transform.position - PlayerControl.instance.transform.position;
-			vector3.y = 0f;
-			vector3 = vector3.normalized;
-			Vector3 position3 = base.transform.position;
-			position3 -= vector3 * Speed * Time.deltaTime * 2f;
-			Move(position3);
+			Vector3 moveVec = base.transform.position - PlayerControl.instance.transform.position;
+			moveVec.y = 0f;
+			moveVec = moveVec.normalized;
+			Vector3 pos = base.transform.position;
+			pos -= moveVec * Speed * Time.deltaTime * 2f;
+			Move(pos);
 			break;
 		}
 		case AISEGMENT.SHORT_ATTACK:
@@ -163,7 +163,7 @@ public class Necromancer : AIBase
 	private void ProcessFinish()
 	{
 		leftTime = 0f;
-		int rate = Random.Range(0, 100);
+		int random = Random.Range(0, 100);
 		switch (AIState)
 		{
 		case AISEGMENT.APPEAR:
@@ -198,7 +198,7 @@ public class Necromancer : AIBase
 		case AISEGMENT.MOVE_LSIDE:
 			break;
 		case AISEGMENT.MOVE_PLAYER:
-			if (rate < 25)
+			if (random < 25)
 			{
 				AIState = AISEGMENT.CALL_FRIENDS;
 				StartCoroutine(makeBullet());
@@ -308,10 +308,10 @@ public class Necromancer : AIBase
 			}
 			if (AIState == AISEGMENT.MOVE_RUSH)
 			{
-				BallControl control2 = PlayerControl.instance.Weapon;
-				if (control2 != null)
+				BallControl control = PlayerControl.instance.Weapon;
+				if (control != null)
 				{
-					Hit(control2, collision.contacts[0].point);
+					Hit(control, collision.contacts[0].point);
 				}
 				SetWhite();
 			}
