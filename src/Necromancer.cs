@@ -89,8 +89,8 @@ public class Necromancer : AIBase
 		while (true)
 		{
 			float distRange = Mathf.Sqrt(AttackLength);
-			float x = Random.Range(0f - distRange, distRange);
-			float z = Random.Range(0f - distRange, distRange);
+			float x = Random.Range(-distRange, distRange);
+			float z = Random.Range(-distRange, distRange);
 			Vector3 moveto = PlayerControl.instance.transform.position;
 			moveto.x += x;
 			moveto.z += z;
