@@ -334,9 +334,9 @@ public class MagmaDemon : AIBase
 			}
  
 			this.SetWhite();
-			BallControl prevThorwer = PlayerControl.instance.Weapon;
-			if( prevThorwer != null )
-				this.Hit( prevThorwer, collision.contacts[0].point );
+			BallControl ball = PlayerControl.instance.Weapon;
+			if( ball != null )
+				this.Hit( ball, collision.contacts[0].point );
   
 			return;
 		}
