@@ -37,11 +37,11 @@ public class WaveManager : MonoBehaviour
 
 		this.enabled = true;
 
-		int chage = stage % 10;
-		int num = stage / 10;
+		int ones = stage % 10;
+		int tens = stage / 10;
 				
-		number0.spriteName = "wave_num" + chage.ToString();
-		number00.spriteName = "wave_num" + num.ToString();
+		number0.spriteName = "wave_num" + ones.ToString();
+		number00.spriteName = "wave_num" + tens.ToString();
 		
 		alpha.enabled = true;
 		alpha.ResetToBeginning();
