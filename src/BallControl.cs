@@ -684,8 +684,8 @@ public class BallControl : MonoBehaviour {
 					// component lookup.
 					if(distance > objDistance.magnitude)
 					{
-						AIBase ss = obj.GetComponent<AIBase>();
-						if(obj.active && ss.AIState != AISEGMENT.DIE)
+						AIBase ai = obj.GetComponent<AIBase>();
+						if(obj.active && ai.AIState != AISEGMENT.DIE)
 						{
 							distance = objDistance.magnitude;
 							Target = obj;
@@ -710,8 +710,8 @@ public class BallControl : MonoBehaviour {
 					Vector3 objDistance = obj.transform.position - PlayerControl.transform.position;
 					if(distance > objDistance.magnitude)
 					{
-						AIBase ss = obj.GetComponent<AIBase>();
-						if(obj.active && ss.AIState != AISEGMENT.DIE)
+						AIBase ai = obj.GetComponent<AIBase>();
+						if(obj.active && ai.AIState != AISEGMENT.DIE)
 						{
 							distance = objDistance.magnitude;
 							Target = obj;
@@ -726,11 +726,11 @@ public class BallControl : MonoBehaviour {
 		}
 		else
 		{
-			AIBase ss = Target.GetComponent<AIBase>();
-			if(ss != null)
+			AIBase ai = Target.GetComponent<AIBase>();
+			if(ai != null)
 			{
 				int MonsterNumber = EnemyMaker.instance.InsMonsters.transform.GetChildCount();
-				if(ss.AIState == AISEGMENT.DIE && MonsterNumber > 0)
+				if(ai.AIState == AISEGMENT.DIE && MonsterNumber > 0)
 				{
 					float distance = 99.0f;
 					for(int i = 0; i < MonsterNumber; i++)
@@ -739,8 +739,8 @@ public class BallControl : MonoBehaviour {
 						Vector3 objDistance = obj.transform.position - PlayerControl.transform.position;
 						if(distance > objDistance.magnitude)
 						{
-							ss = obj.GetComponent<AIBase>();
-							if(obj.active && ss.AIState != AISEGMENT.DIE)
+							ai = obj.GetComponent<AIBase>();
+							if(obj.active && ai.AIState != AISEGMENT.DIE)
 							{
 								distance = objDistance.magnitude;
 								Target = obj;
