@@ -311,20 +311,20 @@ public class DynamicMapMaker : MonoBehaviour
     {
 
         // Theme index shared by all the per-theme arrays below.
-        int all = (int)type;
+        int theme = (int)type;
         // The exclusive upper bound makes any child index possible. A ground holder with no
         // children gives 0, and GetChild(0) then throws.
-        int i = Random.Range(0, Ground[all].transform.GetChildCount());
+        int i = Random.Range(0, Ground[theme].transform.GetChildCount());
         // Inactive children are not grounds to pick: draw again until an active one comes up.
-        while (!Ground[all].transform.GetChild(i).gameObject.active)
-            i = Random.Range(0, Ground[all].transform.GetChildCount());
+        while (!Ground[theme].transform.GetChild(i).gameObject.active)
+            i = Random.Range(0, Ground[theme].transform.GetChildCount());
         Vector3 pos = Vector3.zero;
         // The chosen child is active, so a ground is cloned and collider set; later steps read
         // collider.gameObject.
-        if (Ground[all].transform.GetChild(i).gameObject.active)
+        if (Ground[theme].transform.GetChild(i).gameObject.active)
         {
             // The clone is parented to this object and placed at local (0, -1.5, 0).
-            GameObject go = Instantiate(Ground[all].transform.GetChild(i).gameObject);
+            GameObject go = Instantiate(Ground[theme].transform.GetChild(i).gameObject);
 			collider = go.GetComponent<MeshCollider>();
 			go.transform.parent = transform;
 			Vector3 vec = go.transform.localPosition;
@@ -359,51 +359,51 @@ public class DynamicMapMaker : MonoBehaviour
 
         // Grass, flowers and mushrooms all go into listGrass, so each active template among them
         // has an equal chance of being picked.
-        for (int j = 0; j < GrassRoot[all].transform.GetChildCount(); j++)
+        for (int j = 0; j < GrassRoot[theme].transform.GetChildCount(); j++)
         {
-            if (GrassRoot[all].transform.GetChild(j).gameObject.active)
+            if (GrassRoot[theme].transform.GetChild(j).gameObject.active)
             {
-                listGrass.Add(GrassRoot[all].transform.GetChild(j).gameObject);
+                listGrass.Add(GrassRoot[theme].transform.GetChild(j).gameObject);
             }
         }
 
-        for (int j = 0; j < FlowerRoot[all].transform.GetChildCount(); j++)
+        for (int j = 0; j < FlowerRoot[theme].transform.GetChildCount(); j++)
         {
-            if (FlowerRoot[all].transform.GetChild(j).gameObject.active)
+            if (FlowerRoot[theme].transform.GetChild(j).gameObject.active)
             {
-                listGrass.Add(FlowerRoot[all].transform.GetChild(j).gameObject);
+                listGrass.Add(FlowerRoot[theme].transform.GetChild(j).gameObject);
             }
         }
 
-        for (int j = 0; j < MushroomRoot[all].transform.GetChildCount(); j++)
+        for (int j = 0; j < MushroomRoot[theme].transform.GetChildCount(); j++)
         {
-            if (MushroomRoot[all].transform.GetChild(j).gameObject.active)
+            if (MushroomRoot[theme].transform.GetChild(j).gameObject.active)
             {
-                listGrass.Add(MushroomRoot[all].transform.GetChild(j).gameObject);
+                listGrass.Add(MushroomRoot[theme].transform.GetChild(j).gameObject);
             }
         }
 
-        for (int j = 0; j < TreeRoot[all].transform.GetChildCount(); j++)
+        for (int j = 0; j < TreeRoot[theme].transform.GetChildCount(); j++)
         {
-            if (TreeRoot[all].transform.GetChild(j).gameObject.active)
+            if (TreeRoot[theme].transform.GetChild(j).gameObject.active)
             {
-                listTree.Add(TreeRoot[all].transform.GetChild(j).gameObject);
+                listTree.Add(TreeRoot[theme].transform.GetChild(j).gameObject);
             }
         }
 
-        for (int j = 0; j < ShrineRoot[all].transform.GetChildCount(); j++)
+        for (int j = 0; j < ShrineRoot[theme].transform.GetChildCount(); j++)
         {
-            if (ShrineRoot[all].transform.GetChild(j).gameObject.active)
+            if (ShrineRoot[theme].transform.GetChild(j).gameObject.active)
             {
-                listShrine.Add(ShrineRoot[all].transform.GetChild(j).gameObject);
+                listShrine.Add(ShrineRoot[theme].transform.GetChild(j).gameObject);
             }
         }
 
-        for (int j = 0; j < RockRoot[all].transform.GetChildCount(); j++)
+        for (int j = 0; j < RockRoot[theme].transform.GetChildCount(); j++)
         {
-            if (RockRoot[all].transform.GetChild(j).gameObject.active)
+            if (RockRoot[theme].transform.GetChild(j).gameObject.active)
             {
-                listRocks.Add(RockRoot[all].transform.GetChild(j).gameObject);
+                listRocks.Add(RockRoot[theme].transform.GetChild(j).gameObject);
             }
         }
 
@@ -416,11 +416,11 @@ public class DynamicMapMaker : MonoBehaviour
             }
         }
 
-		for (int i2 = 0; i2 < BuildingRoot[all].transform.GetChildCount(); i2++)
+		for (int j = 0; j < BuildingRoot[theme].transform.GetChildCount(); j++)
 		{
-			if (BuildingRoot[all].transform.GetChild(i2).gameObject.active)
+			if (BuildingRoot[theme].transform.GetChild(j).gameObject.active)
 			{
-				listBuilding.Add(BuildingRoot[all].transform.GetChild(i2).gameObject);
+				listBuilding.Add(BuildingRoot[theme].transform.GetChild(j).gameObject);
 			}
 		}
 
