@@ -93,8 +93,8 @@ public class PetManager : MonoBehaviour {
 		}
 		if(petValue.autoHeal == 1 && coolTimeHeal < 0f)
 		{
-			float f = PlayerControl.instance.HP / PlayerControl.instance.MaxHP;
-			if(f < 0.33f)
+			float hpRate = PlayerControl.instance.HP / PlayerControl.instance.MaxHP;
+			if(hpRate < 0.33f)
 			{
 				PlayerControl.instance.Healing();
 				coolTimeHeal = PlayerValues.instance.PetCoolTimeHeal;
