@@ -294,7 +294,7 @@ public class INUIEvent : MonoBehaviour
 		// Gold is banked and kills, gold and time are reported before the counters are zeroed; in
 		// the reverse order, zeros would be reported.
 		InGameData.instance.data.Gold += InGameData.instance.earnGold; 	//in class GameData
-		MissionChecker.instance.killMons ((int) InGameData.instance.killMons);	//in class GameData
+		MissionChecker.instance.killMons (InGameData.instance.killMons);	//in class GameData
 		MissionChecker.instance.earnGold ((int) InGameData.instance.earnGold);	//in class GameData
 		MissionChecker.instance.playTime ((int) InGameData.instance.stageClearTime);	//in class GameData
 		
@@ -395,12 +395,12 @@ public class INUIEvent : MonoBehaviour
 		
 		InGameData.instance.data.Gold += (int) InGameData.instance.earnGold; 	//in class GameData
 	
-		MissionChecker.instance.killMons ((int) InGameData.instance.killMons);	//in class GameData
+		MissionChecker.instance.killMons (InGameData.instance.killMons);	//in class GameData
 		MissionChecker.instance.earnGold ((int) InGameData.instance.earnGold);	//in class GameData
 		MissionChecker.instance.playTime ((int) InGameData.instance.stageClearTime);	//in class GameData
 		if(InGameData.instance.infinityMission)
 		{
-			MissionChecker.instance.infinityMap ((int) InGameData.instance.highScore);
+			MissionChecker.instance.infinityMap (InGameData.instance.highScore);
 		}
 		// Reset Stage Values
 		InGameData.instance.earnGold = 0;
