@@ -317,7 +317,7 @@ public class INUIEvent : MonoBehaviour
 	public void postNextStage()
 	{
 		GameData data = InGameData.instance.data;
-		PlayerControl temp = PlayerControl.instance;
+		PlayerControl player = PlayerControl.instance;
 		BallControl ball = PlayerControl.instance.Weapon;
 		
 		// Flags nextStage and copies the weapon's stats and the player's stats and levels into
@@ -335,41 +335,41 @@ public class INUIEvent : MonoBehaviour
 		//for rotate Speed
 		data.speed = ball.speed;
 		
-		data.MaxHP = temp.MaxHP;
-		data.HPRecover = temp.HPRecover;
-		data.MaxShield = temp.MaxShield;
-		data.EPCharge = temp.EPCharge;
-		data.AtomicNumber = temp.AtomicNumber;
-		data.AtomicLength = temp.AtomicLength;
-		data.AtomicMax = temp.AtomicMax;
+		data.MaxHP = player.MaxHP;
+		data.HPRecover = player.HPRecover;
+		data.MaxShield = player.MaxShield;
+		data.EPCharge = player.EPCharge;
+		data.AtomicNumber = player.AtomicNumber;
+		data.AtomicLength = player.AtomicLength;
+		data.AtomicMax = player.AtomicMax;
 		
-		data.Exp = temp.Exp;
-		data.NextExp = temp.NextExp;
-		data.AtomicLevel = temp.AtomicLevel;
-		data.TimeSlowLevel = temp.TimeSlowLevel;
-		data.BoomerangLevel = temp.BoomerangLevel;
+		data.Exp = player.Exp;
+		data.NextExp = player.NextExp;
+		data.AtomicLevel = player.AtomicLevel;
+		data.TimeSlowLevel = player.TimeSlowLevel;
+		data.BoomerangLevel = player.BoomerangLevel;
 		
-		data.BigLevel = temp.BigLevel;
-		data.AAttackLevel = temp.AAttackLevel;
-		data.ShieldLevel = temp.ShieldLevel;
-		data.HealingLevel = temp.HealingLevel;
+		data.BigLevel = player.BigLevel;
+		data.AAttackLevel = player.AAttackLevel;
+		data.ShieldLevel = player.ShieldLevel;
+		data.HealingLevel = player.HealingLevel;
 		
-		data.StunLevel = temp.StunLevel;
-		data.SlowLevel = temp.SlowLevel;
-		data.AntiSlowEffectLevel = temp.AntiSlowEffectLevel;
-		data.AntiPoisionLevel = temp.AntiPoisionLevel;
+		data.StunLevel = player.StunLevel;
+		data.SlowLevel = player.SlowLevel;
+		data.AntiSlowEffectLevel = player.AntiSlowEffectLevel;
+		data.AntiPoisionLevel = player.AntiPoisionLevel;
 		
-		data.HPLevel = temp.HPLevel;
-		data.HPRecoverLevel = temp.HPRecoverLevel;
-		data.EPLevel = temp.EPLevel;
-		data.SpeedLevel = temp.SpeedLevel;
+		data.HPLevel = player.HPLevel;
+		data.HPRecoverLevel = player.HPRecoverLevel;
+		data.EPLevel = player.EPLevel;
+		data.SpeedLevel = player.SpeedLevel;
 		
-		data.AttackLevel = temp.AttackLevel;
-		data.CriticalLevel = temp.CriticalLevel;
+		data.AttackLevel = player.AttackLevel;
+		data.CriticalLevel = player.CriticalLevel;
 		
-		data.BalanceLevel = temp.BalanceLevel;
+		data.BalanceLevel = player.BalanceLevel;
 		
-		data.BasicLevel = temp.BasicLevel;
+		data.BasicLevel = player.BasicLevel;
 		
 		// Destroys the StaticObjectBridge object and adds 10 to stageLevel before reloading. The
 		// save on the next lines still runs after the load call in this method.
