@@ -46,15 +46,15 @@ public class CameraControl : MonoBehaviour {
         instance = null;
     }
 
-	public void ProcessSwing(bool sta)
+	public void ProcessSwing(bool swinging)
 	{
-        if( sta && state != STATE.OUT )
+        if( swinging && state != STATE.OUT )
         {
             // Dividing by WeaponNumber means that with 2 weapons each call adds half the frame
             // time, so reaching 2 takes twice as many calls.
             stateChangeCount += Time.deltaTime / StaticObjectBridge.instance.Player.WeaponNumber;
         }
-        else if( !sta && state != STATE.IN )
+        else if( !swinging && state != STATE.IN )
         {
             stateChangeCount -= Time.deltaTime / StaticObjectBridge.instance.Player.WeaponNumber;
         }
@@ -128,13 +128,13 @@ public class CameraControl : MonoBehaviour {
         }
 	}
 
-    public void SetState(bool sta)
+    public void SetState(bool zoomOut)
     {
-        if( sta )
+        if( zoomOut )
         {
             state = STATE.IN_OUT;
         }
-        else if (!sta)
+        else if (!zoomOut)
         {
             state = STATE.OUT_IN;
         }
