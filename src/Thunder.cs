@@ -27,7 +27,7 @@ public class Thunder : MonoBehaviour
 	{
 		while(true)
 		{
-			yield return new WaitForSeconds(3.1415927f);
+			yield return new WaitForSeconds(Mathf.PI);
 			if(this.enabled == false)
 				break;
 			int seed = Random.Range(0, 100);

@@ -41,6 +41,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
+		public const float PI = 3.14159274f;
 		internal const float Rad2Deg = 57.29578f;
 		public static float Abs(float f) { return Math.Abs(f); }
 		public static int Abs(int v) { return Math.Abs(v); }
