@@ -67,12 +67,12 @@ public class MountRabbit : AIBase
 			break;
 		case AISEGMENT.MOVE_PLAYER:
 		{
-			Vector3 vector4 = base.transform.position - PlayerControl.instance.transform.position;
-			vector4.y = 0f;
-			vector4 = vector4.normalized;
-			Vector3 position4 = base.transform.position;
-			position4 -= vector4 * Speed * Time.deltaTime;
-			Move(position4);
+			Vector3 dir = base.transform.position - PlayerControl.instance.transform.position;
+			dir.y = 0f;
+			dir = dir.normalized;
+			Vector3 position = base.transform.position;
+			position -= dir * Speed * Time.deltaTime;
+			Move(position);
 			base.transform.LookAt(PlayerControl.instance.transform);
 			break;
 		}
@@ -82,9 +82,9 @@ public class MountRabbit : AIBase
 			break;
 		case AISEGMENT.MOVE_RUSH:
 		{
-			Vector3 position5 = base.transform.position;
-			position5 += base.transform.forward * Speed * Time.deltaTime * 3f;
-			Move(position5);
+			Vector3 position = base.transform.position;
+			position += base.transform.forward * Speed * Time.deltaTime * 3f;
+			Move(position);
 			break;
 		}
 		case AISEGMENT.SHORT_ATTACK:
