@@ -16,11 +16,11 @@ public class MiniDemon : AIBase
 		yield return null;
 		this.Type = MONSTERTYPE.DEMON;
 		EnemySeed seed = EnemyMaker.instance.GetMonsterState(this.Type, this.Level);
-		this.Hp = (float)seed.Hp_Rate;
-		this.Speed = (float)seed.Speed_Rate;
+		this.Hp = seed.Hp_Rate;
+		this.Speed = seed.Speed_Rate;
 		this.OriginalSpeed = this.Speed;
-		this.Power = (float)seed.Power_Rate;
-		this.Exp = (float)seed.Exp_Rate;
+		this.Power = seed.Power_Rate;
+		this.Exp = seed.Exp_Rate;
 		this.MaxHp = this.Hp;
 		this.PlayAni("Idle", WrapMode.Loop);
 
@@ -152,7 +152,7 @@ public class MiniDemon : AIBase
 
 	private void makeBullet()
 	{
-		GameObject obj = (GameObject)UnityEngine.Object.Instantiate(this.bullet);
+		GameObject obj = UnityEngine.Object.Instantiate(this.bullet);
 		Bullet ins = obj.GetComponent<Bullet>();
 		ins.transform.parent = EffectManager.instance.FXEffectRoot.transform;
 		ins.direct = base.transform.forward;
@@ -330,11 +330,11 @@ public class MiniDemon : AIBase
 			}
  
 			this.SetWhite();
-			BallControl prevThorwer = PlayerControl.instance.Weapon;
-			if( prevThorwer != null )
-				this.Hit( prevThorwer, collision.contacts[0].point );
+			BallControl control = PlayerControl.instance.Weapon;
+			if( control != null )
+				this.Hit( control, collision.contacts[0].point );
 
-			this.processSlow(prevThorwer);
+			this.processSlow(control);
 			return;
 		}
  
