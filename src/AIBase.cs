@@ -258,7 +258,7 @@ public class AIBase : MonoBehaviour {
 			}
 		}
 
-		float checking = (float)Random.Range(0f, 1f);
+		float checking = Random.Range(0f, 1f);
 		if(checking > control.GetCriticalRate()){
 			EffectManager.instance.MakeHit(position);
 			SoundControl.instance.MakeEffectHit(position);
@@ -313,11 +313,11 @@ public class AIBase : MonoBehaviour {
 				}
 				break;
 			case AISEGMENT.DIE:
-				Vector3 vec3 = PlayerControl.instance.transform.position - transform.position;
+				Vector3 toPlayer = PlayerControl.instance.transform.position - transform.position;
 				if(animation.isPlaying == false){
 					isFinish = true;
 				}
-				if(vec3.magnitude > 14f){
+				if(toPlayer.magnitude > 14f){
 					isFinish = true;
 				}
 				break;
@@ -470,11 +470,11 @@ public class AIBase : MonoBehaviour {
 
 	public virtual void processKnockback(){
 		transform.LookAt(PlayerControl.instance.transform);
-		Vector3 hand = transform.position - PlayerControl.instance.transform.position;
-		hand.y = 0; hand = hand.normalized;
+		Vector3 dir = transform.position - PlayerControl.instance.transform.position;
+		dir.y = 0; dir = dir.normalized;
 
 		Vector3 position = transform.position;
-		position += hand * KnockBack * Time.deltaTime / Time.timeScale * 15f;
+		position += dir * KnockBack * Time.deltaTime / Time.timeScale * 15f;
 		KnockBack -= Time.deltaTime * 5f;
 
 		Move(position);

@@ -63,11 +63,11 @@ public class Bat : AIBase {
 			case AISEGMENT.MOVE_LSIDE:
 				break;
 			case AISEGMENT.MOVE_PLAYER:
-				Vector3 hand = transform.position - PlayerControl.instance.transform.position;
-				hand.y = 0; hand = hand.normalized;
+				Vector3 dir = transform.position - PlayerControl.instance.transform.position;
+				dir.y = 0; dir = dir.normalized;
 
 				Vector3 position = transform.position;
-				position -= hand * Speed * Time.deltaTime;
+				position -= dir * Speed * Time.deltaTime;
 
 				Move(position);
 				transform.LookAt(PlayerControl.instance.transform);
@@ -75,11 +75,11 @@ public class Bat : AIBase {
 			case AISEGMENT.MOVE_RSIDE:
 				break;
 			case AISEGMENT.MOVE_RUNAWAY:
-				Vector3 hand2 = transform.position - PlayerControl.instance.transform.position;
-				hand2.y = 0f; hand2 = hand2.normalized;
+				Vector3 dir2 = transform.position - PlayerControl.instance.transform.position;
+				dir2.y = 0f; dir2 = dir2.normalized;
 
 				Vector3 position2 = transform.position;
-				position2 += hand2 * Speed * Time.deltaTime;
+				position2 += dir2 * Speed * Time.deltaTime;
 				transform.LookAt(position2);
 				Move(position2);
 				break;
@@ -96,7 +96,7 @@ public class Bat : AIBase {
 
 	void ProcessFinish(){
 		leftTime = 0;
-		int position = Random.Range(0, 100);
+		int percent = Random.Range(0, 100);
 		switch(AIState){
 			case AISEGMENT.APPEAR:
 				SetOriginal();
@@ -132,7 +132,7 @@ public class Bat : AIBase {
 			case AISEGMENT.MOVE_LSIDE:
 				break;
 			case AISEGMENT.MOVE_PLAYER:
-				if(position < 25){
+				if(percent < 25){
 					AIState = AISEGMENT.IDLE;
 				}else{
 					AIState = AISEGMENT.MOVE_PLAYER;
