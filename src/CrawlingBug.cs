@@ -69,12 +69,12 @@ public class CrawlingBug : AIBase // 지렁이 신착
 			break;
 		case AISEGMENT.MOVE_PLAYER:
 			{
-				Vector3 dest = transform.position - PlayerControl.instance.transform.position;
-				dest.y = 0;
-				dest = dest.normalized;
-				Vector3 dir = transform.position;
-				dir -= dest * Speed * Time.deltaTime;
-				Move (dir);
+				Vector3 dir = transform.position - PlayerControl.instance.transform.position;
+				dir.y = 0;
+				dir = dir.normalized;
+				Vector3 destination = transform.position;
+				destination -= dir * Speed * Time.deltaTime;
+				Move (destination);
 				transform.LookAt (PlayerControl.instance.transform);
 			}
 			break;

@@ -86,9 +86,9 @@ public class Ghost : AIBase
             case AISEGMENT.MOVE_RUNAWAY:
                 break;
             case AISEGMENT.MOVE_RUSH:
-                Vector3 dir = transform.position;
-                dir += transform.forward * Speed * Time.deltaTime;
-                Move(dir);
+                Vector3 destination = transform.position;
+                destination += transform.forward * Speed * Time.deltaTime;
+                Move(destination);
                 break;
             case AISEGMENT.SHORT_ATTACK:
                 break;
